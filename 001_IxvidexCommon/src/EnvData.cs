@@ -1,0 +1,1235 @@
+using System;
+using System.Runtime.InteropServices;
+using Ixvidex.DBaccess;
+using Ixvidex.Libs;
+
+namespace Ixvidex.Common {
+
+    /// <summary>
+    /// Wraps one native environment object through m_pImp. After Dispose(true) the handle is zero
+    /// and every member that checks it throws InvalidOperationException.
+    /// </summary>
+    public class EnvData : StaticWrapper, IMainProduct, ITargetProfile,
+        IEnvironment, IDisposable {
+
+        private IntPtr m_pImp;
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool copyEnvFrom([In]  EnvData FromEnv,
+            [In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool ClearAll) {
+
+            DenkiEnvironment* p;
+            // Every member reads the native handle first and throws InvalidOperationException once
+            // it is zero, which la leaves behind after Dispose.
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiEnvironment* FromEnv____;
+
+            if (FromEnv == null) {
+                throw new ArgumentNullException("FromEnv", "null EnvData");
+            }
+
+            // Both the argument object and its native handle must be non-null. Either case throws
+            // ArgumentNullException with the same parameter name.
+            FromEnv____ = (DenkiEnvironment*)(void*)(IntPtr)FromEnv.UnmanagedObject;
+
+            if (FromEnv____ == null) {
+                throw new ArgumentNullException("FromEnv", "null EnvData");
+            }
+
+            // ClearAll is marshalled as a one-byte bool and passed through unchanged; the default
+            // is false.
+            bool ret = Module1.el(p, FromEnv____, ClearAll);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool deleteEnv([In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool EraseAllFiles) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+            // EraseAllFiles defaults to false, so a plain call does not ask the native side to
+            // erase files.
+            bool ret = Module1.ho(p, EraseAllFiles);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool updateEnv([In]  PackFile Pak) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiPackFile* Pak____;
+
+            if (Pak == null) {
+                throw new ArgumentNullException("Pak", "null PackFile");
+            }
+
+            Pak____ = (DenkiPackFile*)(void*)(IntPtr)Pak.UnmanagedObject;
+
+            if (Pak____ == null) {
+                throw new ArgumentNullException("Pak", "null PackFile");
+            }
+
+            bool ret = Module1.hn(p, Pak____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool reloadEnv() {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+            // The second argument is always 0 here; callers have no way to pass another value.
+            bool ret = Module1.hm(p, 0);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool packin([In]  PackFile Pak,
+            [In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool ClearAll) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiPackFile* Pak____;
+
+            if (Pak == null) {
+                throw new ArgumentNullException("Pak", "null PackFile");
+            }
+
+            Pak____ = (DenkiPackFile*)(void*)(IntPtr)Pak.UnmanagedObject;
+
+            if (Pak____ == null) {
+                throw new ArgumentNullException("Pak", "null PackFile");
+            }
+
+            // Import from the pack file. ClearAll defaults to false, as in copyEnvFrom.
+            bool ret = Module1.hl(p, Pak____, ClearAll);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool packout([In]  PackFile Pak) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiPackFile* Pak____;
+
+            if (Pak == null) {
+                throw new ArgumentNullException("Pak", "null PackFile");
+            }
+
+            Pak____ = (DenkiPackFile*)(void*)(IntPtr)Pak.UnmanagedObject;
+
+            if (Pak____ == null) {
+                throw new ArgumentNullException("Pak", "null PackFile");
+            }
+
+            // Export to the pack file; the pack's native handle must be non-null.
+            bool ret = Module1.hk(p, Pak____);
+
+            return ret;
+        }
+
+        /// <summary>
+        /// Sealed so that all casts in this class read the same field.
+        /// </summary>
+        public sealed override IntPtr UnmanagedObject {
+            get {
+                return m_pImp;
+            }
+        }
+
+        public virtual unsafe string ProdName {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___ret = null;
+                // The environment pointer is cast to the product-core view with no offset, unlike
+                // the profile calls, which add 4 bytes.
+                char* ret = Module1.hj((DenkiProductCore*)p);                ___ret = new string(ret);
+                return ___ret;
+            }
+        }
+
+        public virtual unsafe string DisplayString {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___ret = null;
+                char* ret = Module1.hi((DenkiProductCore*)p);                ___ret = new string(ret);
+                return ___ret;
+            }
+        }
+
+        public virtual unsafe RawLocator ProgramLocation {
+            get {
+                RawLocator locator = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    locator = new RawLocator();
+                    // The locator is created empty and the native call fills it. On a false result
+                    // it is disposed and null is returned, so callers must check for null rather
+                    // than expect an exception.
+                    if (Module1.hh((DenkiProductCore*)p,
+                    (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)locator)?.Dispose();
+                    
+                        return null;
+                    }
+                }
+                return locator;
+            }
+        }
+
+        public virtual unsafe RawLocator SystemDataLocation {
+            get {
+                RawLocator location = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    location = new RawLocator();
+                    // Same fill-or-null pattern as ProgramLocation.
+                    if (Module1.hg((DenkiProductCore*)p,
+                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)location)?.Dispose();
+                    
+                        return null;
+                    }
+                }
+                return location;
+            }
+        }
+
+        public virtual unsafe RawLocator EnvDefaultsLocation {
+            get {
+                RawLocator location = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    location = new RawLocator();
+                    // Same fill-or-null pattern as ProgramLocation.
+                    if (Module1.hf((DenkiProductCore*)p,
+                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)location)?.Dispose();
+                    
+                        return null;
+                    }
+                }
+                return location;
+            }
+        }
+
+        public virtual unsafe RawLocator SampleSymbolsLocation {
+            get {
+                RawLocator location = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    location = new RawLocator();
+                    // Same fill-or-null pattern as ProgramLocation.
+                    if (Module1.he((DenkiProductCore*)p,
+                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)location)?.Dispose();
+                    
+                        return null;
+                    }
+                }
+                return location;
+            }
+        }
+
+        public virtual unsafe RawLocator SampleDrawingsLocation {
+            get {
+                RawLocator location = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    location = new RawLocator();
+                    // Same fill-or-null pattern as ProgramLocation.
+                    if (Module1.hd((DenkiProductCore*)p,
+                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)location)?.Dispose();
+                    
+                        return null;
+                    }
+                }
+                return location;
+            }
+        }
+
+        /// <summary>
+        /// These get* methods fill a locator the caller supplies and owns, and report success as a
+        /// bool instead of returning null. The matching properties allocate their own locator.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getProgramLocation([In]  RawLocator loc) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiRawLocator* loc____;
+
+            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null RawLocator");
+            }
+
+            // Uses the same native call as ProgramLocation, so the property and this method agree
+            // on what counts as success.
+            bool ret = Module1.hh((DenkiProductCore*)p, loc____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getSystemDataLocation([In]  RawLocator loc) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiRawLocator* loc____;
+
+            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null RawLocator");
+            }
+
+            bool ret = Module1.hg((DenkiProductCore*)p, loc____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getEnvDefaultsLocation([In]  RawLocator loc) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiRawLocator* loc____;
+
+            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null RawLocator");
+            }
+
+            bool ret = Module1.hf((DenkiProductCore*)p, loc____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getSampleSymbolsLocation([In]  RawLocator loc) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiRawLocator* loc____;
+
+            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null RawLocator");
+            }
+
+            bool ret = Module1.he((DenkiProductCore*)p, loc____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getSampleDrawingsLocation([In]  RawLocator loc) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiRawLocator* loc____;
+
+            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null RawLocator");
+            }
+
+            bool ret = Module1.hd((DenkiProductCore*)p, loc____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool setCurProd() {
+            // This reads m_pImp directly and has no handle check before the native call.
+            DenkiEnvironment* p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
+            bool ret = Module1.gq((DenkiProduct*)p);
+            return ret;
+        }
+
+        /// <summary>
+        /// The handle is read from m_pImp directly, not through UnmanagedObject; both return the
+        /// same field.
+        /// </summary>
+        public virtual unsafe EnvData getEnvSeed() {
+            EnvData seed = null;
+
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            {
+                seed = new EnvData();
+                // The seed is a new EnvData that the native call fills. On failure it is disposed
+                // and null is returned, so a non-null result always holds a filled environment.
+                if (Module1.gp((DenkiProduct*)p,
+                    (DenkiEnvironment*)(void*)(IntPtr)seed.UnmanagedObject) == false) {
+
+                ((IDisposable)(object)seed)?.Dispose();
+
+                    return null;
+                }
+            }
+            return seed;
+        }
+
+        public virtual unsafe string ProductKey {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___ret = null;
+                // The profile part of the native object is reached at byte offset 4 from the
+                // environment pointer. ProductKey, ProfileName, Version, DisplayVersion, both lock
+                // overloads, unlock and getWaitToRunTimeout all depend on that offset.
+                char* ret = Module1.gl((DenkiProfile*)((byte*)p + 4));                ___ret = new string(ret);
+                return ___ret;
+            }
+        }
+
+        public virtual unsafe string ProfileName {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___ret = null;
+                char* ret = Module1.gk((DenkiProfile*)((byte*)p + 4));                ___ret = new string(ret);
+                return ___ret;
+            }
+        }
+
+        public virtual unsafe Version Version {
+            get {
+                DenkiVersion* version;
+                DenkiEnvironment* p;
+                
+                string ___v = null;
+                
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                        // A null version block means the profile has no version, and this is
+                        // reported as InvalidOperationException rather than a null Version.
+                        version = Module1.gh((DenkiProfile*)((byte*)p + 4));
+                    if (version == null) {
+                        throw new InvalidOperationException();
+                    }
+
+
+                        {
+                            Version ___ret;
+                            char* ret = Module1.gg(version);                            ___v = new string(ret);
+                            // System.Version parses the native text, so text that is not two to
+                            // four dot-separated numbers throws ArgumentException or
+                            // FormatException out of this getter.
+                            ___ret = new Version(___v);
+                            return ___ret;
+                        }
+                }
+            }
+        }
+
+        public virtual unsafe string DisplayVersion {
+            get {
+                DenkiVersion* version;
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                    version = Module1.gh((DenkiProfile*)((byte*)p + 4));
+                if (version == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                        string ___ret = null;
+                        char* ret = Module1.gf(version);                        ___ret = new string(ret);
+                        return ___ret;
+                }
+            }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool @lock(uint timeoutMSec) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            // Takes the profile lock with the caller's timeout in milliseconds; the bool result is
+            // returned as is.
+            bool ret = Module1.fy((DenkiProfile*)((byte*)p + 4), timeoutMSec);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool @lock() {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            // The parameterless overload always passes uint.MaxValue as the timeout. The other
+            // overload passes timeoutMSec unchanged, so 0 reaches the native side as 0.
+            bool ret = Module1.fy((DenkiProfile*)((byte*)p + 4), uint.MaxValue);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool unlock() {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            // Releases through the same profile pointer at offset 4 that the lock calls use.
+            bool ret = Module1.fx((DenkiProfile*)((byte*)p + 4));
+            return ret;
+        }
+
+        public virtual unsafe uint getWaitToRunTimeout() {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            // Reads the timeout through the profile pointer; the value is returned as a raw uint.
+            uint ret = Module1.fw((DenkiProfile*)((byte*)p + 4));
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool isProductOf([In]  Product prod) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiProduct* prod____;
+
+            prod____ = (DenkiProduct*)(void*)(IntPtr)prod.UnmanagedObject;
+
+            if (prod____ == null) {
+                throw new ArgumentNullException("prod", "null product");
+            }
+
+            bool ret = Module1.fv(p, prod____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool hasSubProduct([In]  SubProduct SubProd) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiSubProduct* SubProd____;
+
+            if (SubProd == null) {
+                throw new ArgumentNullException("SubProd", "null sub product");
+            }
+
+            SubProd____ = (DenkiSubProduct*)(void*)(IntPtr)SubProd.UnmanagedObject;
+
+            if (SubProd____ == null) {
+                throw new ArgumentNullException("SubProd", "null sub product");
+            }
+
+            // The sub-product and its native handle must both be non-null before the query.
+            bool ret = Module1.fu(p, SubProd____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool retireSubProduct([In]  SubProduct SubProd) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiSubProduct* SubProd____;
+
+            if (SubProd == null) {
+                throw new ArgumentNullException("SubProd", "null sub product");
+            }
+
+            SubProd____ = (DenkiSubProduct*)(void*)(IntPtr)SubProd.UnmanagedObject;
+
+            if (SubProd____ == null) {
+                throw new ArgumentNullException("SubProd", "null sub product");
+            }
+
+            // Same argument checks as hasSubProduct before the native retire call.
+            bool ret = Module1.fs(p, SubProd____);
+
+            return ret;
+        }
+
+        public virtual unsafe EnvLocator UserDataLocation {
+            get {
+                EnvLocator location = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    location = new EnvLocator();
+                    // Fills an EnvLocator rather than a RawLocator. Null is returned when the
+                    // native call fails.
+                    if (Module1.fp(p,
+                    (DenkiEnvLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)location)?.Dispose();
+                    
+                        return null;
+                    }
+                }
+                return location;
+            }
+        }
+
+        public virtual unsafe RawLocator EnvLocation {
+            get {
+                RawLocator location = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    location = new RawLocator();
+                    // Same fill-or-null pattern; a false result disposes the locator.
+                    if (Module1.fo(p,
+                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)location)?.Dispose();
+                    
+                        return null;
+                    }
+                }
+                return location;
+            }
+        }
+
+        public virtual unsafe RawLocator UserDefaultsLocation {
+            get {
+                RawLocator location = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    location = new RawLocator();
+                    // Same fill-or-null pattern; a false result disposes the locator.
+                    if (Module1.fm(p,
+                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)location)?.Dispose();
+                    
+                        return null;
+                    }
+                }
+                return location;
+            }
+        }
+
+        public virtual unsafe RawLocator SymbolLibraryLocation {
+            get {
+                RawLocator location = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    location = new RawLocator();
+                    // Same fill-or-null pattern; a false result disposes the locator.
+                    if (Module1.fl(p,
+                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)location)?.Dispose();
+                    
+                        return null;
+                    }
+                }
+                return location;
+            }
+        }
+
+        public virtual unsafe RawLocator DocumentLocation {
+            get {
+                RawLocator location = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    location = new RawLocator();
+                    // Same fill-or-null pattern; a false result disposes the locator.
+                    if (Module1.fk(p,
+                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)location)?.Dispose();
+                    
+                        return null;
+                    }
+                }
+                return location;
+            }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getUserDataLocation([In]  EnvLocator loc) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiEnvLocator* loc____;
+
+            loc____ = (DenkiEnvLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null EnvLocator");
+            }
+
+            // Same native call as UserDataLocation; the result goes into the caller's EnvLocator.
+            bool ret = Module1.fp(p, loc____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getEnvLocation([In]  RawLocator loc) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiRawLocator* loc____;
+
+            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null RawLocator");
+            }
+
+            bool ret = Module1.fo(p, loc____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getUserDefaultsLocation([In]  RawLocator loc) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiRawLocator* loc____;
+
+            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null RawLocator");
+            }
+
+            bool ret = Module1.fm(p, loc____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getSymbolLibraryLocation([In]  RawLocator loc) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiRawLocator* loc____;
+
+            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null RawLocator");
+            }
+
+            bool ret = Module1.fl(p, loc____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool unsetEnvSymbolLibraryDirectory([In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool EraseAllFiles) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+            // EraseAllFiles defaults to false.
+            bool ret = Module1.fh(p, EraseAllFiles);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getDocumentLocation([In]  RawLocator loc) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiRawLocator* loc____;
+
+            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null RawLocator");
+            }
+
+            bool ret = Module1.fk(p, loc____);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool unsetEnvDocumentDirectory([In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool EraseAllFiles) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+            // EraseAllFiles defaults to false.
+            bool ret = Module1.fe(p, EraseAllFiles);
+            return ret;
+        }
+
+        public virtual unsafe string CUser {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___ret;                char* ret = Module1.fd(p);                ___ret = new string(ret);
+                return ___ret;
+            }
+        }
+
+        public virtual unsafe string CDomain {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___ret;                char* ret = Module1.fc(p);                ___ret = new string(ret);
+                return ___ret;
+            }
+        }
+
+        public virtual unsafe bool EnvUpdated {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                // This flag stays as the native side reports it until resetUpdateMarker is called.
+                bool ret = Module1.ey(p);
+                return ret;
+            }
+        }
+
+        public virtual unsafe void resetUpdateMarker() {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            // Clears the marker that EnvUpdated reads.
+            Module1.ex(p);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool rebuildProfile() {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            bool ret = Module1.ew(p);
+            return ret;
+        }
+
+        public virtual unsafe AccessRights EffectiveAccessRights {
+            get {
+
+                AccessRights rights = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    rights = new AccessRights();
+                    // Failure here disposes the fresh AccessRights and throws. Access-rights
+                    // getters never return null, unlike the locator getters, which return null on
+                    // failure.
+                    if (Module1.eu(p,
+                        (DenkiAccessRights*)(void*)(IntPtr)rights.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)rights)?.Dispose();
+                    
+                        throw new InvalidOperationException();
+                    }
+                }
+                return rights;
+            }
+
+            [param: In]
+            set {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                DenkiAccessRights* rights____;
+
+                rights____ = (DenkiAccessRights*)(void*)(IntPtr)value.UnmanagedObject;
+
+                if (rights____ == null) {
+                    throw new ArgumentNullException("Rights", "null AccessRights");
+                }
+
+                // On refusal the AccessRights the caller passed in is disposed before the
+                // exception is thrown, so the caller must not use that object after a failed
+                // assignment.
+                if (Module1.et(p, rights____) == false) {
+                    ((IDisposable)(object)(value))?.Dispose();
+                    throw new UnauthorizedAccessException("change access rights not permitted.");
+                }
+            }
+
+
+        }
+
+        public virtual unsafe bool AccessControlled {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                // Reports whether access control is on; the rights properties are read and set
+                // regardless of this value.
+                bool ret = Module1.es(p);
+                return ret;
+            }
+        }
+
+        public virtual unsafe AccessRights EngineersAccessRights {
+            get {
+
+                AccessRights rights = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    rights = new AccessRights();
+                    // Same throw-on-failure rule as EffectiveAccessRights.
+                    if (Module1.er(p,
+                        (DenkiAccessRights*)(void*)(IntPtr)rights.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)rights)?.Dispose();
+                    
+                        throw new InvalidOperationException();
+                    }
+                }
+                return rights;
+            }
+
+            [param: In]
+            set {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                DenkiAccessRights* rights____;
+
+                rights____ = (DenkiAccessRights*)(void*)(IntPtr)value.UnmanagedObject;
+
+                if (rights____ == null) {
+                    throw new ArgumentNullException("Rights", "null AccessRights");
+                }
+
+                // As in the effective-rights setter, a refused change disposes the caller's value
+                // and throws UnauthorizedAccessException instead of returning false.
+                if (Module1.eq(p, rights____) == false) {
+                    ((IDisposable)(object)(value))?.Dispose();
+                    throw new UnauthorizedAccessException("change access rights not permitted.");
+                }
+            }
+
+
+        }
+
+        public virtual unsafe AccessRights OperatorsAccessRights {
+            get {
+
+                AccessRights rights = null;
+
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                {
+                    rights = new AccessRights();
+                    // Same throw-on-failure rule as EffectiveAccessRights.
+                    if (Module1.ep(p,
+                        (DenkiAccessRights*)(void*)(IntPtr)rights.UnmanagedObject) == false) {
+
+                    ((IDisposable)(object)rights)?.Dispose();
+                    
+                        throw new InvalidOperationException();
+                    }
+                }
+                return rights;
+            }
+
+            [param: In]
+            set {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                DenkiAccessRights* rights____;
+
+                rights____ = (DenkiAccessRights*)(void*)(IntPtr)value.UnmanagedObject;
+
+                if (rights____ == null) {
+                    throw new ArgumentNullException("Rights", "null AccessRights");
+                }
+
+                // Same rule for operators: refusal disposes value, then throws.
+                if (Module1.eo(p, rights____) == false) {
+                    ((IDisposable)(object)(value))?.Dispose();
+                    throw new UnauthorizedAccessException("change access rights not permitted.");
+                }
+            }
+
+
+        }
+
+        public virtual unsafe string EnvHandle {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                // A null native string is turned into InvalidOperationException. The other string
+                // getters pass the pointer straight to new string.
+                char* ret = Module1.en(p);
+                if (ret == null) {
+                    throw new InvalidOperationException();
+                }
+
+                return new string(ret);
+            }
+        }
+
+        /// <summary>
+        /// A true argument routes through la, which clears the handle first; false routes through
+        /// lb. Both release the native object with the same call and flag 1.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing) {
+            if (disposing) //can be called only from Dispose
+            {
+                la();
+            } else {
+                lb();
+            }
+        }
+
+        private unsafe void la() {
+            DenkiEnvironment* pd;
+            DenkiEnvironment* p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
+            if (p != null) {
+                m_pImp = IntPtr.Zero;
+                pd = p;
+                // The native release call gets the pointer only after the field is zeroed, so a
+                // second Dispose(true) finds IntPtr.Zero and calls nothing.
+                Module1.dp(pd, 1u);
+            }
+        }
+        private unsafe void lb() {
+            DenkiEnvironment* pd;
+            DenkiEnvironment* p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
+            if (p != null) {
+                pd = p;
+                // Unlike la, this path leaves m_pImp as it is; the field keeps the released
+                // address after the native call.
+                Module1.dp(pd, 1u);
+            }
+        }
+
+        /// <summary>
+        /// Dispose(true) runs before SuppressFinalize, so the handle is released even if
+        /// suppression is never reached.
+        /// </summary>
+        public void Dispose() {
+            Dispose(true); //safe to dispose
+            GC.SuppressFinalize(this); // no need to call the finalizer
+        }
+    }
+}

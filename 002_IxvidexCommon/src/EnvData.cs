@@ -1,0 +1,686 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Ixvidex.Common
+{
+/// <summary>Environment data.</summary>
+/// <remarks>Environment data holds all necessary solution specific parameter.
+/// These parameters are valid for all products running with a single Denki environment.
+/// <para><see cref="EnvData"/>implements the interface of <see cref="IMainProduct"/>,
+/// since <see cref="EnvData"/>knows the current product.</para></remarks>
+/// <seealso cref="AccessRights"/>
+/// <seealso cref="EnvLocator"/>
+/// <seealso cref="TargetProfile"/>
+    public unsafe partial class EnvData : StaticWrapper, VWrap.IMainProduct, VWrap.ITargetProfile, VWrap.IEnvironment, System.IDisposable
+    {
+        /// <summary>C++/Cli implementation's pointer</summary>
+        private IntPtr m_pImp;
+        /// <summary>Return pointer to instance</summary>
+        public sealed override IntPtr UnmanagedObject { get { return m_pImp; } }
+
+        /// <summary>Release the implementation and clear the pointer</summary>
+        private void calldestructor()
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)m_pImp;
+            if (Cp != null)
+            {   m_pImp = IntPtr.Zero;
+                // Destroy first, then free. The destructor needs the memory still allocated, so
+                // these two steps must stay in this order.
+                Ixvidex.Common.EnvData.destruct(Cp);
+                Ixvidex.Common.EnvData.free(Cp);
+            }
+        }
+
+        /// <summary>Release the implementation from the finalizer</summary>
+        private void instance_delete()
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)m_pImp;
+            // Only the finalizer reaches this path, and it runs at most once, so the pointer is
+            // not cleared here. An earlier Dispose has already set it to null, so this block is
+            // skipped in that case.
+            if (Cp != null)
+            {   Ixvidex.Common.EnvData.destruct(Cp);
+                Ixvidex.Common.EnvData.free(Cp);
+            }
+        }
+
+        /// <summary>Destructor</summary>
+        public void Dispose()
+        { Dispose(true);
+          // Dispose(true) has already released and cleared the native object. Suppressing
+          // finalization removes the object from the finalizer queue, so no second pass runs over
+          // the released state.
+          GC.SuppressFinalize(this); }
+
+        /// <summary>Finalizer</summary>
+        ~EnvData()
+        { Dispose(false); }
+
+        /// <summary>Dispose - special version calls the destructor now.</summary>
+        ///<param name="disposing"><b>true</b> if called from Dispose else from finalizer</param>
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {   if (disposing)
+                calldestructor();
+            else
+                instance_delete();
+        }
+
+        /// <summary>compatibility function</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public bool copyEnvFrom([In] EnvData FromEnv, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool ClearAll)
+        {
+            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            // Every native call first requires a live implementation pointer. After Dispose the
+            // pointer is null, so any use of a disposed instance throws InvalidOperationException.
+            if (Cp == null) throw new System.InvalidOperationException();
+            // A null source object and a source whose native part is already gone both raise
+            // ArgumentNullException for FromEnv.
+            if (FromEnv == null) throw new System.ArgumentNullException("FromEnv", "null EnvData");
+            DenkiEnvironment* Fr = (DenkiEnvironment*)(IntPtr)FromEnv.UnmanagedObject;
+            if (Fr == null) throw new System.ArgumentNullException("FromEnv", "null EnvData");
+
+            // ClearAll defaults to false when the caller omits it. The value is marshalled as a
+            // single byte, matching the U1 return convention used throughout.
+            return Ixvidex.Common.EnvData.copyEnvFrom(Cp, Fr, ClearAll);
+        }
+
+        /// <summary>compatibility function</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public bool deleteEnv([In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool EraseAllFiles)
+        {
+            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            // EraseAllFiles defaults to false, so by default this call does not ask the native
+            // side to erase files.
+            return Ixvidex.Common.EnvData.deleteEnv(Cp, EraseAllFiles);
+        }
+
+        /// <summary>compatibility function</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public bool updateEnv([In] PackFile Pak)
+        {
+            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            // The pack file must be non-null and still hold its native object. Both cases report
+            // ArgumentNullException for Pak.
+            if (Pak == null) throw new System.ArgumentNullException("Pak", "null PackFile");
+            DenkiPackFile*    Pf = (DenkiPackFile*)(IntPtr)Pak.UnmanagedObject;
+            if (Pf == null) throw new System.ArgumentNullException("Pak", "null PackFile");
+
+            return Ixvidex.Common.EnvData.updateEnv(Cp, Pf);
+        }
+
+        /// <summary>compatibility function</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public bool reloadEnv()
+        {
+            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            // The second argument is always passed as 0. Callers have no way to choose it.
+            return Ixvidex.Common.EnvData.reloadEnv(Cp, 0);
+        }
+
+        /// <summary>Store environment into archive</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public bool packin([In] PackFile Pak, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool ClearAll)
+        {
+            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            // Both a null archive and one whose native part is released are rejected before the
+            // native pack call.
+            if (Pak == null) throw new System.ArgumentNullException("Pak", "null PackFile");
+            DenkiPackFile*    Pf = (DenkiPackFile*)(IntPtr)Pak.UnmanagedObject;
+            if (Pf == null) throw new System.ArgumentNullException("Pak", "null PackFile");
+
+            return Ixvidex.Common.EnvData.packin(Cp, Pf, ClearAll);
+        }
+
+        /// <summary>Retrieve environment from archive</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public bool packout([In] PackFile Pak)
+        {
+            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            // As in packin, the archive must be live on both the managed and the native side.
+            if (Pak == null) throw new System.ArgumentNullException("Pak", "null PackFile");
+            DenkiPackFile*    Pf = (DenkiPackFile*)(IntPtr)Pak.UnmanagedObject;
+            if (Pf == null) throw new System.ArgumentNullException("Pak", "null PackFile");
+
+            return Ixvidex.Common.EnvData.packout(Cp, Pf);
+        }
+
+        /// <summary>Name</summary>
+        public virtual string ProdName
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                // The native character buffer is copied into a new managed string, so the returned
+                // string stays valid after the native environment is released.
+                return new String(Ixvidex.Common.EnvData.getprodname(Cp));
+            } }
+
+        /// <summary>Display name, suitable for UI</summary>
+        public virtual string DisplayString
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new String(Ixvidex.Common.EnvData.getdisplay(Cp));
+            } }
+
+        /// <summary>Get locator describing path to running program that has created this environment instance</summary>
+        public virtual RawLocator ProgramLocation
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                // The getter builds a new locator that the caller owns and must dispose. The
+                // native call fills that locator in place.
+                RawLocator retval = new Ixvidex.Common.RawLocator();
+                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getProgramLocation(Cp, Rp))
+                    { retval.Dispose();
+                      return null; }
+
+                return retval;
+            } }
+
+        /// <summary>Get locator of product system data folder</summary>
+        public virtual RawLocator SystemDataLocation
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                RawLocator retval = new Ixvidex.Common.RawLocator();
+                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getSystemDataLocation(Cp, Rp))
+                    { retval.Dispose();
+                      return null; }
+
+                return retval;
+            } }
+
+        /// <summary>Get locator of environment default data folder</summary>
+        public virtual RawLocator EnvDefaultsLocation
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                RawLocator retval = new Ixvidex.Common.RawLocator();
+                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getEnvDefaultsLocation(Cp, Rp))
+                    { retval.Dispose();
+                      return null; }
+
+                return retval;
+            } }
+
+        /// <summary>Get locator of product sample symbol library</summary>
+        public virtual RawLocator SampleSymbolsLocation
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                RawLocator retval = new Ixvidex.Common.RawLocator();
+                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getSampleSymbolsLocation(Cp, Rp))
+                    { retval.Dispose();
+                      return null; }
+
+                return retval;
+            } }
+
+        /// <summary>Get locator of product sample document folder</summary>
+        public virtual RawLocator SampleDrawingsLocation
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                RawLocator retval = new Ixvidex.Common.RawLocator();
+                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getSampleDrawingsLocation(Cp, Rp))
+                    { retval.Dispose();
+                      return null; }
+
+                return retval;
+            } }
+
+        /// <summary>Fill path of running program into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getProgramLocation([In] RawLocator loc)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            // The loc parameter is dereferenced without a managed null check, so callers must pass
+            // a non-null locator. The explicit check only covers a locator whose native part is
+            // gone.
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
+
+            return Ixvidex.Common.EnvData.getProgramLocation(Cp, Rl);
+        }
+
+        /// <summary>Fill path of product system data folder into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getSystemDataLocation([In] RawLocator loc)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            // The loc parameter must be non-null. Only a released native part is turned into
+            // ArgumentNullException.
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
+
+            return Ixvidex.Common.EnvData.getSystemDataLocation(Cp, Rl);
+        }
+
+        /// <summary>Fill path of environment default data folder into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getEnvDefaultsLocation([In] RawLocator loc)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
+
+            return Ixvidex.Common.EnvData.getEnvDefaultsLocation(Cp, Rl);
+        }
+
+        /// <summary>Fill path of product sample symbol library into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getSampleSymbolsLocation([In] RawLocator loc)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
+
+            return Ixvidex.Common.EnvData.getSampleSymbolsLocation(Cp, Rl);
+        }
+
+        /// <summary>Fill path of product sample document folder into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getSampleDrawingsLocation([In] RawLocator loc)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
+
+            return Ixvidex.Common.EnvData.getSampleDrawingsLocation(Cp, Rl);
+        }
+
+        /// <summary>Set current product according to running program</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool setTargetProduct([In] TargetProduct Target)
+        {   DenkiProduct* Pp = (DenkiProduct*)(IntPtr)m_pImp;
+            if (Pp == null) throw new System.InvalidOperationException();
+            DenkiCADProduct* Cp = null;
+            // A null Target is allowed and is forwarded as a null native product, not rejected.
+            if (Target != null)
+                Cp = (DenkiCADProduct*)(IntPtr)Target.UnmanagedObject;
+
+            return Ixvidex.Common.EnvData.setTargetProduct(Pp, Cp);
+        }
+
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool setCurProd()
+        {   DenkiProduct* Pp = (DenkiProduct*)(IntPtr)m_pImp;
+
+            // This call has no null check on the implementation pointer, unlike the other members,
+            // so it forwards whatever the pointer holds.
+            return Ixvidex.Common.EnvData.setCurProd(Pp);
+        }
+
+        /// <summary>Get top level product's environment seed of a subproduct product</summary>
+        public virtual EnvData getEnvSeed()
+        {   DenkiProduct* Pp = (DenkiProduct*)(IntPtr)m_pImp;
+            if (Pp == null) throw new System.InvalidOperationException();
+            // A fresh EnvData receives the seed. On failure it is disposed and null is returned,
+            // so the caller owns only successful results.
+            EnvData retval = new Ixvidex.Common.EnvData();
+            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)retval.UnmanagedObject;
+
+            if (!Ixvidex.Common.EnvData.getEnvSeed(Pp, Cp))
+                { retval.Dispose();
+                  return null; }
+
+            return retval;
+        }
+
+        /// <summary>Test if this product is e.g. a component of the other larger product</summary> 
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool isProductOf([In] Product prod)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            // The prod parameter must be non-null. A null reference fails before the
+            // native-pointer check.
+            DenkiProduct* Pp = (DenkiProduct*)(IntPtr)prod.UnmanagedObject;
+            if (Pp == null) throw new System.ArgumentNullException("prod", "null product");
+
+            return Ixvidex.Common.EnvData.isProductOf(Cp, Pp);
+        }
+
+        /// <summary>Test for availabilty of subproduct on this running product</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool hasSubProduct([In] SubProduct SubProd)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            // A null SubProduct and a released one both map to ArgumentNullException for SubProd.
+            if (SubProd == null) throw new System.ArgumentNullException("SubProd", "null sub product");
+            DenkiSubProduct*    Sp = (DenkiSubProduct*)(IntPtr)SubProd.UnmanagedObject;
+            if (Sp == null) throw new System.ArgumentNullException("SubProd", "null sub product");
+
+            return Ixvidex.Common.EnvData.hasSubProduct(Cp, Sp);
+        }
+
+        /// <summary>Remove subproduct from this running product</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool retireSubProduct([In] SubProduct SubProd)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            // The sub product must be live on both sides before the native removal runs.
+            if (SubProd == null) throw new System.ArgumentNullException("SubProd", "null sub product");
+            DenkiSubProduct*    Sp = (DenkiSubProduct*)(IntPtr)SubProd.UnmanagedObject;
+            if (Sp == null) throw new System.ArgumentNullException("SubProd", "null sub product");
+
+            return Ixvidex.Common.EnvData.retireSubProduct(Cp, Sp);
+        }
+
+        /// <summary>Get environment's user specific locator</summary>
+        public virtual EnvLocator UserDataLocation
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                // The caller owns the new EnvLocator. If the native fill fails, it is disposed and
+                // the property returns null.
+                EnvLocator retval = new Ixvidex.Common.EnvLocator();
+                DenkiEnvLocator* Lp = (DenkiEnvLocator*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getUserDataLocation(Cp, Lp))
+                    { retval.Dispose();
+                      return null; }
+
+                return retval;
+            } }
+
+        /// <summary>Get locator instance describing path to Denki environment directory</summary>
+        public virtual RawLocator EnvLocation
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                RawLocator retval = new Ixvidex.Common.RawLocator();
+                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getEnvLocation(Cp, Rp))
+                    { retval.Dispose();
+                      return null; }
+
+                return retval;
+            } }
+
+        /// <summary>Get user default data locator</summary>
+        public virtual RawLocator UserDefaultsLocation
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                RawLocator retval = new Ixvidex.Common.RawLocator();
+                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getUserDefaultsLocation(Cp, Rp))
+                    { retval.Dispose();
+                      return null; }
+
+                return retval;
+            } }
+
+        /// <summary>Get location of user temporary symbol library</summary>
+        public virtual RawLocator SymbolLibraryLocation
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                RawLocator retval = new Ixvidex.Common.RawLocator();
+                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getSymbolLibraryLocation(Cp, Rp))
+                    { retval.Dispose();
+                      return null; }
+
+                return retval;
+            } }
+
+        /// <summary>Get locator of document path</summary>
+        public virtual RawLocator DocumentLocation
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                RawLocator retval = new Ixvidex.Common.RawLocator();
+                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getDocumentLocation(Cp, Rp))
+                    { retval.Dispose();
+                      return null; }
+
+                return retval;
+            } }
+
+        /// <summary>Fill path of environment user data folder into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getUserDataLocation([In] EnvLocator loc)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            // The loc parameter must be non-null. A released native locator is reported as
+            // ArgumentNullException.
+            DenkiEnvLocator*  El = (DenkiEnvLocator*)(IntPtr)loc.UnmanagedObject;
+            if (El == null) throw new System.ArgumentNullException("loc", "null EnvLocator");
+
+            return Ixvidex.Common.EnvData.getUserDataLocation(Cp, El);
+        }
+
+        /// <summary>Fill path of environment main folder into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getEnvLocation([In] RawLocator loc)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
+
+            return Ixvidex.Common.EnvData.getEnvLocation(Cp, Rl);
+        }
+
+        /// <summary>Fill path of environment user default data folder into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getUserDefaultsLocation([In] RawLocator loc)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
+
+            return Ixvidex.Common.EnvData.getUserDefaultsLocation(Cp, Rl);
+        }
+
+        /// <summary>Fill path of environment user symbol library into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getSymbolLibraryLocation([In] RawLocator loc)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
+
+            return Ixvidex.Common.EnvData.getSymbolLibraryLocation(Cp, Rl);
+        }
+
+        /// <summary>Clean up symbol folder</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool unsetEnvSymbolLibraryDirectory([In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool EraseAllFiles)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            // EraseAllFiles defaults to false, so by default only the directory setting is cleaned
+            // up through the native call.
+            return Ixvidex.Common.EnvData.unsetEnvSymbolLibraryDirectory(Cp, EraseAllFiles);
+        }
+
+        /// <summary>Fill path of document folder into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getDocumentLocation([In] RawLocator loc)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
+
+            return Ixvidex.Common.EnvData.getDocumentLocation(Cp, Rl);
+        }
+
+        /// <summary>Clean up document folder</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool unsetEnvDocumentDirectory([In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool EraseAllFiles)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            // EraseAllFiles defaults to false. Pass true to have the native side also erase the
+            // folder's files.
+            return Ixvidex.Common.EnvData.unsetEnvDocumentDirectory(Cp, EraseAllFiles);
+        }
+
+        /// <summary>Operating user name</summary>
+        public virtual string CUser
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new String(Ixvidex.Common.EnvData.getcuser(Cp));
+            } }
+
+        /// <summary>Operating system attributed domain for CUser</summary>
+        public virtual string CDomain
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new String(Ixvidex.Common.EnvData.getcdomain(Cp));
+            } }
+
+        /// <summary>Ask whether environment data has been modified</summary>
+        public virtual bool EnvUpdated
+        {   [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+            get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                // This reports the native update marker, which stays set until resetUpdateMarker
+                // clears it.
+                return Ixvidex.Common.EnvData.getupdated(Cp);
+            } }
+
+        /// <summary>Clear environment update marker</summary>
+        public virtual void resetUpdateMarker()
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            Ixvidex.Common.EnvData.resetupdate(Cp);
+        }
+
+        /// <summary>Rebuild user profile</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool rebuildProfile()
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return Ixvidex.Common.EnvData.rebuildProfile(Cp);
+        }
+
+        /// <summary>Access rights at startup of running product</summary>
+        public virtual AccessRights EffectiveAccessRights
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                AccessRights retval = new Ixvidex.Common.AccessRights();
+                DenkiAccessRights* Ap = (DenkiAccessRights*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getEffectiveAccessRights(Cp, Ap))
+                    { retval.Dispose();
+                      // Unlike the locator getters, which return null on failure, the access
+                      // rights getters throw. The fresh AccessRights object is disposed first so
+                      // its native part does not leak.
+                      throw new System.InvalidOperationException(); }
+
+                return retval;
+            }
+            [param: In]
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                // The value parameter must be non-null. A released native rights object raises
+                // ArgumentNullException under the name Rights.
+                DenkiAccessRights*    Ar = (DenkiAccessRights*)(IntPtr)value.UnmanagedObject;
+                if (Ar == null) throw new System.ArgumentNullException("Rights", "null AccessRights");
+
+                if (!Ixvidex.Common.EnvData.setEffectiveAccessRights(Cp, Ar))
+                    { value.Dispose();
+                      throw new System.UnauthorizedAccessException("change access rights not permitted.");
+                    }
+            } }
+
+        /// <summary>Test for access rights installation, read only property</summary>
+        public virtual bool AccessControlled
+        {   [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+            get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                // This property is read only, with no setter. It reports whether access rights are
+                // installed at all.
+                return Ixvidex.Common.EnvData.getAccessControlled(Cp);
+            } }
+
+        /// <summary>(Working copy of) access Rights limiting the engineers rights</summary>
+        public virtual AccessRights EngineersAccessRights
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                AccessRights retval = new Ixvidex.Common.AccessRights();
+                DenkiAccessRights* Ap = (DenkiAccessRights*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getEngineersAccessRights(Cp, Ap))
+                    { retval.Dispose();
+                      // Failure throws instead of returning null. The freshly created rights
+                      // object is disposed before the throw.
+                      throw new System.InvalidOperationException(); }
+
+                return retval;
+            }
+            [param: In]
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                DenkiAccessRights*    Ar = (DenkiAccessRights*)(IntPtr)value.UnmanagedObject;
+                if (Ar == null) throw new System.ArgumentNullException("Rights", "null AccessRights");
+
+                if (!Ixvidex.Common.EnvData.setEngineersAccessRights(Cp, Ar))
+                    { value.Dispose();
+                      throw new System.UnauthorizedAccessException("change access rights not permitted.");
+                    }
+            } }
+
+        /// <summary>(Working copy of) access Rights limiting the operators rights</summary>
+        public virtual AccessRights OperatorsAccessRights
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                AccessRights retval = new Ixvidex.Common.AccessRights();
+                DenkiAccessRights* Ap = (DenkiAccessRights*)(IntPtr)retval.UnmanagedObject;
+
+                if (!Ixvidex.Common.EnvData.getOperatorsAccessRights(Cp, Ap))
+                    { retval.Dispose();
+                      // The new rights object is disposed before throwing, so a failed read never
+                      // leaves a live native object behind.
+                      throw new System.InvalidOperationException(); }
+
+                return retval;
+            }
+            [param: In]
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                DenkiAccessRights*    Ar = (DenkiAccessRights*)(IntPtr)value.UnmanagedObject;
+                if (Ar == null) throw new System.ArgumentNullException("Rights", "null AccessRights");
+
+                if (!Ixvidex.Common.EnvData.setOperatorsAccessRights(Cp, Ar))
+                    { value.Dispose();
+                      throw new System.UnauthorizedAccessException("change access rights not permitted.");
+                    }
+            } }
+
+        /// <summary>Creates a id string relating to the current EnvData instance</summary>
+        public virtual string EnvHandle
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                // The native id is copied into a new managed string, so the result does not depend
+                // on the native buffer's lifetime.
+                char* handle = Ixvidex.Common.EnvData.getUniqueEnvId(Cp);
+                // A null id is reported as an error here, so EnvHandle never returns a string
+                // built from a missing native value.
+                if (handle == null) throw new System.InvalidOperationException();
+
+                return new String(handle);
+            } }
+
+    }
+}

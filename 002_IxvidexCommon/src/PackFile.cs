@@ -1,0 +1,103 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Ixvidex.Common
+{
+	/// <summary>
+	/// Owns a native pack file. The handle is cleared on Dispose so a second Dispose does nothing.
+	/// </summary>
+	public class PackFile : StaticWrapper, IDisposable
+	{
+		private IntPtr m_pImp;
+
+		private unsafe void destroyImp()
+		{
+			DenkiPackFile* pack = (DenkiPackFile*)(void*)(IntPtr)m_pImp;
+			if (pack != null)
+			{
+				m_pImp = IntPtr.Zero;
+				Module1.mo(pack);
+				Module1.delete((void*)pack);
+			}
+		}
+
+		private unsafe void finalizeImp()
+		{
+			DenkiPackFile* pack = (DenkiPackFile*)(void*)(IntPtr)m_pImp;
+			if (pack != null)
+			{
+				Module1.mo(pack);
+				Module1.delete((void*)pack);
+			}
+		}
+
+		public sealed override IntPtr UnmanagedObject => m_pImp;
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool openForUpdate([In] ProductCore Prod)
+		{
+			unsafe
+			{
+				DenkiPackFile* pack = (DenkiPackFile*)(void*)(IntPtr)m_pImp;
+				if (pack == null)
+				{
+					throw new InvalidOperationException();
+				}
+				// The pack handle is checked before Prod, so a disposed PackFile throws
+				// InvalidOperationException even when Prod is null.
+				if (Prod == null)
+				{
+					throw new ArgumentNullException("Prod", "null ProductCore");
+				}
+				// Any ProductCore subclass is accepted. Its UnmanagedObject override supplies the
+				// native pointer.
+				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)Prod.UnmanagedObject;
+				return Module1.ml(pack, core);
+			}
+		}
+
+		/// <summary>
+		/// close releases through native code but leaves the handle set, so Dispose is still
+		/// required afterward.
+		/// </summary>
+		public void close()
+		{
+			unsafe
+			{
+				DenkiPackFile* pack = (DenkiPackFile*)(void*)(IntPtr)m_pImp;
+				if (pack == null)
+				{
+					throw new InvalidOperationException();
+				}
+				Module1.mk(pack);
+			}
+		}
+
+		/// <summary>
+		/// disposing true clears the handle before release. The finalizer path releases without
+		/// clearing.
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				destroyImp();
+				return;
+			}
+			finalizeImp();
+		}
+
+		~PackFile()
+		{
+			Dispose(disposing: false);
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

@@ -1,0 +1,275 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Ixvidex.Common
+{
+	/// <summary>
+	/// Base for product wrappers. Every member reads the native object through UnmanagedObject,
+	/// which each subclass overrides, and throws InvalidOperationException when that handle is
+	/// zero.
+	/// </summary>
+	public abstract class ProductCore : StaticWrapper, IProductCore
+	{
+		public virtual string ProdName
+		{
+			get
+			{
+				unsafe
+				{
+					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					if (core == null)
+					{
+						throw new InvalidOperationException();
+					}
+					// The native text is copied into a new managed string, so the result stays
+					// valid after the native object goes away.
+					return new string(Module1.la(core));
+				}
+			}
+		}
+
+		public virtual string DisplayString
+		{
+			get
+			{
+				unsafe
+				{
+					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					if (core == null)
+					{
+						throw new InvalidOperationException();
+					}
+					return new string(Module1.kz(core));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Each call allocates a new RawLocator. On native failure that locator is disposed and
+		/// null is returned, so callers must check for null.
+		/// </summary>
+		public virtual RawLocator ProgramLocation
+		{
+			get
+			{
+				RawLocator locator;
+				unsafe
+				{
+					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					if (core == null)
+					{
+						throw new InvalidOperationException();
+					}
+					locator = new RawLocator();
+					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					// The native call fills the locator in place. A false result means no
+					// location, not an exception.
+					if (!Module1.kt(core, raw))
+					{
+						locator?.Dispose();
+						return null;
+					}
+				}
+				return locator;
+			}
+		}
+
+		public virtual RawLocator SystemDataLocation
+		{
+			get
+			{
+				RawLocator locator;
+				unsafe
+				{
+					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					if (core == null)
+					{
+						throw new InvalidOperationException();
+					}
+					locator = new RawLocator();
+					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					if (!Module1.ks(core, raw))
+					{
+						locator?.Dispose();
+						return null;
+					}
+				}
+				return locator;
+			}
+		}
+
+		public virtual RawLocator EnvDefaultsLocation
+		{
+			get
+			{
+				RawLocator locator;
+				unsafe
+				{
+					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					if (core == null)
+					{
+						throw new InvalidOperationException();
+					}
+					locator = new RawLocator();
+					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					if (!Module1.kr(core, raw))
+					{
+						locator?.Dispose();
+						return null;
+					}
+				}
+				return locator;
+			}
+		}
+
+		public virtual RawLocator SampleSymbolsLocation
+		{
+			get
+			{
+				RawLocator locator;
+				unsafe
+				{
+					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					if (core == null)
+					{
+						throw new InvalidOperationException();
+					}
+					locator = new RawLocator();
+					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					if (!Module1.kq(core, raw))
+					{
+						locator?.Dispose();
+						return null;
+					}
+				}
+				return locator;
+			}
+		}
+
+		public virtual RawLocator SampleDrawingsLocation
+		{
+			get
+			{
+				RawLocator locator;
+				unsafe
+				{
+					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					if (core == null)
+					{
+						throw new InvalidOperationException();
+					}
+					locator = new RawLocator();
+					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					if (!Module1.kp(core, raw))
+					{
+						locator?.Dispose();
+						return null;
+					}
+				}
+				return locator;
+			}
+		}
+
+		/// <summary>
+		/// This overload fills a locator the caller supplies and reports success as a bool. The
+		/// locator is not disposed here, so the caller keeps ownership.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool getProgramLocation([In] RawLocator loc)
+		{
+			unsafe
+			{
+				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				if (core == null)
+				{
+					throw new InvalidOperationException();
+				}
+				// Passing a null RawLocator throws NullReferenceException when UnmanagedObject is
+				// read. ArgumentNullException is thrown only when a live locator has a zero
+				// handle.
+				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				if (raw == null)
+				{
+					throw new ArgumentNullException("loc", "null RawLocator");
+				}
+				return Module1.kt(core, raw);
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool getSystemDataLocation([In] RawLocator loc)
+		{
+			unsafe
+			{
+				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				if (core == null)
+				{
+					throw new InvalidOperationException();
+				}
+				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				if (raw == null)
+				{
+					throw new ArgumentNullException("loc", "null RawLocator");
+				}
+				return Module1.ks(core, raw);
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool getEnvDefaultsLocation([In] RawLocator loc)
+		{
+			unsafe
+			{
+				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				if (core == null)
+				{
+					throw new InvalidOperationException();
+				}
+				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				if (raw == null)
+				{
+					throw new ArgumentNullException("loc", "null RawLocator");
+				}
+				return Module1.kr(core, raw);
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool getSampleSymbolsLocation([In] RawLocator loc)
+		{
+			unsafe
+			{
+				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				if (core == null)
+				{
+					throw new InvalidOperationException();
+				}
+				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				if (raw == null)
+				{
+					throw new ArgumentNullException("loc", "null RawLocator");
+				}
+				return Module1.kq(core, raw);
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool getSampleDrawingsLocation([In] RawLocator loc)
+		{
+			unsafe
+			{
+				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				if (core == null)
+				{
+					throw new InvalidOperationException();
+				}
+				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				if (raw == null)
+				{
+					throw new ArgumentNullException("loc", "null RawLocator");
+				}
+				return Module1.kp(core, raw);
+			}
+		}
+	}
+}

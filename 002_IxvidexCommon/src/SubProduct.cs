@@ -1,0 +1,114 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Ixvidex.Common
+{
+	public class SubProduct : ProductCore, ISubProduct
+	{
+		private IntPtr m_pImp;
+
+		public sealed override IntPtr UnmanagedObject => m_pImp;
+
+		/// <summary>
+		/// A new locator is created on every read. The caller owns it, and null means the native
+		/// lookup failed.
+		/// </summary>
+		public virtual RawLocator SampleDataLocation
+		{
+			get
+			{
+				unsafe
+				{
+					void* imp = (void*)(IntPtr)m_pImp;
+					RawLocator locator = new RawLocator();
+					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					if (!Module1.nh((DenkiSubProduct*)imp, raw))
+					{
+						locator?.Dispose();
+						return null;
+					}
+					return locator;
+				}
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool getSampleDataLocation([In] RawLocator loc)
+		{
+			unsafe
+			{
+				void* imp = (void*)(IntPtr)m_pImp;
+				// A null loc throws NullReferenceException here. ArgumentNullException covers only
+				// a zero handle.
+				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				if (raw == null)
+				{
+					throw new ArgumentNullException("loc", "null RawLocator");
+				}
+				return Module1.nh((DenkiSubProduct*)imp, raw);
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool appendEnv([In] EnvData Env)
+		{
+			unsafe
+			{
+				void* imp = (void*)(IntPtr)m_pImp;
+				// Env is checked before its handle is read. A zero handle is still passed to
+				// native code.
+				if (Env == null)
+				{
+					throw new ArgumentNullException("Env", "null EnvData");
+				}
+				DenkiEnvironment* raw = (DenkiEnvironment*)(void*)(IntPtr)Env.UnmanagedObject;
+				return Module1.nd((DenkiSubProduct*)imp, raw);
+			}
+		}
+
+		public virtual ProductPriority getPriority([In] Product Prod)
+		{
+			unsafe
+			{
+				void* imp = (void*)(IntPtr)m_pImp;
+				if (Prod == null)
+				{
+					throw new ArgumentNullException("Prod", "null Product");
+				}
+				ProductPriority priority;
+				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)Prod.UnmanagedObject;
+				// The native code starts at 1, so subtracting 1 lines it up with the case labels.
+				// For example, native 1 maps to NotApplicable and native 7 maps to Mandatory.
+				// Zero, negative or out-of-range values map to Error.
+				switch ((int)Module1.nc((DenkiSubProduct*)imp, product) - 1)
+				{
+				case 0:
+					priority = ProductPriority.NotApplicable;
+					break;
+				case 1:
+					priority = ProductPriority.Deprecated;
+					break;
+				case 2:
+					priority = ProductPriority.Obsoluted;
+					break;
+				case 3:
+					priority = ProductPriority.Optional;
+					break;
+				case 4:
+					priority = ProductPriority.Recomended;
+					break;
+				case 5:
+					priority = ProductPriority.Important;
+					break;
+				case 6:
+					priority = ProductPriority.Mandatory;
+					break;
+				default:
+					priority = ProductPriority.Error;
+					break;
+				}
+				return priority;
+			}
+		}
+	}
+}

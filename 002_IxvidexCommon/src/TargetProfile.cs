@@ -1,0 +1,162 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Ixvidex.Common
+{
+	/// <summary>
+	/// Owns a native profile. Dispose frees it and clears the handle. The finalizer frees it
+	/// without clearing.
+	/// </summary>
+	public class TargetProfile : StaticWrapper, ITargetProfile, IDisposable
+	{
+		private IntPtr m_pImp;
+
+		private unsafe void destroyImp()
+		{
+			DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)m_pImp;
+			if (profile != null)
+			{
+				// The handle is cleared before the native release, so a second Dispose finds zero
+				// and does nothing.
+				m_pImp = IntPtr.Zero;
+				Module1.nu(profile);
+				Module1.delete((void*)profile);
+			}
+		}
+
+		/// <summary>
+		/// Runs on the finalizer thread. The handle is not cleared, so only one release path may
+		/// run; Dispose suppresses finalization for that reason.
+		/// </summary>
+		private unsafe void finalizeImp()
+		{
+			DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)m_pImp;
+			if (profile != null)
+			{
+				Module1.nu(profile);
+				Module1.delete((void*)profile);
+			}
+		}
+
+		public sealed override IntPtr UnmanagedObject => m_pImp;
+
+		public virtual string ProductKey
+		{
+			get
+			{
+				unsafe
+				{
+					DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+					if (profile == null)
+					{
+						throw new InvalidOperationException();
+					}
+					return new string(Module1.jx(profile));
+				}
+			}
+		}
+
+		public virtual string ProfileName
+		{
+			get
+			{
+				unsafe
+				{
+					DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+					if (profile == null)
+					{
+						throw new InvalidOperationException();
+					}
+					return new string(Module1.jw(profile));
+				}
+			}
+		}
+
+		/// <summary>
+		/// timeoutSeconds is passed to native code unchanged. The parameterless overload passes
+		/// uint.MaxValue.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool @lock(uint timeoutSeconds)
+		{
+			unsafe
+			{
+				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				if (profile == null)
+				{
+					throw new InvalidOperationException();
+				}
+				return Module1.jp(profile, timeoutSeconds);
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool @lock()
+		{
+			unsafe
+			{
+				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				if (profile == null)
+				{
+					throw new InvalidOperationException();
+				}
+				// 0xFFFFFFFF is uint.MaxValue, the largest timeout this method can pass.
+				return Module1.jp(profile, 0xFFFFFFFFu);
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool unlock()
+		{
+			unsafe
+			{
+				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				if (profile == null)
+				{
+					throw new InvalidOperationException();
+				}
+				return Module1.jo(profile);
+			}
+		}
+
+		public virtual uint getWaitToRunTimeout()
+		{
+			unsafe
+			{
+				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				if (profile == null)
+				{
+					throw new InvalidOperationException();
+				}
+				return Module1.jn(profile);
+			}
+		}
+
+		/// <summary>
+		/// disposing true is explicit disposal and clears the handle. false comes from the
+		/// finalizer.
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				destroyImp();
+				return;
+			}
+			finalizeImp();
+		}
+
+		~TargetProfile()
+		{
+			Dispose(disposing: false);
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}
