@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Ixvidex.DBaccess;
-using Ixvidex.Libs;
 
 namespace Ixvidex.Common {
 
@@ -13,6 +11,28 @@ namespace Ixvidex.Common {
         IEnvironment, IDisposable {
 
         private IntPtr m_pImp;
+
+        /// <summary>
+        /// An empty environment: a 24-byte native block with the environment built in place. If
+        /// that construction throws, the block is freed and the exception rethrown.
+        /// </summary>
+        public unsafe EnvData() {
+            DenkiEnvironment* pEnv;
+            DenkiEnvironment* pMem = (DenkiEnvironment*)Module1.@new(24uL);
+            try {
+                if (pMem != null) {
+                    pEnv = Module1.constructEnvironment(pMem);
+                } else {
+                    // No memory: m_pImp stays zero and every member throws
+                    // InvalidOperationException.
+                    pEnv = null;
+                }
+            } catch (Exception) {
+                Module1.delete((void*)pMem);
+                throw;
+            }
+            m_pImp = (IntPtr)(void*)pEnv;
+        }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool copyEnvFrom([In]  EnvData FromEnv,
@@ -186,6 +206,21 @@ namespace Ixvidex.Common {
                 }
                 string ___ret = null;
                 char* ret = Module1.hi((DenkiProductCore*)p);                ___ret = new string(ret);
+                return ___ret;
+            }
+        }
+
+        public virtual unsafe Version ProductVersion {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___v = null;
+                // The native text is "a.b.c.d"; System.Version parses it.
+                char* ret = Module1.getProductVersion((DenkiProductCore*)p);                ___v = new string(ret);
+                Version ___ret = new Version(___v);
                 return ___ret;
             }
         }
@@ -429,6 +464,148 @@ namespace Ixvidex.Common {
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getSystemDataSubLocation([In]  RawLocator loc, [In]  string SubDir) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiRawLocator* loc____;
+
+            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null RawLocator");
+            }
+
+            // Fills loc with SubDir inside the system data folder.
+            bool ret = Module1.getSystemDataSubLocation((DenkiProductCore*)p, loc____, SubDir);
+
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool setTargetProduct([In]  TargetProduct Target) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiCADProduct* Target____;
+
+            // A null Target is passed on as a null product, which forgets the target product.
+            if (Target != null) {
+                Target____ = (DenkiCADProduct*)(void*)(IntPtr)Target.UnmanagedObject;
+            } else {
+                Target____ = null;
+            }
+
+            bool ret = Module1.kd((DenkiProduct*)p, Target____);
+
+            return ret;
+        }
+
+        public virtual unsafe string EnvBaseDirectory {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___ret = null;
+                // The product's folder for new environments; the setter writes it back.
+                char* ret = Module1.getEnvBaseDirectory((DenkiProduct*)p);                ___ret = new string(ret);
+                return ___ret;
+            }
+
+            [param: In]
+            set {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                Module1.setEnvBaseDirectory((DenkiProduct*)p, value);
+            }
+        }
+
+        public virtual unsafe string SymbolLibraryDirectory {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___ret = null;
+                char* ret = Module1.getSymbolLibraryDirectory((DenkiProduct*)p);                ___ret = new string(ret);
+                return ___ret;
+            }
+
+            [param: In]
+            set {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                Module1.setSymbolLibraryDirectory((DenkiProduct*)p, value);
+            }
+        }
+
+        public virtual unsafe string DocumentDirectory {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___ret = null;
+                char* ret = Module1.getDocumentDirectory((DenkiProduct*)p);                ___ret = new string(ret);
+                return ___ret;
+            }
+
+            [param: In]
+            set {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                Module1.setDocumentDirectory((DenkiProduct*)p, value);
+            }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool openTargetProduct([Out] out TargetProduct Target) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            // No target product gives a null Target and false.
+            DenkiCADProduct* t = Module1.openTargetProduct((DenkiProduct*)p);
+            Target = TargetProduct._open((void*)t);
+            return Target != null;
+        }
+
+        public virtual unsafe void closeTargetProduct([In, Out] ref TargetProduct Target) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            // No native call: the target is disposed and the caller's reference set to null.
+            TargetProduct.close(ref Target);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool setCurProd() {
             // This reads m_pImp directly and has no handle check before the native call.
             DenkiEnvironment* p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
@@ -462,6 +639,31 @@ namespace Ixvidex.Common {
                 }
             }
             return seed;
+        }
+
+        public virtual unsafe CompatibilityStatus getProductCompatibility([In]  string ProdName,
+            [In, Optional, DefaultParameterValue(CompatibilityCategory.ImportCompatibility)]CompatibilityCategory Cat) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            // The native status number is cast straight to CompatibilityStatus.
+            int ret = Module1.getProductCompatibility((DenkiProduct*)p, ProdName, (int)Cat);
+            return (CompatibilityStatus)ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool isImportCompatible([In]  string ProdName) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            bool ret = Module1.isImportCompatible((DenkiProduct*)p, ProdName);
+            return ret;
         }
 
         public virtual unsafe string ProductKey {
@@ -602,6 +804,71 @@ namespace Ixvidex.Common {
             return ret;
         }
 
+        public virtual unsafe string EnvDescription {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___ret = null;
+                // Read and written through the profile pointer at offset 4.
+                char* ret = Module1.getEnvDescription((DenkiProfile*)((byte*)p + 4));                ___ret = new string(ret);
+                return ___ret;
+            }
+
+            [param: In]
+            set {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+
+                Module1.setEnvDescription((DenkiProfile*)((byte*)p + 4), value);
+            }
+        }
+
+        public virtual unsafe string findDirectory([In]  string SearchFile) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            // Unlike the other string members, a null native string means not found and gives
+            // null.
+            char* ret = Module1.findDirectory((DenkiProfile*)((byte*)p + 4), SearchFile);
+            if (ret == null) {
+                return null;
+            }
+
+            return new string(ret);
+        }
+
+        public virtual unsafe ProcessInformation run([In, Optional]  string CmdOption,
+            [In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool Suspended,
+            [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)]
+            System.Diagnostics.ProcessWindowStyle CmdShow,
+            [In, Optional]  string CurDir) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            _PROCESS_INFORMATION pi;
+
+            // Starts the product's program through the profile pointer; null when it can't start.
+            if (Module1.run((DenkiProfile*)((byte*)p + 4), CmdOption,
+                Suspended, (int)CmdShow, CurDir, &pi) == false) {
+                return null;
+            }
+
+            return new ProcessInformation(&pi);
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool isProductOf([In]  Product prod) {
             DenkiEnvironment* p;
@@ -650,6 +917,30 @@ namespace Ixvidex.Common {
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool hasSubProduct([In]  string SubProdName) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+            // Looks the sub-product up by name.
+            bool ret = Module1.hasSubProduct(p, SubProdName);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool hasInstalledSubProduct([In]  string SubProdName) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+            // True when the sub-product is installed, whether or not this environment holds it.
+            bool ret = Module1.hasInstalledSubProduct(p, SubProdName);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool retireSubProduct([In]  SubProduct SubProd) {
             DenkiEnvironment* p;
             p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
@@ -673,6 +964,33 @@ namespace Ixvidex.Common {
             bool ret = Module1.fs(p, SubProd____);
 
             return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool retireSubProduct([In]  string SubProdName) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+            // Retires the sub-product by name.
+            bool ret = Module1.retireSubProduct(p, SubProdName);
+            return ret;
+        }
+
+        public virtual unsafe Version EnvVersion {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___v = null;
+                // The version the environment was created with, parsed like Version.
+                char* ret = Module1.getEnvVersion(p);                ___v = new string(ret);
+                Version ___ret = new Version(___v);
+                return ___ret;
+            }
         }
 
         public virtual unsafe EnvLocator UserDataLocation {
@@ -723,6 +1041,14 @@ namespace Ixvidex.Common {
                     }
                 }
                 return location;
+            }
+        }
+
+        [System.Runtime.CompilerServices.IndexerName("EnvSubLocation")]
+        public virtual unsafe RawLocator this[[In]  string SubDir] {
+            get {
+                // Same as getEnvSubLocation(SubDir, false): a missing folder gives null.
+                return getEnvSubLocation(SubDir, false);
             }
         }
 
@@ -845,6 +1171,55 @@ namespace Ixvidex.Common {
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool getEnvSubLocation([In]  RawLocator loc, [In]  string SubDir,
+            [In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool CreateIfNotExist) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiRawLocator* loc____;
+
+            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+
+            if (loc____ == null) {
+                throw new ArgumentNullException("loc", "null RawLocator");
+            }
+
+            // CreateIfNotExist defaults to false, so a missing folder is not made.
+            bool ret = Module1.getEnvSubLocation(p, loc____, SubDir, CreateIfNotExist);
+
+            return ret;
+        }
+
+        public virtual unsafe RawLocator getEnvSubLocation([In]  string SubDir,
+            [In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool CreateIfNotExist) {
+            RawLocator location = null;
+
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            {
+                location = new RawLocator();
+                // Same fill-or-null pattern as EnvLocation.
+                if (Module1.getEnvSubLocation(p,
+                (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject, SubDir, CreateIfNotExist) == false) {
+
+                ((IDisposable)(object)location)?.Dispose();
+                
+                    return null;
+                }
+            }
+            return location;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getUserDefaultsLocation([In]  RawLocator loc) {
             DenkiEnvironment* p;
             p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
@@ -886,6 +1261,33 @@ namespace Ixvidex.Common {
             return ret;
         }
 
+        public virtual unsafe string getEnvSymbolLibraryDirectory() {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+            string ___ret = null;
+            // The environment's own folder as recorded; empty when none is set.
+            char* ret = Module1.getEnvSymbolLibraryDirectory(p);                ___ret = new string(ret);
+            return ___ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool setEnvSymbolLibraryDirectory([In]  string Dir,
+            [In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool CopyFromProduct) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+            // CopyFromProduct defaults to false, so the product's sample symbols are copied only
+            // when asked.
+            bool ret = Module1.setEnvSymbolLibraryDirectory(p, Dir, CopyFromProduct);
+            return ret;
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool unsetEnvSymbolLibraryDirectory([In, Optional, DefaultParameterValue(false),
             MarshalAs(UnmanagedType.U1)]bool EraseAllFiles) {
@@ -917,6 +1319,31 @@ namespace Ixvidex.Common {
 
             bool ret = Module1.fk(p, loc____);
 
+            return ret;
+        }
+
+        public virtual unsafe string getEnvDocumentDirectory() {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+            string ___ret = null;
+            char* ret = Module1.getEnvDocumentDirectory(p);                ___ret = new string(ret);
+            return ___ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool setEnvDocumentDirectory([In]  string Dir,
+            [In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool CopyFromProduct) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+            // CopyFromProduct defaults to false, as in setEnvSymbolLibraryDirectory.
+            bool ret = Module1.setEnvDocumentDirectory(p, Dir, CopyFromProduct);
             return ret;
         }
 
@@ -957,6 +1384,47 @@ namespace Ixvidex.Common {
             }
         }
 
+        public virtual unsafe System.Security.Principal.SecurityIdentifier CUserSid {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                string ___v = null;
+                // The native side gives the owner's SID as SDDL text.
+                char* ret = Module1.getCUserSid(p);                ___v = new string(ret);
+                System.Security.Principal.SecurityIdentifier ___ret;
+                ___ret = new System.Security.Principal.SecurityIdentifier(___v);
+                return ___ret;
+            }
+        }
+
+        public virtual unsafe DateTime CTime {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                // The native times are FILETIME values.
+                long ret = Module1.getCTime(p);
+                return DateTime.FromFileTime(ret);
+            }
+        }
+
+        public virtual unsafe DateTime UTime {
+            get {
+                DenkiEnvironment* p;
+                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                if (p == null) {
+                    throw new InvalidOperationException();
+                }
+                long ret = Module1.getUTime(p);
+                return DateTime.FromFileTime(ret);
+            }
+        }
+
         public virtual unsafe bool EnvUpdated {
             [return: MarshalAs(UnmanagedType.U1)]
             get {
@@ -993,6 +1461,128 @@ namespace Ixvidex.Common {
 
             bool ret = Module1.ew(p);
             return ret;
+        }
+
+        public virtual unsafe ProcessInformation call([In]  ProductCore Prod,
+            [In]  string Application,
+            [In, Optional]  string CmdOption,
+            [In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool Suspended,
+            [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)]
+            System.Diagnostics.ProcessWindowStyle CmdShow,
+            [In, Optional]  string CurDir) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiProductCore* Prod____;
+
+            if (Prod == null) {
+                throw new ArgumentNullException("Prod", "null ProductCore");
+            }
+
+            Prod____ = (DenkiProductCore*)(void*)(IntPtr)Prod.UnmanagedObject;
+
+            if (Prod____ == null) {
+                throw new ArgumentNullException("Prod", "null ProductCore");
+            }
+
+            _PROCESS_INFORMATION pi;
+
+            // Application is looked up in Prod's program folder; null when it can't start.
+            if (Module1.call(p, Prod____, Application, CmdOption,
+                Suspended, (int)CmdShow, CurDir, &pi) == false) {
+                return null;
+            }
+
+            return new ProcessInformation(&pi);
+        }
+
+        public virtual unsafe ProcessInformation call([In]  string Application,
+            [In, Optional]  string CmdOption,
+            [In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool Suspended,
+            [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)]
+            System.Diagnostics.ProcessWindowStyle CmdShow,
+            [In, Optional]  string CurDir) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            _PROCESS_INFORMATION pi;
+
+            // A null product tells the native side to use the environment's own product.
+            if (Module1.call(p, null, Application, CmdOption,
+                Suspended, (int)CmdShow, CurDir, &pi) == false) {
+                return null;
+            }
+
+            return new ProcessInformation(&pi);
+        }
+
+        public virtual unsafe ProcessInformation call32([In]  ProductCore Prod,
+            [In]  string Application,
+            [In, Optional]  string CmdOption,
+            [In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool Suspended,
+            [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)]
+            System.Diagnostics.ProcessWindowStyle CmdShow,
+            [In, Optional]  string CurDir) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            DenkiProductCore* Prod____;
+
+            if (Prod == null) {
+                throw new ArgumentNullException("Prod", "null ProductCore");
+            }
+
+            Prod____ = (DenkiProductCore*)(void*)(IntPtr)Prod.UnmanagedObject;
+
+            if (Prod____ == null) {
+                throw new ArgumentNullException("Prod", "null ProductCore");
+            }
+
+            _PROCESS_INFORMATION pi;
+
+            // Application is looked up in Prod's program folder; null when it can't start.
+            if (Module1.call32(p, Prod____, Application, CmdOption,
+                Suspended, (int)CmdShow, CurDir, &pi) == false) {
+                return null;
+            }
+
+            return new ProcessInformation(&pi);
+        }
+
+        public virtual unsafe ProcessInformation call32([In]  string Application,
+            [In, Optional]  string CmdOption,
+            [In, Optional, DefaultParameterValue(false),
+            MarshalAs(UnmanagedType.U1)]bool Suspended,
+            [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)]
+            System.Diagnostics.ProcessWindowStyle CmdShow,
+            [In, Optional]  string CurDir) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            _PROCESS_INFORMATION pi;
+
+            // A null product tells the native side to use the environment's own product.
+            if (Module1.call32(p, null, Application, CmdOption,
+                Suspended, (int)CmdShow, CurDir, &pi) == false) {
+                return null;
+            }
+
+            return new ProcessInformation(&pi);
         }
 
         public virtual unsafe AccessRights EffectiveAccessRights {
@@ -1186,6 +1776,19 @@ namespace Ixvidex.Common {
 
                 return new string(ret);
             }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool isEnvHandle([In]  string Str) {
+            DenkiEnvironment* p;
+            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            if (p == null) {
+                throw new InvalidOperationException();
+            }
+
+            // True when Str is this environment's handle.
+            bool ret = Module1.isEnvHandle(p, Str);
+            return ret;
         }
 
         /// <summary>

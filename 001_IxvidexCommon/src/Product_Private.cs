@@ -52,6 +52,42 @@ namespace Ixvidex.Common
 		}
 
 		/// <summary>
+		/// Gets the displayable version string of the product.
+		/// </summary>
+		public virtual string DisplayVersion
+		{
+			get
+			{
+				unsafe {
+					var source = (DenkiProductCore*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					return new string(DenkiAPI.ProductCore_getDisplayVersion(source));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the version of the product.
+		/// </summary>
+		public virtual System.Version ProductVersion
+		{
+			get
+			{
+				unsafe {
+					var source = (DenkiProductCore*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					// The native text is "a.b.c.d"; System.Version throws if it is not in that
+					// form.
+					return new System.Version(new string(DenkiAPI.ProductCore_getProductVersion(source)));
+				}
+			}
+		}
+
+		/// <summary>
 		/// Gets information about the product's main resource location.
 		/// </summary>
 		public virtual RawLocator ProgramLocation
@@ -294,6 +330,35 @@ namespace Ixvidex.Common
 				return DenkiAPI.ProductCore_getSampleDrawingsLocation(source, (DenkiRawLocator*)loc.UnmanagedObject);
 			}
 		}
+
+		/// <summary>
+		/// Retrieves information about a sub folder of the product's system data location.
+		/// </summary>
+		/// <param name="loc">
+		/// A resource locator object.
+		/// A location data includes such information as a path text and a file system type.
+		/// </param>
+		/// <param name="SubDir">
+		/// The sub folder name inside the system data location.
+		/// </param>
+		/// <returns>
+		/// false, if the sub folder does not exist or its location is unavailable.
+		/// otherwise, true.
+		/// </returns>
+		[return: MarshalAs(Unmanaged.U1)]
+		public virtual bool getSystemDataSubLocation([In] RawLocator loc, [In] string SubDir)
+		{
+			unsafe {
+				var source = (DenkiProductCore*)UnmanagedObject;
+				if(source == null) {
+					throw new InvalidOperationException();
+				}
+				if(loc == null || loc.UnmanagedObject == IntPtr.Zero) {
+					throw new ArgumentNullException("loc", "null RawLocator");
+				}
+				return DenkiAPI.ProductCore_getSystemDataSubLocation(source, (DenkiRawLocator*)loc.UnmanagedObject, SubDir);
+			}
+		}
 	}
 
 	/// <summary>
@@ -302,6 +367,14 @@ namespace Ixvidex.Common
 	public partial class Product : ProductCore, IMainProduct
 	{
 		private IntPtr m_pImp;
+
+		/// <summary>
+		/// Wraps a native product the host owns; the pointer is stored as is.
+		/// </summary>
+		public unsafe Product(void* p)
+		{
+			m_pImp = (IntPtr)p;
+		}
 
 		// *** Public properties *** //
 
@@ -403,6 +476,177 @@ namespace Ixvidex.Common
 				return env;
 			}
 		}
+
+		/// <summary>
+		/// Sets the CAD product this product runs against; null forgets it.
+		/// </summary>
+		[return: MarshalAs(Unmanaged.U1)]
+		public virtual bool setTargetProduct([In] TargetProduct Target)
+		{
+			unsafe {
+				var source = (DenkiProduct*)UnmanagedObject;
+				if(source == null) {
+					throw new InvalidOperationException();
+				}
+				// A null Target is passed on as a null product rather than rejected.
+				DenkiCADProduct* target = null;
+				if(Target != null) {
+					target = (DenkiCADProduct*)Target.UnmanagedObject;
+				}
+				return DenkiAPI.Product_setTargetProduct(source, target);
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the folder in which new environments are made.
+		/// </summary>
+		public virtual string EnvBaseDirectory
+		{
+			get
+			{
+				unsafe {
+					var source = (DenkiProduct*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					return new string(DenkiAPI.Product_getEnvBaseDirectory(source));
+				}
+			}
+			set
+			{
+				unsafe {
+					var source = (DenkiProduct*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					DenkiAPI.Product_setEnvBaseDirectory(source, value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the product's symbol library folder.
+		/// </summary>
+		public virtual string SymbolLibraryDirectory
+		{
+			get
+			{
+				unsafe {
+					var source = (DenkiProduct*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					return new string(DenkiAPI.Product_getSymbolLibraryDirectory(source));
+				}
+			}
+			set
+			{
+				unsafe {
+					var source = (DenkiProduct*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					DenkiAPI.Product_setSymbolLibraryDirectory(source, value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the product's document folder.
+		/// </summary>
+		public virtual string DocumentDirectory
+		{
+			get
+			{
+				unsafe {
+					var source = (DenkiProduct*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					return new string(DenkiAPI.Product_getDocumentDirectory(source));
+				}
+			}
+			set
+			{
+				unsafe {
+					var source = (DenkiProduct*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					DenkiAPI.Product_setDocumentDirectory(source, value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Opens the CAD product set by setTargetProduct.
+		/// </summary>
+		/// <param name="Target">
+		/// The opened target product, or null when none is set.
+		/// </param>
+		/// <returns>
+		/// false, if no target product is set.
+		/// otherwise, true.
+		/// </returns>
+		[return: MarshalAs(Unmanaged.U1)]
+		public virtual bool openTargetProduct([Out] out TargetProduct Target)
+		{
+			unsafe {
+				var source = (DenkiProduct*)UnmanagedObject;
+				if(source == null) {
+					throw new InvalidOperationException();
+				}
+				DenkiCADProduct* target = DenkiAPI.Product_openTargetProduct(source);
+				Target = TargetProduct._open((void*)target);
+				return Target != null;
+			}
+		}
+
+		/// <summary>
+		/// Closes a target product opened by openTargetProduct and sets Target to null.
+		/// </summary>
+		public virtual void closeTargetProduct([In, Out] ref TargetProduct Target)
+		{
+			unsafe {
+				var source = (DenkiProduct*)UnmanagedObject;
+				if(source == null) {
+					throw new InvalidOperationException();
+				}
+				// There is no native call; the target is closed as TargetProduct.close does.
+				TargetProduct.close(ref Target);
+			}
+		}
+
+		/// <summary>
+		/// Tells how far data of the named product can be used by this product.
+		/// </summary>
+		public virtual CompatibilityStatus getProductCompatibility([In] string ProdName,
+			[In, Optional, DefaultParameterValue(CompatibilityCategory.ImportCompatibility)] CompatibilityCategory Cat)
+		{
+			unsafe {
+				var source = (DenkiProduct*)UnmanagedObject;
+				if(source == null) {
+					throw new InvalidOperationException();
+				}
+				// The native status number is cast straight to CompatibilityStatus.
+				return (CompatibilityStatus)DenkiAPI.Product_getProductCompatibility(source, ProdName, (int)Cat);
+			}
+		}
+
+		/// <summary>
+		/// Tells whether data of the named product can be imported by this product.
+		/// </summary>
+		[return: MarshalAs(Unmanaged.U1)]
+		public virtual bool isImportCompatible([In] string ProdName)
+		{
+			unsafe {
+				var source = (DenkiProduct*)UnmanagedObject;
+				if(source == null) {
+					throw new InvalidOperationException();
+				}
+				return DenkiAPI.Product_isImportCompatible(source, ProdName);
+			}
+		}
 	}
 
 	/// <summary>
@@ -411,6 +655,16 @@ namespace Ixvidex.Common
 	public class SubProduct : ProductCore, ISubProduct
 	{
 		private IntPtr m_pImp;
+
+		/// <summary>
+		/// Binds to the installed sub product of the given name; none leaves a zero handle.
+		/// </summary>
+		public SubProduct([In] string ProdName)
+		{
+			unsafe {
+				m_pImp = (IntPtr)DenkiAPI.SubProduct_getSubProduct(ProdName);
+			}
+		}
 
 		public sealed override IntPtr UnmanagedObject
 		{
@@ -511,6 +765,52 @@ namespace Ixvidex.Common
 				}
 			}
 		}
+
+		/// <summary>
+		/// Gets the sub product's document folder inside the given product's document folder.
+		/// </summary>
+		public virtual string getDocumentDirectory([In] Product Prod)
+		{
+			unsafe {
+				var source = (DenkiSubProduct*)UnmanagedObject;
+				if(source == null) {
+					throw new InvalidOperationException();
+				}
+				if(Prod == null) {
+					throw new ArgumentNullException("Prod", "null Product");
+				}
+				var target = (DenkiProduct*)Prod.UnmanagedObject;
+
+				return new string(DenkiAPI.SubProduct_getDocumentDirectory(source, target));
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the sub folder name used inside a product's document folder.
+		/// </summary>
+		public virtual string DocumentSubDirectory
+		{
+			get
+			{
+				unsafe {
+					var source = (DenkiSubProduct*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					return new string(DenkiAPI.SubProduct_getDocumentSubDirectory(source));
+				}
+			}
+			set
+			{
+				unsafe {
+					var source = (DenkiSubProduct*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					DenkiAPI.SubProduct_setDocumentSubDirectory(source, value);
+				}
+			}
+		}
 	}
 
 	/// <summary>
@@ -524,6 +824,14 @@ namespace Ixvidex.Common
 		/// a pointer to The D3 Environment API object.
 		/// </summary>
 		private IntPtr m_pImp = IntPtr.Zero;
+
+		/// <summary>
+		/// Wraps a native profile; this object releases it on Dispose.
+		/// </summary>
+		public unsafe TargetProfile(void* p)
+		{
+			m_pImp = (IntPtr)p;
+		}
 
 		/// <summary>
 		/// implements the IDisposable interface.
@@ -697,6 +1005,83 @@ namespace Ixvidex.Common
 		}
 
 		/// <summary>
+		/// Gets or sets the description of the profile's environment.
+		/// </summary>
+		public virtual string EnvDescription
+		{
+			get
+			{
+				unsafe {
+					var source = (DenkiProfile*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					return new string(DenkiAPI.Profile_getEnvDescription(source));
+				}
+			}
+			set
+			{
+				unsafe {
+					var source = (DenkiProfile*)UnmanagedObject;
+					if(source == null) {
+						throw new InvalidOperationException();
+					}
+					DenkiAPI.Profile_setEnvDescription(source, value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Finds the first folder of the profile that holds the given file.
+		/// </summary>
+		/// <param name="SearchFile">
+		/// The file name to look for.
+		/// </param>
+		/// <returns>
+		/// The folder path, or null if no folder holds the file.
+		/// </returns>
+		public virtual string findDirectory([In] string SearchFile)
+		{
+			unsafe {
+				var source = (DenkiProfile*)UnmanagedObject;
+				if(source == null) {
+					throw new InvalidOperationException();
+				}
+				// A null native string means not found and is returned as null.
+				char* dir = DenkiAPI.Profile_findDirectory(source, SearchFile);
+				if(dir == null) {
+					return null;
+				}
+				return new string(dir);
+			}
+		}
+
+		/// <summary>
+		/// Starts the product's program with this profile.
+		/// </summary>
+		/// <returns>
+		/// The started process and thread, or null if the program could not start.
+		/// </returns>
+		public virtual ProcessInformation run([In, Optional] string CmdOption,
+			[In, Optional, DefaultParameterValue(false), MarshalAs(Unmanaged.U1)] bool Suspended,
+			[In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)]
+			System.Diagnostics.ProcessWindowStyle CmdShow,
+			[In, Optional] string CurDir)
+		{
+			unsafe {
+				var source = (DenkiProfile*)UnmanagedObject;
+				if(source == null) {
+					throw new InvalidOperationException();
+				}
+				_PROCESS_INFORMATION pi;
+				if(!DenkiAPI.Profile_run(source, CmdOption, Suspended, (int)CmdShow, CurDir, &pi)) {
+					return null;
+				}
+				return new ProcessInformation(&pi);
+			}
+		}
+
+		/// <summary>
 		/// Implements the IDisposable interface.
 		/// </summary>
 		protected virtual void Dispose([MarshalAs(Unmanaged.U1)] bool bDisposing)
@@ -772,6 +1157,16 @@ namespace Ixvidex.Common
 		/// The Denki Environment API object.
 		/// </summary>
 		private IntPtr m_pImp = IntPtr.Zero;
+
+		/// <summary>
+		/// Creates an empty rights table owned by the current user.
+		/// </summary>
+		public AccessRights()
+		{
+			unsafe {
+				m_pImp = (IntPtr)DenkiAPI.AccessRights_Create();
+			}
+		}
 
 		/// <summary>
 		/// implements the IDisposable interface.
@@ -911,6 +1306,16 @@ namespace Ixvidex.Common
 		/// The Denki Environment API object.
 		/// </summary>
 		private IntPtr m_pImp = IntPtr.Zero;
+
+		/// <summary>
+		/// Creates a pack file for the given archive file name.
+		/// </summary>
+		public PackFile([In] string FileName)
+		{
+			unsafe {
+				m_pImp = (IntPtr)DenkiAPI.PackFile_Create(FileName);
+			}
+		}
 
 		/// <summary>
 		/// implements the IDisposable interface.

@@ -43,8 +43,32 @@ namespace Ixvidex.Common
 	public unsafe class LastData : StaticWrapper, IPreferences, System.IDisposable
 	{
 		IntPtr m_pImp = IntPtr.Zero;
+		public LastData([In] Product prod)
+		{
+			if (prod == null) throw new ArgumentNullException("prod", "null product");
+			DenkiProduct* p = (DenkiProduct*)(void*)prod.UnmanagedObject;
+			// A disposed product has a zero handle and is refused the same way.
+			if (p == null) throw new ArgumentNullException("prod", "null product");
+			m_pImp = (IntPtr)NativeMethods.LastData_Create(p);
+		}
+		/// <summary>
+		/// Last data not tied to any product.
+		/// </summary>
+		public LastData()
+		{
+			m_pImp = (IntPtr)NativeMethods.LastData_Create();
+		}
 		public TargetProfile Profile
 		{
+			get
+			{
+				DenkiLastData* ld = (DenkiLastData*)(void*)m_pImp;
+				if (ld == null) throw new InvalidOperationException();
+				DenkiProfile* f = NativeMethods.LastData_GetProfile(ld);
+				// No last environment means no profile, which is an error rather than null.
+				if (f == null) throw new InvalidOperationException();
+				return new TargetProfile((void*)f);
+			}
 			[param : In]
 			set
 			{
@@ -120,12 +144,126 @@ namespace Ixvidex.Common
 			// stored as 0xFFFFFFFF.
 			NativeMethods.Preferences_SetUInt32(ld, (uint)Name, (uint)Data);
 		}
+		[SpecialName]
+		public virtual void set_Int32([In] string Name, [In] Int32 Data)
+		{
+			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			NativeMethods.Preferences_SetUInt32(ld, Name, (uint)Data);
+		}
 
 		[SpecialName]
 		public virtual void set_UInt32([In] UInt32 Name, [In] UInt32 Data)
 		{
 			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
 			NativeMethods.Preferences_SetUInt32(ld, (uint)Name, (uint)Data);
+		}
+		[SpecialName]
+		public virtual void set_UInt32([In] string Name, [In] UInt32 Data)
+		{
+			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			NativeMethods.Preferences_SetUInt32(ld, Name, Data);
+		}
+
+		public virtual string Key
+		{
+			get
+			{
+				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+				// Key names the section the values are kept in.
+				return new string(NativeMethods.Preferences_GetKey(ld));
+			}
+			[param : In]
+			set
+			{
+				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+				NativeMethods.Preferences_SetKey(ld, value);
+			}
+		}
+
+		[SpecialName]
+		public virtual string get_String([In] UInt32 Name)
+		{
+			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			// A value never set reads as an empty string.
+			return new string(NativeMethods.Preferences_GetString(ld, (uint)Name));
+		}
+		[SpecialName]
+		public virtual string get_String([In] string Name)
+		{
+			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			return new string(NativeMethods.Preferences_GetString(ld, Name));
+		}
+
+		[SpecialName]
+		public virtual void set_String([In] UInt32 Name, [In] string Data)
+		{
+			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			NativeMethods.Preferences_SetString(ld, (uint)Name, Data);
+		}
+		[SpecialName]
+		public virtual void set_String([In] string Name, [In] string Data)
+		{
+			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			NativeMethods.Preferences_SetString(ld, Name, Data);
+		}
+
+		[SpecialName]
+		public virtual Int32 get_Int32([In] UInt32 Name)
+		{
+			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			// Int32 and UInt32 share one store; the cast gives the stored bits back as signed.
+			return (int)NativeMethods.Preferences_GetUInt32(ld, (uint)Name);
+		}
+		[SpecialName]
+		public virtual Int32 get_Int32([In] string Name)
+		{
+			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			return (int)NativeMethods.Preferences_GetUInt32(ld, Name);
+		}
+
+		[SpecialName]
+		public virtual UInt32 get_UInt32([In] UInt32 Name)
+		{
+			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			return NativeMethods.Preferences_GetUInt32(ld, (uint)Name);
+		}
+		[SpecialName]
+		public virtual UInt32 get_UInt32([In] string Name)
+		{
+			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			return NativeMethods.Preferences_GetUInt32(ld, Name);
+		}
+
+		[IndexerName("Double")]
+		public virtual double this[[In] UInt32 Name]
+		{
+			get
+			{
+				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+				return NativeMethods.Preferences_GetDouble(ld, (uint)Name);
+			}
+			[param : In]
+			set
+			{
+				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+				NativeMethods.Preferences_SetDouble(ld, (uint)Name, value);
+			}
+		}
+
+		[IndexerName("Double")]
+		public virtual double this[[In] string Name]
+		{
+			get
+			{
+				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+				return NativeMethods.Preferences_GetDouble(ld, Name);
+			}
+			[param : In]
+			set
+			{
+				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+				NativeMethods.Preferences_SetDouble(ld, Name, value);
+			}
 		}
 		#endregion
 	};
@@ -138,11 +276,71 @@ namespace Ixvidex.Common
 	{
 		#region IBufferedPreferences メンバ
 
+		public virtual string Key
+		{
+			get
+			{
+				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				if (pImp == null) throw new InvalidOperationException();
+
+				// Defaults only; subclasses override them to do real work.
+				return string.Empty;
+			}
+			[param : In]
+			set
+			{
+				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				if (pImp == null) throw new InvalidOperationException();
+
+			}
+		}
+
+		[SpecialName]
+		public virtual string get_String([In] UInt32 Name)
+		{
+			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			return "";
+		}
+		[SpecialName]
+		public virtual string get_String([In] string Name)
+		{
+			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			return "";
+		}
+
 		[SpecialName]
 		public virtual void set_String([In] UInt32 Name, [In] string Data)
 		{
 			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
+		}
+		[SpecialName]
+		public virtual void set_String([In] string Name, [In] string Data)
+		{
+			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+		}
+
+		[SpecialName]
+		public virtual int get_Int32([In] UInt32 Name)
+		{
+			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			return 0;
+		}
+		[SpecialName]
+		public virtual int get_Int32([In] string Name)
+		{
+			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			return 0;
 		}
 
 		[SpecialName]
@@ -157,6 +355,23 @@ namespace Ixvidex.Common
 			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
+		}
+
+		[SpecialName]
+		public virtual UInt32 get_UInt32([In] UInt32 Name)
+		{
+			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			return 0;
+		}
+		[SpecialName]
+		public virtual UInt32 get_UInt32([In] string Name)
+		{
+			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			return 0;
 		}
 
 		[SpecialName]
@@ -177,6 +392,13 @@ namespace Ixvidex.Common
 		[IndexerName("Double")]
 		public virtual double this[[In] UInt32 Name]
 		{
+			get
+			{
+				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				if (pImp == null) throw new InvalidOperationException();
+
+				return 0.0;
+			}
 			[param : In]
 			set
 			{
@@ -189,6 +411,13 @@ namespace Ixvidex.Common
 		[IndexerName("Double")]
 		public virtual double this[[In] string Name]
 		{
+			get
+			{
+				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				if (pImp == null) throw new InvalidOperationException();
+
+				return 0.0;
+			}
 			[param : In]
 			set
 			{
@@ -289,6 +518,85 @@ namespace Ixvidex.Common
 		}
 
 		[SpecialName]
+		public virtual string get_NameAt([In] UInt32 Index)
+		{
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			char* ps = NativeMethods.GlobalPreferences_GetNameAt(pImp, (int)Index);
+			// A null name means the read failed.
+			if (ps == null)
+			{
+				// Past the last entry is out of range; any other failure is an invalid state.
+				if (Index >= ValueCount) throw new IndexOutOfRangeException();
+				throw new InvalidOperationException();
+			}
+			return new string(ps);
+		}
+		[SpecialName]
+		public virtual void set_NameAt([In] UInt32 Index, [In] string Name)
+		{
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			// Index ValueCount appends a new entry; the failure checks are those of set_Int32At.
+			if (!NativeMethods.GlobalPreferences_SetNameAt(pImp, (int)Index, Name))
+			{
+				if (Index > ValueCount) throw new IndexOutOfRangeException();
+				if ((this.OpenMode & 0x1000u) == 0)
+					throw new UnauthorizedAccessException("write not permitted.");
+				else
+					throw new OutOfMemoryException();
+			}
+		}
+
+		[SpecialName]
+		public virtual string get_StringAt([In] UInt32 Name)
+		{
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			char* ps = NativeMethods.GlobalPreferences_GetStringAt(pImp, (int)Name);
+			if (ps == null)
+			{
+				if (Name >= ValueCount) throw new IndexOutOfRangeException();
+				throw new InvalidOperationException();
+			}
+			return new string(ps);
+		}
+		[SpecialName]
+		public virtual void set_StringAt([In] UInt32 Name, [In] string Data)
+		{
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			if (!NativeMethods.GlobalPreferences_SetStringAt(pImp, (int)Name, Data))
+			{
+				if (Name > ValueCount) throw new IndexOutOfRangeException();
+				if ((this.OpenMode & 0x1000u) == 0)
+					throw new UnauthorizedAccessException("write not permitted.");
+				else
+					throw new OutOfMemoryException();
+			}
+		}
+
+		[SpecialName]
+		public virtual Int32 get_Int32At([In] UInt32 Name)
+		{
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			uint data;
+			// One UInt32 store serves both; the cast gives the bits back as signed.
+			if (!NativeMethods.GlobalPreferences_GetUInt32At(pImp, (int)Name, &data))
+			{
+				if (Name >= ValueCount) throw new IndexOutOfRangeException();
+				throw new InvalidOperationException();
+			}
+			return (int)data;
+		}
+
+		[SpecialName]
 		public virtual void set_Int32At([In] UInt32 Name, [In] Int32 Data)
 		{
 			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
@@ -323,6 +631,56 @@ namespace Ixvidex.Common
 					throw new OutOfMemoryException();
 			}
 		}
+		[SpecialName]
+		public virtual UInt32 get_UInt32At([In] UInt32 Name)
+		{
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			if (pImp == null) throw new InvalidOperationException();
+
+			uint data;
+			if (!NativeMethods.GlobalPreferences_GetUInt32At(pImp, (int)Name, &data))
+			{
+				if (Name >= ValueCount) throw new IndexOutOfRangeException();
+				throw new InvalidOperationException();
+			}
+			return data;
+		}
+
+		/// <summary>
+		/// Hides the inherited Double[uint]: here the uint is a position, not a value id.
+		/// </summary>
+		[IndexerName("DoubleAt")]
+		public new virtual double this[[In] UInt32 Name]
+		{
+			get
+			{
+				DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+				if (pImp == null) throw new InvalidOperationException();
+
+				double data;
+				if (!NativeMethods.GlobalPreferences_GetDoubleAt(pImp, (int)Name, &data))
+				{
+					if (Name >= ValueCount) throw new IndexOutOfRangeException();
+					throw new InvalidOperationException();
+				}
+				return data;
+			}
+			[param : In]
+			set
+			{
+				DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+				if (pImp == null) throw new InvalidOperationException();
+
+				if (!NativeMethods.GlobalPreferences_SetDoubleAt(pImp, (int)Name, value))
+				{
+					if (Name > ValueCount) throw new IndexOutOfRangeException();
+					if ((this.OpenMode & 0x1000u) == 0)
+						throw new UnauthorizedAccessException("write not permitted.");
+					else
+						throw new OutOfMemoryException();
+				}
+			}
+		}
 
 		#endregion
 	}
@@ -330,6 +688,13 @@ namespace Ixvidex.Common
 	public unsafe class IniSection : GlobalPreferences, System.IDisposable
 	{
 		IntPtr m_pImp = IntPtr.Zero;
+		/// <summary>
+		/// Opens the section of the ini file, creating it when missing.
+		/// </summary>
+		public IniSection([In] string FileName, [In] string Section)
+		{
+			m_pImp = (IntPtr)NativeMethods.IniSection_Create(FileName, Section);
+		}
 
 		#region abstract MarshalByRefObject methods
 
@@ -394,6 +759,11 @@ namespace Ixvidex.Common
 			public bool AutoClose = false;
 			int		Id_ = 0;
 			IntPtr	Handle_ = IntPtr.Zero;
+			public IdAndHandle(int Id, int Handle)
+			{
+				Id_ = Id;
+				Handle_ = (IntPtr)Handle;
+			}
 
 			public int Id{ get { return Id_;} }
 			public ValueType Handle{ get { return Handle_;} }
@@ -467,6 +837,10 @@ namespace Ixvidex.Common
 	public unsafe class RawLocator : FileLocator, System.IDisposable
 	{
 		IntPtr m_pImp = IntPtr.Zero;
+		public RawLocator()
+		{
+			m_pImp = (IntPtr)NativeMethods.RawLocator_Create();
+		}
 		#region abstract MarshalByRefObject methods
 
 		private void Release()
@@ -537,6 +911,10 @@ namespace Ixvidex.Common
 	public unsafe class EnvLocator : FileLocator, System.IDisposable
 	{
 		IntPtr m_pImp = IntPtr.Zero;
+		public EnvLocator()
+		{
+			m_pImp = (IntPtr)NativeMethods.EnvLocator_Create();
+		}
 		#region abstract MarshalByRefObject methods
 
 		private void Release()

@@ -59,6 +59,33 @@ namespace Ixvidex.Common
 
 		private IntPtr m_pImp;
 
+		/// <summary>
+		/// Creates an empty table owned by the current user. The native block is freed if
+		/// construction throws.
+		/// </summary>
+		public unsafe AccessRights()
+		{
+			DenkiAccessRights* rights;
+			DenkiAccessRights* mem = (DenkiAccessRights*)Module1.@new(8uL);
+			try
+			{
+				if (mem != null)
+				{
+					rights = Module1.DefaultAccessRights(mem);
+				}
+				else
+				{
+					rights = null;
+				}
+			}
+			catch (Exception)
+			{
+				Module1.delete((void*)mem);
+				throw;
+			}
+			m_pImp = (IntPtr)(void*)rights;
+		}
+
 		private unsafe void destroyImp()
 		{
 			DenkiAccessRights* rights = (DenkiAccessRights*)(void*)(IntPtr)m_pImp;

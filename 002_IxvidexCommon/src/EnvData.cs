@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using VWrap = Ixvidex.Common;
 
 namespace Ixvidex.Common
 {
@@ -17,6 +18,24 @@ namespace Ixvidex.Common
         private IntPtr m_pImp;
         /// <summary>Return pointer to instance</summary>
         public sealed override IntPtr UnmanagedObject { get { return m_pImp; } }
+
+        /// <summary>Constructor, an empty environment until an entry point fills it</summary>
+        public EnvData()
+        {   DenkiEnvironment* Cp;
+            // Same allocate, construct in place and free-on-throw pattern as the other wrappers.
+            DenkiEnvironment* pMem = (DenkiEnvironment*)Module1.@new(24uL);
+            try
+            {   if (pMem != null)
+                    Cp = Ixvidex.Common.EnvData.construct(pMem);
+                else
+                    Cp = null;
+            }
+            catch (System.Exception)
+            {   Module1.delete((void*)pMem);
+                throw;
+            }
+            m_pImp = (IntPtr)Cp;
+        }
 
         /// <summary>Release the implementation and clear the pointer</summary>
         private void calldestructor()
@@ -168,6 +187,25 @@ namespace Ixvidex.Common
                 return new String(Ixvidex.Common.EnvData.getdisplay(Cp));
             } }
 
+        /// <summary>Display version of the profile's product</summary>
+        public virtual string DisplayVersion
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                // The profile's version block; a missing one is an error, not an empty string.
+                DenkiVersion* Vp = Ixvidex.Common.EnvData.getVersion(Cp);
+                if (Vp == null) throw new System.InvalidOperationException();
+
+                return new String(Ixvidex.Common.EnvData.getDisplayVersion(Vp));
+            } }
+
+        /// <summary>Product version, parsed from the native "a.b.c.d" text</summary>
+        public virtual System.Version ProductVersion
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new System.Version(new String(Ixvidex.Common.EnvData.getProductVersion(Cp)));
+            } }
+
         /// <summary>Get locator describing path to running program that has created this environment instance</summary>
         public virtual RawLocator ProgramLocation
         {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
@@ -300,6 +338,80 @@ namespace Ixvidex.Common
             return Ixvidex.Common.EnvData.getSampleDrawingsLocation(Cp, Rl);
         }
 
+        /// <summary>Fill path of sub folder of product system data folder into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getSystemDataSubLocation([In] RawLocator loc, [In] string SubDir)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
+
+            return Ixvidex.Common.EnvData.getSystemDataSubLocation(Cp, Rl, SubDir);
+        }
+
+        /// <summary>Base folder of new environments</summary>
+        public virtual string EnvBaseDirectory
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new String(Ixvidex.Common.EnvData.getEnvBaseDirectory(Cp));
+            }
+            [param: In]
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                Ixvidex.Common.EnvData.setEnvBaseDirectory(Cp, value);
+            } }
+
+        /// <summary>Product's symbol library folder</summary>
+        public virtual string SymbolLibraryDirectory
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new String(Ixvidex.Common.EnvData.getSymbolLibraryDirectory(Cp));
+            }
+            [param: In]
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                Ixvidex.Common.EnvData.setSymbolLibraryDirectory(Cp, value);
+            } }
+
+        /// <summary>Product's document folder</summary>
+        public virtual string DocumentDirectory
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new String(Ixvidex.Common.EnvData.getDocumentDirectory(Cp));
+            }
+            [param: In]
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                Ixvidex.Common.EnvData.setDocumentDirectory(Cp, value);
+            } }
+
+        /// <summary>Open the CAD product set by setTargetProduct</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool openTargetProduct([Out] out TargetProduct Target)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            // Target is null when no CAD product is set.
+            DenkiCADProduct* Tp = Ixvidex.Common.EnvData.openTargetProduct(Cp);
+            Target = TargetProduct._open((void*)Tp);
+            return Target != null;
+        }
+
+        /// <summary>Close a CAD product opened by openTargetProduct</summary>
+        public virtual void closeTargetProduct(ref TargetProduct Target)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            // No native call: the target is closed and cleared as TargetProduct.close does.
+            TargetProduct.close(ref Target);
+        }
+
         /// <summary>Set current product according to running program</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool setTargetProduct([In] TargetProduct Target)
@@ -338,6 +450,123 @@ namespace Ixvidex.Common
             return retval;
         }
 
+        /// <summary>Compatibility of the named product with this product</summary>
+        public virtual CompatibilityStatus getProductCompatibility([In] string ProdName, [In, Optional, DefaultParameterValue(CompatibilityCategory.ImportCompatibility)] CompatibilityCategory Cat)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return (CompatibilityStatus)Ixvidex.Common.EnvData.getProductCompatibility(Cp, ProdName, (int)Cat);
+        }
+
+        /// <summary>Test if data of the named product can be imported</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool isImportCompatible([In] string ProdName)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return Ixvidex.Common.EnvData.isImportCompatible(Cp, ProdName);
+        }
+
+        /// <summary>Product key of the profile</summary>
+        public virtual string ProductKey
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new String(Ixvidex.Common.EnvData.getProductKey(Cp));
+            } }
+
+        /// <summary>Profile name, suitable for UI</summary>
+        public virtual string ProfileName
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new String(Ixvidex.Common.EnvData.getProfileName(Cp));
+            } }
+
+        /// <summary>Version of the profile's product</summary>
+        public virtual System.Version Version
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+                DenkiVersion* Vp = Ixvidex.Common.EnvData.getVersion(Cp);
+                if (Vp == null) throw new System.InvalidOperationException();
+
+                // System.Version parses the native text, so malformed text throws here.
+                return new System.Version(new String(Ixvidex.Common.EnvData.getExternalVersion(Vp)));
+            } }
+
+        /// <summary>Lock the profile, waiting up to timeoutMSec milliseconds</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool @lock(uint timeoutMSec)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return Ixvidex.Common.EnvData.lockProfile(Cp, timeoutMSec);
+        }
+
+        /// <summary>Lock the profile, waiting without limit</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool @lock()
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return Ixvidex.Common.EnvData.lockProfile(Cp, uint.MaxValue);
+        }
+
+        /// <summary>Release the profile lock</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool unlock()
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return Ixvidex.Common.EnvData.unlockProfile(Cp);
+        }
+
+        /// <summary>Timeout used while waiting for the lock before running</summary>
+        public virtual uint getWaitToRunTimeout()
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return Ixvidex.Common.EnvData.getWaitToRunTimeout(Cp);
+        }
+
+        /// <summary>Environment description</summary>
+        public virtual string EnvDescription
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new String(Ixvidex.Common.EnvData.getEnvDescription(Cp));
+            }
+            [param: In]
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                Ixvidex.Common.EnvData.setEnvDescription(Cp, value);
+            } }
+
+        /// <summary>Find the first profile folder holding SearchFile</summary>
+        public virtual string findDirectory([In] string SearchFile)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            char* dir = Ixvidex.Common.EnvData.findDirectory(Cp, SearchFile);
+            // No folder holds the file.
+            if (dir == null) return null;
+
+            return new String(dir);
+        }
+
+        /// <summary>Run the product's program; null when it cannot start</summary>
+        public virtual ProcessInformation run([In, Optional] string CmdOption, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool Suspended, [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)] System.Diagnostics.ProcessWindowStyle CmdShow, [In, Optional] string CurDir)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            _PROCESS_INFORMATION pi;
+            if (!Ixvidex.Common.EnvData.run(Cp, CmdOption, Suspended, (int)CmdShow, CurDir, &pi))
+                return null;
+
+            return new ProcessInformation(&pi);
+        }
+
         /// <summary>Test if this product is e.g. a component of the other larger product</summary> 
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool isProductOf([In] Product prod)
@@ -364,6 +593,24 @@ namespace Ixvidex.Common
             return Ixvidex.Common.EnvData.hasSubProduct(Cp, Sp);
         }
 
+        /// <summary>Test for availabilty of named subproduct on this running product</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool hasSubProduct([In] string SubProdName)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return Ixvidex.Common.EnvData.hasSubProduct(Cp, SubProdName);
+        }
+
+        /// <summary>Test if named subproduct is installed</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool hasInstalledSubProduct([In] string SubProdName)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return Ixvidex.Common.EnvData.hasInstalledSubProduct(Cp, SubProdName);
+        }
+
         /// <summary>Remove subproduct from this running product</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool retireSubProduct([In] SubProduct SubProd)
@@ -376,6 +623,23 @@ namespace Ixvidex.Common
 
             return Ixvidex.Common.EnvData.retireSubProduct(Cp, Sp);
         }
+
+        /// <summary>Remove named subproduct from this running product</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool retireSubProduct([In] string SubProdName)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return Ixvidex.Common.EnvData.retireSubProduct(Cp, SubProdName);
+        }
+
+        /// <summary>Version of the product that created this environment</summary>
+        public virtual System.Version EnvVersion
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new System.Version(new String(Ixvidex.Common.EnvData.getEnvVersion(Cp)));
+            } }
 
         /// <summary>Get environment's user specific locator</summary>
         public virtual EnvLocator UserDataLocation
@@ -406,6 +670,11 @@ namespace Ixvidex.Common
 
                 return retval;
             } }
+
+        /// <summary>Get locator of existing environment sub folder, null when missing</summary>
+        [System.Runtime.CompilerServices.IndexerName("EnvSubLocation")]
+        public virtual RawLocator this[[In] string SubDir]
+        {   get { return getEnvSubLocation(SubDir, false); } }
 
         /// <summary>Get user default data locator</summary>
         public virtual RawLocator UserDefaultsLocation
@@ -473,6 +742,32 @@ namespace Ixvidex.Common
             return Ixvidex.Common.EnvData.getEnvLocation(Cp, Rl);
         }
 
+        /// <summary>Fill path of environment sub folder into locator</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool getEnvSubLocation([In] RawLocator loc, [In] string SubDir, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool CreateIfNotExist)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
+
+            // CreateIfNotExist defaults to false, so a missing folder is not made unless asked.
+            return Ixvidex.Common.EnvData.getEnvSubLocation(Cp, Rl, SubDir, CreateIfNotExist);
+        }
+
+        /// <summary>Get locator of environment sub folder</summary>
+        public virtual RawLocator getEnvSubLocation([In] string SubDir, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool CreateIfNotExist)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+            RawLocator retval = new Ixvidex.Common.RawLocator();
+            DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+
+            if (!Ixvidex.Common.EnvData.getEnvSubLocation(Cp, Rp, SubDir, CreateIfNotExist))
+                { retval.Dispose();
+                  return null; }
+
+            return retval;
+        }
+
         /// <summary>Fill path of environment user default data folder into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getUserDefaultsLocation([In] RawLocator loc)
@@ -495,6 +790,25 @@ namespace Ixvidex.Common
             return Ixvidex.Common.EnvData.getSymbolLibraryLocation(Cp, Rl);
         }
 
+        /// <summary>Environment's own symbol library folder, empty when unset</summary>
+        public virtual string getEnvSymbolLibraryDirectory()
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return new String(Ixvidex.Common.EnvData.getEnvSymbolLibraryDirectory(Cp));
+        }
+
+        /// <summary>Set up symbol folder</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool setEnvSymbolLibraryDirectory([In] string Dir, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool CopyFromProduct)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            // CopyFromProduct defaults to false, so the product's sample symbols are copied
+            // only when asked.
+            return Ixvidex.Common.EnvData.setEnvSymbolLibraryDirectory(Cp, Dir, CopyFromProduct);
+        }
+
         /// <summary>Clean up symbol folder</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool unsetEnvSymbolLibraryDirectory([In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool EraseAllFiles)
@@ -515,6 +829,25 @@ namespace Ixvidex.Common
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             return Ixvidex.Common.EnvData.getDocumentLocation(Cp, Rl);
+        }
+
+        /// <summary>Environment's own document folder, empty when unset</summary>
+        public virtual string getEnvDocumentDirectory()
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return new String(Ixvidex.Common.EnvData.getEnvDocumentDirectory(Cp));
+        }
+
+        /// <summary>Set up document folder</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool setEnvDocumentDirectory([In] string Dir, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool CopyFromProduct)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            // CopyFromProduct defaults to false, so the product's sample drawings are copied
+            // only when asked.
+            return Ixvidex.Common.EnvData.setEnvDocumentDirectory(Cp, Dir, CopyFromProduct);
         }
 
         /// <summary>Clean up document folder</summary>
@@ -544,6 +877,30 @@ namespace Ixvidex.Common
                 return new String(Ixvidex.Common.EnvData.getcdomain(Cp));
             } }
 
+        /// <summary>Security identifier of CUser</summary>
+        public virtual System.Security.Principal.SecurityIdentifier CUserSid
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return new System.Security.Principal.SecurityIdentifier(new String(Ixvidex.Common.EnvData.getCUserSid(Cp)));
+            } }
+
+        /// <summary>Creation time of environment</summary>
+        public virtual System.DateTime CTime
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return System.DateTime.FromFileTime(Ixvidex.Common.EnvData.getCTime(Cp));
+            } }
+
+        /// <summary>Last update time of environment</summary>
+        public virtual System.DateTime UTime
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+                if (Cp == null) throw new System.InvalidOperationException();
+
+                return System.DateTime.FromFileTime(Ixvidex.Common.EnvData.getUTime(Cp));
+            } }
+
         /// <summary>Ask whether environment data has been modified</summary>
         public virtual bool EnvUpdated
         {   [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -570,6 +927,62 @@ namespace Ixvidex.Common
             if (Cp == null) throw new System.InvalidOperationException();
 
             return Ixvidex.Common.EnvData.rebuildProfile(Cp);
+        }
+
+        /// <summary>Start application of Prod's program folder; null when it cannot start</summary>
+        public virtual ProcessInformation call([In] ProductCore Prod, [In] string Application, [In, Optional] string CmdOption, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool Suspended, [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)] System.Diagnostics.ProcessWindowStyle CmdShow, [In, Optional] string CurDir)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            DenkiProductCore* Pc = null;
+            // A null Prod is forwarded as a null native product: the environment's product is used.
+            if (Prod != null)
+                Pc = (DenkiProductCore*)(IntPtr)Prod.UnmanagedObject;
+            _PROCESS_INFORMATION pi;
+            if (!Ixvidex.Common.EnvData.call(Cp, Pc, Application, CmdOption, Suspended, (int)CmdShow, CurDir, &pi))
+                return null;
+
+            return new ProcessInformation(&pi);
+        }
+
+        /// <summary>Start application of the environment's product; null when it cannot start</summary>
+        public virtual ProcessInformation call([In] string Application, [In, Optional] string CmdOption, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool Suspended, [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)] System.Diagnostics.ProcessWindowStyle CmdShow, [In, Optional] string CurDir)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            _PROCESS_INFORMATION pi;
+            if (!Ixvidex.Common.EnvData.call(Cp, null, Application, CmdOption, Suspended, (int)CmdShow, CurDir, &pi))
+                return null;
+
+            return new ProcessInformation(&pi);
+        }
+
+        /// <summary>Start application of Prod's program folder as 32-bit program; null when it cannot start</summary>
+        public virtual ProcessInformation call32([In] ProductCore Prod, [In] string Application, [In, Optional] string CmdOption, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool Suspended, [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)] System.Diagnostics.ProcessWindowStyle CmdShow, [In, Optional] string CurDir)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            DenkiProductCore* Pc = null;
+            // A null Prod is forwarded as a null native product: the environment's product is used.
+            if (Prod != null)
+                Pc = (DenkiProductCore*)(IntPtr)Prod.UnmanagedObject;
+            _PROCESS_INFORMATION pi;
+            if (!Ixvidex.Common.EnvData.call32(Cp, Pc, Application, CmdOption, Suspended, (int)CmdShow, CurDir, &pi))
+                return null;
+
+            return new ProcessInformation(&pi);
+        }
+
+        /// <summary>Start application of the environment's product as 32-bit program; null when it cannot start</summary>
+        public virtual ProcessInformation call32([In] string Application, [In, Optional] string CmdOption, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool Suspended, [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)] System.Diagnostics.ProcessWindowStyle CmdShow, [In, Optional] string CurDir)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            _PROCESS_INFORMATION pi;
+            if (!Ixvidex.Common.EnvData.call32(Cp, null, Application, CmdOption, Suspended, (int)CmdShow, CurDir, &pi))
+                return null;
+
+            return new ProcessInformation(&pi);
         }
 
         /// <summary>Access rights at startup of running product</summary>
@@ -681,6 +1094,15 @@ namespace Ixvidex.Common
 
                 return new String(handle);
             } }
+
+        /// <summary>Test if Str is the id string of this instance</summary>
+        [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool isEnvHandle([In] string Str)
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            if (Cp == null) throw new System.InvalidOperationException();
+
+            return Ixvidex.Common.EnvData.isEnvHandle(Cp, Str);
+        }
 
     }
 }

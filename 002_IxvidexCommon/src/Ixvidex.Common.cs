@@ -73,6 +73,26 @@ namespace Ixvidex.Common
   public static partial class LicenseManager
   {
     /// <summary>
+    /// Acquires the feature licence from the native licensing layer. MinVersion, when given, is the
+    /// lowest feature version accepted.
+    /// </summary>
+    public static LicenseResult get(String Feature, [Optional] Version MinVersion)
+    {
+      uint heartbeat;
+      LicenseStatus status = (LicenseStatus)NativeMethods.LmAcquire(Feature, (MinVersion != null) ? MinVersion.ToString() : null, out heartbeat);
+
+      return LicenseResult.create(status, heartbeat);
+    }
+
+    /// <summary>
+    /// Releases the feature licence; the native layer reports the status of the release.
+    /// </summary>
+    public static LicenseStatus release(String Feature)
+    {
+      return (LicenseStatus)NativeMethods.LmRelease(Feature);
+    }
+
+    /// <summary>
     /// Returns the error code reported by the native licensing layer for the most recent operation.
     /// </summary>
     public static uint lastError()
@@ -301,6 +321,45 @@ namespace RuntimeSupport
 struct DenkiAccessRights
 {
   private long _Data;
+
+  internal enum Name
+  {
+    DefaultPolicy = 0,
+    GeneralSettings = 1,
+    SymbolCharacteristicsMaint = 2,
+    SymbolArchiveGeneralMaint = 3,
+    LayerMaint = 4,
+    LayerControlMaint = 5,
+    ZuwakuMaint = 6,
+    ZumenTemplateMaint = 7,
+    HistoryMaint = 8,
+    SystemSymbolMaint = 9,
+    STBMaint = 10,
+    GTBMaint = 11,
+    ConvMaint = 12,
+    GateMaint = 13,
+    SymbolCatalogMaint = 14,
+    DencabiMaint = 15,
+    DbConnectionMaint = 16,
+    PlotScrTemplateMaint = 17,
+    BomItemMaint = 18,
+    BomDbMaint = 19,
+    PomItemMaint = 20,
+    WireInfoMaint = 21,
+    BetsubanListMaint = 22,
+    CircuitLockMaint = 23,
+    PartsCfgMaint = 24,
+    SymbolArchiveCircuitMaint = 25,
+    SymbolArchiveSymbolMaint = 26,
+    LastName = 26
+  }
+
+  internal enum Value
+  {
+    IsDenied = -1,
+    IsNotSpecified = 0,
+    IsAllowed = 1
+  }
 }
 
 [NativeCppClass]
@@ -463,6 +522,20 @@ struct DenkiStorageLocator
 struct DenkiSubProduct
 {
   private long _Data;
+
+  /// <summary>
+  /// The native priority call returns one of these plus 1, so that 0 is left for "no priority".
+  /// </summary>
+  internal enum Priority
+  {
+    NotApplicable = 0,
+    Deprecated = 1,
+    Obsoluted = 2,
+    Optional = 3,
+    Recomended = 4,
+    Important = 5,
+    Mandatory = 6
+  }
 }
 
 [NativeCppClass]

@@ -11,6 +11,33 @@ namespace Ixvidex.Common
 	{
 		private IntPtr m_pImp;
 
+		/// <summary>
+		/// Binds to the archive FileName; openForUpdate opens it. The native block is freed if
+		/// construction throws.
+		/// </summary>
+		public unsafe PackFile([In] string FileName)
+		{
+			DenkiPackFile* pack;
+			DenkiPackFile* mem = (DenkiPackFile*)Module1.@new(8uL);
+			try
+			{
+				if (mem != null)
+				{
+					pack = Module1.CreatePackFile(mem, FileName);
+				}
+				else
+				{
+					pack = null;
+				}
+			}
+			catch (Exception)
+			{
+				Module1.delete((void*)mem);
+				throw;
+			}
+			m_pImp = (IntPtr)(void*)pack;
+		}
+
 		private unsafe void destroyImp()
 		{
 			DenkiPackFile* pack = (DenkiPackFile*)(void*)(IntPtr)m_pImp;

@@ -8,6 +8,14 @@ namespace Ixvidex.Common
 		private IntPtr m_pImp;
 
 		/// <summary>
+		/// Wraps a native product the host owns; the pointer is stored as is.
+		/// </summary>
+		public unsafe Product(void* p)
+		{
+			m_pImp = (IntPtr)p;
+		}
+
+		/// <summary>
 		/// Returns null when the native check rejects the current product, so callers must handle
 		/// there being no current product.
 		/// </summary>
@@ -117,6 +125,158 @@ namespace Ixvidex.Common
 				}
 			}
 			return env;
+		}
+
+		public virtual string EnvBaseDirectory
+		{
+			get
+			{
+				unsafe
+				{
+					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					if (product == null)
+					{
+						throw new InvalidOperationException();
+					}
+					return new string(Module1.getEnvBaseDirectory(product));
+				}
+			}
+			set
+			{
+				unsafe
+				{
+					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					if (product == null)
+					{
+						throw new InvalidOperationException();
+					}
+					Module1.setEnvBaseDirectory(product, value);
+				}
+			}
+		}
+
+		public virtual string SymbolLibraryDirectory
+		{
+			get
+			{
+				unsafe
+				{
+					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					if (product == null)
+					{
+						throw new InvalidOperationException();
+					}
+					return new string(Module1.getSymbolLibraryDirectory(product));
+				}
+			}
+			set
+			{
+				unsafe
+				{
+					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					if (product == null)
+					{
+						throw new InvalidOperationException();
+					}
+					Module1.setSymbolLibraryDirectory(product, value);
+				}
+			}
+		}
+
+		public virtual string DocumentDirectory
+		{
+			get
+			{
+				unsafe
+				{
+					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					if (product == null)
+					{
+						throw new InvalidOperationException();
+					}
+					return new string(Module1.getDocumentDirectory(product));
+				}
+			}
+			set
+			{
+				unsafe
+				{
+					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					if (product == null)
+					{
+						throw new InvalidOperationException();
+					}
+					Module1.setDocumentDirectory(product, value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Target receives the CAD product last set by setTargetProduct, or null when there is none.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool openTargetProduct([Out] out TargetProduct Target)
+		{
+			unsafe
+			{
+				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+				if (product == null)
+				{
+					throw new InvalidOperationException();
+				}
+				DenkiCADProduct* target = Module1.openTargetProduct(product);
+				Target = TargetProduct._open((void*)target);
+				return Target != null;
+			}
+		}
+
+		/// <summary>
+		/// No native call: the target is closed as TargetProduct.close does and Target is cleared.
+		/// </summary>
+		public virtual void closeTargetProduct(ref TargetProduct Target)
+		{
+			unsafe
+			{
+				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+				if (product == null)
+				{
+					throw new InvalidOperationException();
+				}
+				TargetProduct.close(ref Target);
+			}
+		}
+
+		public virtual CompatibilityStatus getProductCompatibility(
+			[In]
+			string ProdName,
+			[Optional]
+			[DefaultParameterValue(CompatibilityCategory.ImportCompatibility)]
+			[In]
+			CompatibilityCategory Cat)
+		{
+			unsafe
+			{
+				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+				if (product == null)
+				{
+					throw new InvalidOperationException();
+				}
+				return (CompatibilityStatus)Module1.getProductCompatibility(product, ProdName, (int)Cat);
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool isImportCompatible([In] string ProdName)
+		{
+			unsafe
+			{
+				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+				if (product == null)
+				{
+					throw new InvalidOperationException();
+				}
+				return Module1.isImportCompatible(product, ProdName);
+			}
 		}
 	}
 }

@@ -44,6 +44,41 @@ namespace Ixvidex.Common
 			}
 		}
 
+		public virtual string DisplayVersion
+		{
+			get
+			{
+				unsafe
+				{
+					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					if (core == null)
+					{
+						throw new InvalidOperationException();
+					}
+					return new string(Module1.getDisplayVersion(core));
+				}
+			}
+		}
+
+		/// <summary>
+		/// The native text "a.b.c.d" is parsed by System.Version, so malformed text throws here.
+		/// </summary>
+		public virtual Version ProductVersion
+		{
+			get
+			{
+				unsafe
+				{
+					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					if (core == null)
+					{
+						throw new InvalidOperationException();
+					}
+					return new Version(new string(Module1.getProductVersion(core)));
+				}
+			}
+		}
+
 		/// <summary>
 		/// Each call allocates a new RawLocator. On native failure that locator is disposed and
 		/// null is returned, so callers must check for null.
@@ -269,6 +304,29 @@ namespace Ixvidex.Common
 					throw new ArgumentNullException("loc", "null RawLocator");
 				}
 				return Module1.kp(core, raw);
+			}
+		}
+
+		/// <summary>
+		/// Fills the caller's locator with SubDir inside the system data folder. False when that
+		/// folder is missing.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool getSystemDataSubLocation([In] RawLocator loc, [In] string SubDir)
+		{
+			unsafe
+			{
+				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				if (core == null)
+				{
+					throw new InvalidOperationException();
+				}
+				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				if (raw == null)
+				{
+					throw new ArgumentNullException("loc", "null RawLocator");
+				}
+				return Module1.getSystemDataSubLocation(core, raw, SubDir);
 			}
 		}
 	}

@@ -7,6 +7,18 @@ namespace Ixvidex.Common
 	{
 		private IntPtr m_pImp;
 
+		/// <summary>
+		/// Binds to the installed sub-product of that name. When none is installed the handle
+		/// stays zero.
+		/// </summary>
+		public SubProduct([In] string ProdName)
+		{
+			unsafe
+			{
+				m_pImp = (IntPtr)Module1.getSubProduct(ProdName);
+			}
+		}
+
 		public sealed override IntPtr UnmanagedObject => m_pImp;
 
 		/// <summary>
@@ -46,6 +58,55 @@ namespace Ixvidex.Common
 					throw new ArgumentNullException("loc", "null RawLocator");
 				}
 				return Module1.nh((DenkiSubProduct*)imp, raw);
+			}
+		}
+
+		/// <summary>
+		/// Prod's document folder joined with DocumentSubDirectory.
+		/// </summary>
+		public virtual string getDocumentDirectory([In] Product Prod)
+		{
+			unsafe
+			{
+				DenkiSubProduct* sub = (DenkiSubProduct*)(void*)(IntPtr)UnmanagedObject;
+				if (sub == null)
+				{
+					throw new InvalidOperationException();
+				}
+				if (Prod == null)
+				{
+					throw new ArgumentNullException("Prod", "null Product");
+				}
+				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)Prod.UnmanagedObject;
+				return new string(Module1.getSubProductDocumentDirectory(sub, product));
+			}
+		}
+
+		public virtual string DocumentSubDirectory
+		{
+			get
+			{
+				unsafe
+				{
+					DenkiSubProduct* sub = (DenkiSubProduct*)(void*)(IntPtr)UnmanagedObject;
+					if (sub == null)
+					{
+						throw new InvalidOperationException();
+					}
+					return new string(Module1.getDocumentSubDirectory(sub));
+				}
+			}
+			set
+			{
+				unsafe
+				{
+					DenkiSubProduct* sub = (DenkiSubProduct*)(void*)(IntPtr)UnmanagedObject;
+					if (sub == null)
+					{
+						throw new InvalidOperationException();
+					}
+					Module1.setDocumentSubDirectory(sub, value);
+				}
 			}
 		}
 

@@ -12,6 +12,14 @@ namespace Ixvidex.Common
 	{
 		private IntPtr m_pImp;
 
+		/// <summary>
+		/// Takes ownership of a native profile; Dispose or the finalizer frees it.
+		/// </summary>
+		public unsafe TargetProfile(void* p)
+		{
+			m_pImp = (IntPtr)p;
+		}
+
 		private unsafe void destroyImp()
 		{
 			DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)m_pImp;
@@ -70,6 +78,80 @@ namespace Ixvidex.Common
 					}
 					return new string(Module1.jw(profile));
 				}
+			}
+		}
+
+		public virtual string EnvDescription
+		{
+			get
+			{
+				unsafe
+				{
+					DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+					if (profile == null)
+					{
+						throw new InvalidOperationException();
+					}
+					return new string(Module1.getEnvDescription(profile));
+				}
+			}
+			set
+			{
+				unsafe
+				{
+					DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+					if (profile == null)
+					{
+						throw new InvalidOperationException();
+					}
+					Module1.setEnvDescription(profile, value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Returns the first folder of the profile that holds SearchFile, or null when none does.
+		/// </summary>
+		public virtual string findDirectory([In] string SearchFile)
+		{
+			unsafe
+			{
+				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				if (profile == null)
+				{
+					throw new InvalidOperationException();
+				}
+				char* dir = Module1.findDirectory(profile, SearchFile);
+				if (dir == null)
+				{
+					return null;
+				}
+				return new string(dir);
+			}
+		}
+
+		/// <summary>
+		/// Starts the product's program. Returns null when it cannot be started.
+		/// </summary>
+		public virtual ProcessInformation run(
+			[Optional] string CmdOption,
+			[Optional][MarshalAs(UnmanagedType.U1)][DefaultParameterValue(false)] bool Suspended,
+			[Optional][DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)] System.Diagnostics.ProcessWindowStyle CmdShow,
+			[Optional] string CurDir)
+		{
+			unsafe
+			{
+				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				if (profile == null)
+				{
+					throw new InvalidOperationException();
+				}
+				_PROCESS_INFORMATION pi;
+				if (!Module1.run(profile, CmdOption, Suspended, (int)CmdShow, CurDir, &pi))
+				{
+					return null;
+				}
+				return new ProcessInformation(&pi);
 			}
 		}
 

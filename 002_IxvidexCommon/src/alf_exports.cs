@@ -242,6 +242,104 @@ namespace Ixvidex.Common
         }
 
         //!
+        //! Section name of the last data.
+        //!
+        public virtual unsafe string Key
+        {
+            get
+            {
+                return new string(Module1.getKey((DenkiPreferences*)((void*)((System.IntPtr)m_pImp))));
+            }
+            [param: System.Runtime.InteropServices.InAttribute()]
+            set
+            {
+                Module1.setKey((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), value);
+            }
+        }
+
+        //!
+        //! Get Item(native uint); a value never set reads as empty.
+        //!
+        public virtual unsafe string get_String([System.Runtime.InteropServices.InAttribute()] uint Name)
+        {
+            return new string(Module1.getString((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+        }
+        public virtual unsafe string get_String([System.Runtime.InteropServices.InAttribute()] string Name)
+        {
+            return new string(Module1.getString((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+        }
+        public virtual unsafe void set_String([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] string Data)
+        {
+            Module1.setString((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, Data);
+        }
+        public virtual unsafe void set_String([System.Runtime.InteropServices.InAttribute()] string Name, [System.Runtime.InteropServices.InAttribute()] string Data)
+        {
+            Module1.setString((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, Data);
+        }
+
+        //!
+        //! Int32 and UInt32 share one native store, so the bits are kept either way.
+        //!
+        public virtual unsafe int get_Int32([System.Runtime.InteropServices.InAttribute()] uint Name)
+        {
+            return (int)(Module1.getInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+        }
+        public virtual unsafe int get_Int32([System.Runtime.InteropServices.InAttribute()] string Name)
+        {
+            return (int)(Module1.getInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+        }
+        public virtual unsafe void set_Int32([System.Runtime.InteropServices.InAttribute()] string Name, [System.Runtime.InteropServices.InAttribute()] int Data)
+        {
+            Module1.setInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, (uint)(Data));
+        }
+        public virtual unsafe uint get_UInt32([System.Runtime.InteropServices.InAttribute()] uint Name)
+        {
+            return (uint)(Module1.getInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+        }
+        public virtual unsafe uint get_UInt32([System.Runtime.InteropServices.InAttribute()] string Name)
+        {
+            return (uint)(Module1.getInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+        }
+        public virtual unsafe void set_UInt32([System.Runtime.InteropServices.InAttribute()] string Name, [System.Runtime.InteropServices.InAttribute()] uint Data)
+        {
+            Module1.setInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, (uint)(Data));
+        }
+
+        //!
+        //! Item(native uint)
+        //!
+        [System.Runtime.CompilerServices.IndexerName("Double")]
+        public virtual unsafe double this[[System.Runtime.InteropServices.InAttribute()] uint Name]
+        {
+            get
+            {
+                return Module1.getDouble((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name);
+            }
+            [param: System.Runtime.InteropServices.InAttribute()]
+            set
+            {
+                Module1.setDouble((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, value);
+            }
+        }
+
+        //!
+        //! Item(System.String)
+        //!
+        [System.Runtime.CompilerServices.IndexerName("Double")]
+        public virtual unsafe double this[[System.Runtime.InteropServices.InAttribute()] string Name]
+        {
+            get
+            {
+                return Module1.getDouble((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name);
+            }
+            [param: System.Runtime.InteropServices.InAttribute()]
+            set
+            {
+                Module1.setDouble((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, value);
+            }
+        }
+
+        //!
         //! IDisposable.Dispose.
         //!
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
@@ -290,6 +388,64 @@ namespace Ixvidex.Common
         }
 
         //!
+        //! Key
+        //!
+        public virtual unsafe string Key
+        {
+            get
+            {
+                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                {
+                    throw new System.InvalidOperationException();
+                }
+                return string.Empty;
+            }
+            [param: System.Runtime.InteropServices.InAttribute()]
+            set
+            {
+                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                {
+                    throw new System.InvalidOperationException();
+                }
+            }
+        }
+
+        //!
+        //! Get Item(native uint)
+        //!
+        public virtual unsafe string get_String([System.Runtime.InteropServices.InAttribute()] uint Name)
+        {
+            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            return "";
+        }
+
+        //!
+        //! Get Item(System.String)
+        //!
+        public virtual unsafe string get_String([System.Runtime.InteropServices.InAttribute()] string Name)
+        {
+            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            return "";
+        }
+
+        //!
+        //! Set Item(System.String)
+        //!
+        public virtual unsafe void set_String([System.Runtime.InteropServices.InAttribute()] string Name, [System.Runtime.InteropServices.InAttribute()] string Data)
+        {
+            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+        }
+
+        //!
         //! Set Item(native uint)
         //!
         public virtual unsafe void set_Int32([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] int Data)
@@ -309,6 +465,30 @@ namespace Ixvidex.Common
             {
                 throw new System.InvalidOperationException();
             }
+        }
+
+        //!
+        //! Get Item(native uint)
+        //!
+        public virtual unsafe int get_Int32([System.Runtime.InteropServices.InAttribute()] uint Name)
+        {
+            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            return 0;
+        }
+
+        //!
+        //! Get Item(System.String)
+        //!
+        public virtual unsafe int get_Int32([System.Runtime.InteropServices.InAttribute()] string Name)
+        {
+            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            return 0;
         }
 
         //!
@@ -334,11 +514,43 @@ namespace Ixvidex.Common
         }
 
         //!
+        //! Get Item(native uint)
+        //!
+        public virtual unsafe uint get_UInt32([System.Runtime.InteropServices.InAttribute()] uint Name)
+        {
+            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            return 0u;
+        }
+
+        //!
+        //! Get Item(System.String)
+        //!
+        public virtual unsafe uint get_UInt32([System.Runtime.InteropServices.InAttribute()] string Name)
+        {
+            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            return 0u;
+        }
+
+        //!
         //! Set Item(native uint)
         //!
         [System.Runtime.CompilerServices.IndexerName("Double")]
         public virtual unsafe double this[[System.Runtime.InteropServices.InAttribute()] uint Name]
         {
+            get
+            {
+                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                {
+                    throw new System.InvalidOperationException();
+                }
+                return 0.0;
+            }
             [param: System.Runtime.InteropServices.InAttribute()]
             set
             {
@@ -355,6 +567,14 @@ namespace Ixvidex.Common
         [System.Runtime.CompilerServices.IndexerName("Double")]
         public virtual unsafe double this[[System.Runtime.InteropServices.InAttribute()] string Name]
         {
+            get
+            {
+                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                {
+                    throw new System.InvalidOperationException();
+                }
+                return 0.0;
+            }
             [param: System.Runtime.InteropServices.InAttribute()]
             set
             {
@@ -454,6 +674,109 @@ namespace Ixvidex.Common
             }
         }
 
+        /// <summary>
+        /// A null native name means failure: IndexOutOfRangeException past the last entry, else
+        /// InvalidOperationException.
+        /// </summary>
+        public virtual unsafe string get_NameAt([System.Runtime.InteropServices.InAttribute()] uint Index)
+        {
+            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            if(pPrefs == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            char* pName = Module1.getNameAt(pPrefs, (int)Index);
+            if(pName == null)
+            {
+                if(Index >= ValueCount)
+                {
+                    throw new System.IndexOutOfRangeException();
+                }
+                throw new System.InvalidOperationException();
+            }
+            return new string(pName);
+        }
+        /// <summary>
+        /// Index equal to ValueCount appends an entry. Failures are worked out as in set_Int32At.
+        /// </summary>
+        public virtual unsafe void set_NameAt([System.Runtime.InteropServices.InAttribute()] uint Index, [System.Runtime.InteropServices.InAttribute()] string Name)
+        {
+            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            if(pPrefs == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            if(Module1.setNameAt(pPrefs, (int)Index, Name) == false)
+            {
+                if(Index > ValueCount)
+                {
+                    throw new System.IndexOutOfRangeException();
+                }
+                if(((OpenMode & 4096u) == 0u))
+                {
+                    throw new System.UnauthorizedAccessException("write not permitted.");
+                }
+                throw new System.OutOfMemoryException();
+            }
+        }
+        public virtual unsafe string get_StringAt([System.Runtime.InteropServices.InAttribute()] uint Name)
+        {
+            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            if(pPrefs == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            char* pData = Module1.getStringAt(pPrefs, (int)Name);
+            if(pData == null)
+            {
+                if(Name >= ValueCount)
+                {
+                    throw new System.IndexOutOfRangeException();
+                }
+                throw new System.InvalidOperationException();
+            }
+            return new string(pData);
+        }
+        public virtual unsafe void set_StringAt([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] string Data)
+        {
+            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            if(pPrefs == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            if(Module1.setStringAt(pPrefs, (int)Name, Data) == false)
+            {
+                if(Name > ValueCount)
+                {
+                    throw new System.IndexOutOfRangeException();
+                }
+                if(((OpenMode & 4096u) == 0u))
+                {
+                    throw new System.UnauthorizedAccessException("write not permitted.");
+                }
+                throw new System.OutOfMemoryException();
+            }
+        }
+        public virtual unsafe int get_Int32At([System.Runtime.InteropServices.InAttribute()] uint Name)
+        {
+            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            if(pPrefs == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            uint data;
+            // Int32 and UInt32 read the same native value; only the cast differs.
+            if(Module1.getInt32At(pPrefs, (int)Name, &data) == false)
+            {
+                if(Name >= ValueCount)
+                {
+                    throw new System.IndexOutOfRangeException();
+                }
+                throw new System.InvalidOperationException();
+            }
+            return (int)data;
+        }
+
         public virtual unsafe void set_Int32At([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] int Data)
         {
             var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
@@ -479,6 +802,24 @@ namespace Ixvidex.Common
                 throw new System.OutOfMemoryException();
             }
         }
+        public virtual unsafe uint get_UInt32At([System.Runtime.InteropServices.InAttribute()] uint Name)
+        {
+            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            if(pPrefs == null)
+            {
+                throw new System.InvalidOperationException();
+            }
+            uint data;
+            if(Module1.getInt32At(pPrefs, (int)Name, &data) == false)
+            {
+                if(Name >= ValueCount)
+                {
+                    throw new System.IndexOutOfRangeException();
+                }
+                throw new System.InvalidOperationException();
+            }
+            return data;
+        }
         public virtual unsafe void set_UInt32At([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] uint Data)
         {
             var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
@@ -501,6 +842,53 @@ namespace Ixvidex.Common
                 throw new System.OutOfMemoryException();
             }
         }
+
+        //!
+        //! Item at position. Hides the inherited Double indexer of the same signature.
+        //!
+        [System.Runtime.CompilerServices.IndexerName("DoubleAt")]
+        public new virtual unsafe double this[[System.Runtime.InteropServices.InAttribute()] uint Name]
+        {
+            get
+            {
+                var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+                if(pPrefs == null)
+                {
+                    throw new System.InvalidOperationException();
+                }
+                double data;
+                if(Module1.getDoubleAt(pPrefs, (int)Name, &data) == false)
+                {
+                    if(Name >= ValueCount)
+                    {
+                        throw new System.IndexOutOfRangeException();
+                    }
+                    throw new System.InvalidOperationException();
+                }
+                return data;
+            }
+            [param: System.Runtime.InteropServices.InAttribute()]
+            set
+            {
+                var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+                if(pPrefs == null)
+                {
+                    throw new System.InvalidOperationException();
+                }
+                if(Module1.setDoubleAt(pPrefs, (int)Name, value) == false)
+                {
+                    if(Name > ValueCount)
+                    {
+                        throw new System.IndexOutOfRangeException();
+                    }
+                    if(((OpenMode & 4096u) == 0u))
+                    {
+                        throw new System.UnauthorizedAccessException("write not permitted.");
+                    }
+                    throw new System.OutOfMemoryException();
+                }
+            }
+        }
     }
 
 
@@ -511,6 +899,32 @@ namespace Ixvidex.Common
     public class IniSection : GlobalPreferences,System.IDisposable
     {
         private System.IntPtr m_pImp;
+
+        /// <summary>
+        /// Opens the section of FileName, creating it when missing.
+        /// </summary>
+        public unsafe IniSection([System.Runtime.InteropServices.InAttribute()] string FileName, [System.Runtime.InteropServices.InAttribute()] string Section)
+        {
+            DenkiIniSection* pSection;
+            var pMem = (DenkiIniSection*)Module1.@new(8uL);
+            try
+            {
+                if(pMem != null)
+                {
+                    pSection = Module1.CreateIniSection(pMem, FileName, Section);
+                }
+                else
+                {
+                    pSection = (DenkiIniSection *)(0);
+                }
+            }
+            catch(System.Exception)
+            {
+                Module1.delete((void*)pMem);
+                throw;
+            }
+            m_pImp = (System.IntPtr)((void*)(pSection));
+        }
 
         /// <summary>
         /// Frees the section and then clears the pointer, so repeated Dispose calls are harmless.
@@ -595,6 +1009,15 @@ namespace Ixvidex.Common
 
         public ProcessInformation.IdAndHandle PrimaryThread;
 
+        public unsafe ProcessInformation(_PROCESS_INFORMATION *pi)
+        {
+            // The structure is read as four ints: slots 0 and 1 are the process and thread
+            // handles, and slots 2 and 3 are their ids.
+            int* p = (int*)pi;
+            Process = new IdAndHandle(p[2], p[0]);
+            PrimaryThread = new IdAndHandle(p[3], p[1]);
+        }
+
 
         public class IdAndHandle : System.IDisposable
         {
@@ -604,6 +1027,12 @@ namespace Ixvidex.Common
             private int Id_;
 
             private System.IntPtr Handle_;
+
+            public IdAndHandle(int Id, int Handle)
+            {
+                Id_ = Id;
+                Handle_ = (System.IntPtr)Handle;
+            }
 
 
             private unsafe void __Dispose()
@@ -725,6 +1154,32 @@ namespace Ixvidex.Common
         //
         // Functions
         //
+
+        /// <summary>
+        /// Creates an empty locator.
+        /// </summary>
+        public unsafe RawLocator()
+        {
+            DenkiRawLocator* pDefault;
+            var pMem = (DenkiRawLocator*)Module1.@new(8uL);
+            try
+            {
+                if(pMem != null)
+                {
+                    pDefault = Module1.DefaultRawLocator(pMem);
+                }
+                else
+                {
+                    pDefault = (DenkiRawLocator *)(0);
+                }
+            }
+            catch(System.Exception)
+            {
+                Module1.delete((void*)pMem);
+                throw;
+            }
+            m_pImp = (System.IntPtr)((void*)(pDefault));
+        }
 
         public unsafe RawLocator([System.Runtime.InteropServices.InAttribute()] RawLocator src)
         {
@@ -879,6 +1334,32 @@ namespace Ixvidex.Common
     public class EnvLocator : FileLocator,System.IDisposable
     {
         private System.IntPtr m_pImp;
+
+        /// <summary>
+        /// Creates an empty environment locator.
+        /// </summary>
+        public unsafe EnvLocator()
+        {
+            DenkiEnvLocator* pDefault;
+            var pMem = (DenkiEnvLocator*)Module1.@new(8uL);
+            try
+            {
+                if(pMem != null)
+                {
+                    pDefault = Module1.DefaultEnvLocator(pMem);
+                }
+                else
+                {
+                    pDefault = (DenkiEnvLocator *)(0);
+                }
+            }
+            catch(System.Exception)
+            {
+                Module1.delete((void*)pMem);
+                throw;
+            }
+            m_pImp = (System.IntPtr)((void*)(pDefault));
+        }
 
         private unsafe void __Dispose()
         {
