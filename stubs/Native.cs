@@ -128,11 +128,11 @@ namespace Denki.StandIn
       FileName = fileName;
     }
 
-    /// <summary>Reads the file; a missing file gives an empty one. An unreadable file throws.</summary>
+    /// <summary>Reads the file; a missing file gives an empty one. An unreadable one (a folder, say) throws.</summary>
     internal static Ini Load(string fileName)
     {
       Ini ini = new Ini(fileName);
-      if (fileName != null && File.Exists(fileName))
+      if (fileName != null && (File.Exists(fileName) || Directory.Exists(fileName)))
         ini.Parse(File.ReadAllText(fileName));
       return ini;
     }
