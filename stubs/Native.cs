@@ -122,6 +122,7 @@ namespace Denki.StandIn
 
     internal readonly string FileName;
     internal readonly List<Section> Sections = new List<Section>();
+    readonly List<string> header = new List<string>();
 
     Ini(string fileName)
     {
@@ -150,6 +151,8 @@ namespace Denki.StandIn
       foreach (string raw in text.Split('\n'))
       {
         string line = raw.Trim();
+        if (line.Length > 0 && line[0] == ';' && current == null)
+          header.Add(line);
         if (line.Length == 0 || line[0] == ';')
           continue;
         if (line[0] == '[' && line[line.Length - 1] == ']')
@@ -189,6 +192,8 @@ namespace Denki.StandIn
       if (FileName == null)
         return false;
       StringBuilder text = new StringBuilder();
+      foreach (string comment in header)
+        text.Append(comment).Append('\n');
       foreach (Section s in Sections)
       {
         text.Append('[').Append(s.Name).Append("]\n");
@@ -808,8 +813,17 @@ namespace Denki.StandIn
 
     internal static bool Close(void* handle)
     {
+      Process process;
       lock (table)
-        return table.Remove((int)(long)handle);
+      {
+        if (!table.TryGetValue((int)(long)handle, out process))
+          return false;
+        table.Remove((int)(long)handle);
+        if (table.ContainsValue(process))
+          return true;
+      }
+      process.Dispose();
+      return true;
     }
   }
 
