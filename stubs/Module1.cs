@@ -15,6 +15,12 @@ static unsafe class Module1
     return Heap.Str(core, core?.Get(key));
   }
 
+  static char* CadStr(DenkiCADProduct* p, string key)
+  {
+    Cad cad = Heap.Get<Cad>(p);
+    return Heap.Str(cad, cad?.Get(key));
+  }
+
   static char* EnvStr(void* p, Func<Env, string> get)
   {
     Env env = Env.Of(p);
@@ -129,12 +135,12 @@ static unsafe class Module1
 
   internal static int CADProduct_GetCADProductCount() => Cad.All.Length;
   internal static DenkiCADProduct* CADProduct_getCADProduct(int nIndex) => Cad.Open(nIndex);
-  internal static char* productName(DenkiCADProduct* p) => Str(Heap.Get<Cad>(p), Heap.Get<Cad>(p)?.Get("Name"));
-  internal static char* productVersion(DenkiCADProduct* p) => Str(Heap.Get<Cad>(p), Heap.Get<Cad>(p)?.Get("DisplayVersion"));
-  internal static char* productDescription(DenkiCADProduct* p) => Str(Heap.Get<Cad>(p), Heap.Get<Cad>(p)?.Get("Description"));
-  internal static char* productPath(DenkiCADProduct* p) => Str(Heap.Get<Cad>(p), Heap.Get<Cad>(p)?.Get("Location"));
-  internal static char* productFileName(DenkiCADProduct* p) => Str(Heap.Get<Cad>(p), Heap.Get<Cad>(p)?.Get("FileName"));
-  internal static bool productAllowUTF16(DenkiCADProduct* p) => Values.ToUInt32(Heap.Get<Cad>(p)?.Get("AllowUTF16")) != 0 || string.Equals(Heap.Get<Cad>(p)?.Get("AllowUTF16"), "true", StringComparison.OrdinalIgnoreCase);
+  internal static char* productName(DenkiCADProduct* p) => CadStr(p, "Name");
+  internal static char* productVersion(DenkiCADProduct* p) => CadStr(p, "DisplayVersion");
+  internal static char* productDescription(DenkiCADProduct* p) => CadStr(p, "Description");
+  internal static char* productPath(DenkiCADProduct* p) => CadStr(p, "Location");
+  internal static char* productFileName(DenkiCADProduct* p) => CadStr(p, "FileName");
+  internal static bool productAllowUTF16(DenkiCADProduct* p) => Values.ToUInt32(Heap.Get<Cad>(p)?.Get("AllowUTF16")) != 0;
 
   // Environments
 
