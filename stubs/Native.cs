@@ -786,11 +786,13 @@ namespace Denki.StandIn
       }
       if (process == null)
         return false;
-      int* p = (int*)pi;
-      p[0] = Handles.Open(process);
-      p[1] = Handles.Open(process);
+      // The declared layout: two pointer-sized handles, then the two ids.
+      IntPtr* h = (IntPtr*)pi;
+      h[0] = (IntPtr)Handles.Open(process);
+      h[1] = (IntPtr)Handles.Open(process);
+      int* p = (int*)(h + 2);
       // On this host the primary thread of a process has the process's id.
-      p[2] = p[3] = process.Id;
+      p[0] = p[1] = process.Id;
       return true;
     }
   }

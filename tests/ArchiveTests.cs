@@ -85,6 +85,9 @@ namespace Ixvidex.Common.Tests
         using (PackFile foreign = new PackFile(Archive))
           Assert.False(foreign.openForUpdate(prod));
 
+        using (PackFile pack = new PackFile(Archive))
+          Assert.Throws<ArgumentNullException>(() => pack.openForUpdate(new SubProduct("NoSuch")));
+
         PackFile gone = new PackFile(Archive);
         gone.Dispose();
         Assert.Throws<InvalidOperationException>(() => gone.openForUpdate(prod));

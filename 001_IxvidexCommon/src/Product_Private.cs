@@ -1373,7 +1373,7 @@ namespace Ixvidex.Common
 				throw new System.ArgumentNullException("Prod", "null ProductCore");
 			}
 			DenkiProductCore* product = (DenkiProductCore*)Prod.UnmanagedObject;
-			if(Prod == null) {
+			if(product == null) {
 				throw new System.ArgumentNullException("Prod", "null ProductCore");
 			}
 			return DenkiAPI.Product_Package_openForUpdate(pack, product);

@@ -78,7 +78,7 @@ namespace Ixvidex.Common
 				// The native call reports failure by returning false, which is turned into an
 				// ArgumentException.
 				if (!NativeMethods.LastData_SetProfile(ld, p))
-					throw new ArgumentException("Profile", "profile key not accessible");
+					throw new ArgumentException("profile key not accessible", "Profile");
 			}
 		}
 
@@ -748,11 +748,12 @@ namespace Ixvidex.Common
 	{
 		public unsafe ProcessInformation(_PROCESS_INFORMATION *pi)
 		{
-			// The structure is read as four ints: slots 0 and 1 are the process and thread
-			// handles, and slots 2 and 3 are their ids.
-			int* p = (int*)pi;
-			Process = new IdAndHandle(p[2], p[0]);
-			PrimaryThread = new IdAndHandle(p[3], p[1]);
+			// The structure holds the process and thread handles, pointer-sized, and then their
+			// ids as two ints. Only the low 32 bits of a handle are significant.
+			IntPtr* h = (IntPtr*)pi;
+			int* p = (int*)(h + 2);
+			Process = new IdAndHandle(p[0], (int)(long)h[0]);
+			PrimaryThread = new IdAndHandle(p[1], (int)(long)h[1]);
 		}
 		public partial class IdAndHandle : System.IDisposable
 		{

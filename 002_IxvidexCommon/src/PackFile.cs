@@ -80,6 +80,10 @@ namespace Ixvidex.Common
 				// Any ProductCore subclass is accepted. Its UnmanagedObject override supplies the
 				// native pointer.
 				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)Prod.UnmanagedObject;
+				if (core == null)
+				{
+					throw new ArgumentNullException("Prod", "null ProductCore");
+				}
 				return Module1.ml(pack, core);
 			}
 		}

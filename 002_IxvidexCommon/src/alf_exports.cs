@@ -197,6 +197,11 @@ namespace Ixvidex.Common
                 // rather than as a null profile.
                 if(Module1.refOwnerProfile(pLast, pProf) == false)
                 {
+                    if(pProf != null)
+                    {
+                        Module1.nu(pProf);
+                        Module1.delete((void*)pProf);
+                    }
                     throw new System.InvalidOperationException();
                 }
                 return new TargetProfile((void*)(pProf));
@@ -214,7 +219,7 @@ namespace Ixvidex.Common
                 var pProf = (DenkiProfile*)((void*)((System.IntPtr)value.UnmanagedObject));
                 if(Module1.setOwnerProfile(pLast, pProf) == false)
                 {
-                    throw new System.ArgumentException("Profile", "profile key not accessible");
+                    throw new System.ArgumentException("profile key not accessible", "Profile");
                 }
             }
         }
@@ -1011,11 +1016,12 @@ namespace Ixvidex.Common
 
         public unsafe ProcessInformation(_PROCESS_INFORMATION *pi)
         {
-            // The structure is read as four ints: slots 0 and 1 are the process and thread
-            // handles, and slots 2 and 3 are their ids.
-            int* p = (int*)pi;
-            Process = new IdAndHandle(p[2], p[0]);
-            PrimaryThread = new IdAndHandle(p[3], p[1]);
+            // The structure holds the process and thread handles, pointer-sized, and then their
+            // ids as two ints. Only the low 32 bits of a handle are significant.
+            System.IntPtr* h = (System.IntPtr*)pi;
+            int* p = (int*)(h + 2);
+            Process = new IdAndHandle(p[0], (int)(long)h[0]);
+            PrimaryThread = new IdAndHandle(p[1], (int)(long)h[1]);
         }
 
 
