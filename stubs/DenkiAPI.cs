@@ -3,24 +3,24 @@
 // serves the same native function (see Native.cs for the model behind them).
 static unsafe class DenkiAPI
 {
-  internal static DenkiProduct* Product_getCurProd() => Module1.mv();
-  internal static bool ProductCore_isValid(DenkiProductCore* core) => Module1.mu(core);
-  internal static char* ProductCore_getProdName(DenkiProductCore* core) => Module1.la(core);
-  internal static char* ProductCore_getDisplayString(DenkiProductCore* core) => Module1.kz(core);
+  internal static DenkiProduct* Product_getCurProd() => Module1.getCurProd();
+  internal static bool ProductCore_isValid(DenkiProductCore* core) => Module1.isValid(core);
+  internal static char* ProductCore_getProdName(DenkiProductCore* core) => Module1.getProdName(core);
+  internal static char* ProductCore_getDisplayString(DenkiProductCore* core) => Module1.getDisplayString(core);
   internal static char* ProductCore_getDisplayVersion(DenkiProductCore* core) => Module1.getDisplayVersion(core);
   internal static char* ProductCore_getProductVersion(DenkiProductCore* core) => Module1.getProductVersion(core);
-  internal static bool ProductCore_getProgramLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Module1.kt(core, loc);
-  internal static bool ProductCore_getSystemDataLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Module1.ks(core, loc);
-  internal static bool ProductCore_getEnvDefaultsLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Module1.kr(core, loc);
-  internal static bool ProductCore_getSampleSymbolsLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Module1.kq(core, loc);
-  internal static bool ProductCore_getSampleDrawingsLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Module1.kp(core, loc);
+  internal static bool ProductCore_getProgramLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Module1.getProgramLocation(core, loc);
+  internal static bool ProductCore_getSystemDataLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Module1.getSystemDataLocation(core, loc);
+  internal static bool ProductCore_getEnvDefaultsLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Module1.getEnvDefaultsLocation(core, loc);
+  internal static bool ProductCore_getSampleSymbolsLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Module1.getSampleSymbolsLocation(core, loc);
+  internal static bool ProductCore_getSampleDrawingsLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Module1.getSampleDrawingsLocation(core, loc);
   internal static bool ProductCore_getSystemDataSubLocation(DenkiProductCore* core, DenkiRawLocator* loc, string SubDir) => Module1.getSystemDataSubLocation(core, loc, SubDir);
 
-  internal static bool Product_newEnv(DenkiProduct* prod, DenkiEnvironment* env, bool CopyDefaults) => Module1.ms(prod, env, CopyDefaults);
-  internal static bool Product_getLastEnv(DenkiProduct* prod, DenkiEnvironment* env) => Module1.mq(prod, env);
-  internal static bool Product_getEnvSeed(DenkiProduct* prod, DenkiEnvironment* env) => Module1.kb(prod, env);
-  internal static bool Product_setCurProd(DenkiProduct* prod) => Module1.kc(prod);
-  internal static bool Product_setTargetProduct(DenkiProduct* prod, DenkiCADProduct* target) => Module1.kd(prod, target);
+  internal static bool Product_newEnv(DenkiProduct* prod, DenkiEnvironment* env, bool CopyDefaults) => Module1.newEnv(prod, env, CopyDefaults);
+  internal static bool Product_getLastEnv(DenkiProduct* prod, DenkiEnvironment* env) => Module1.getLastEnv(prod, env);
+  internal static bool Product_getEnvSeed(DenkiProduct* prod, DenkiEnvironment* env) => Module1.getEnvSeed(prod, env);
+  internal static bool Product_setCurProd(DenkiProduct* prod) => Module1.setCurProd(prod);
+  internal static bool Product_setTargetProduct(DenkiProduct* prod, DenkiCADProduct* target) => Module1.setTargetProduct(prod, target);
   internal static DenkiCADProduct* Product_openTargetProduct(DenkiProduct* prod) => Module1.openTargetProduct(prod);
   internal static char* Product_getEnvBaseDirectory(DenkiProduct* prod) => Module1.getEnvBaseDirectory(prod);
   internal static void Product_setEnvBaseDirectory(DenkiProduct* prod, string Dir) => Module1.setEnvBaseDirectory(prod, Dir);
@@ -32,22 +32,22 @@ static unsafe class DenkiAPI
   internal static bool Product_isImportCompatible(DenkiProduct* prod, string ProdName) => Module1.isImportCompatible(prod, ProdName);
 
   internal static DenkiSubProduct* SubProduct_getSubProduct(string ProdName) => Module1.getSubProduct(ProdName);
-  internal static bool SubProduct_getSampleDataLocation(DenkiSubProduct* sub, DenkiRawLocator* loc) => Module1.nh(sub, loc);
-  internal static bool SubProduct_appendEnv(DenkiSubProduct* sub, DenkiEnvironment* env) => Module1.nd(sub, env);
-  internal static int SubProduct_getPriority(DenkiSubProduct* sub, DenkiProduct* prod) => Module1.nc(sub, prod);
+  internal static bool SubProduct_getSampleDataLocation(DenkiSubProduct* sub, DenkiRawLocator* loc) => Module1.getSampleDataLocation(sub, loc);
+  internal static bool SubProduct_appendEnv(DenkiSubProduct* sub, DenkiEnvironment* env) => Module1.appendEnv(sub, env);
+  internal static int SubProduct_getPriority(DenkiSubProduct* sub, DenkiProduct* prod) => Module1.getPriority(sub, prod);
   internal static char* SubProduct_getDocumentDirectory(DenkiSubProduct* sub, DenkiProduct* prod) => Module1.getSubProductDocumentDirectory(sub, prod);
   internal static char* SubProduct_getDocumentSubDirectory(DenkiSubProduct* sub) => Module1.getDocumentSubDirectory(sub);
   internal static void SubProduct_setDocumentSubDirectory(DenkiSubProduct* sub, string Dir) => Module1.setDocumentSubDirectory(sub, Dir);
 
   internal static void Profile_Release(DenkiProfile* profile) => Module1.delete(profile);
-  internal static char* Profile_getProductKey(DenkiProfile* profile) => Module1.jx(profile);
-  internal static char* Profile_getProfileName(DenkiProfile* profile) => Module1.jw(profile);
-  internal static DenkiVersion* Profile_getVersion(DenkiProfile* profile) => Module1.gh(profile);
-  internal static char* Version_getExternalVersion(DenkiVersion* version) => Module1.gg(version);
-  internal static char* Version_getDisplayVersion(DenkiVersion* version) => Module1.gf(version);
-  internal static bool Profile_lock(DenkiProfile* profile, uint msec) => Module1.jp(profile, msec);
-  internal static bool Profile_unlock(DenkiProfile* profile) => Module1.jo(profile);
-  internal static uint Profile_getWaitToRunTimeout(DenkiProfile* profile) => Module1.jn(profile);
+  internal static char* Profile_getProductKey(DenkiProfile* profile) => Module1.getProductKey(profile);
+  internal static char* Profile_getProfileName(DenkiProfile* profile) => Module1.getProfileName(profile);
+  internal static DenkiVersion* Profile_getVersion(DenkiProfile* profile) => Module1.getVersion(profile);
+  internal static char* Version_getExternalVersion(DenkiVersion* version) => Module1.getExternalVersion(version);
+  internal static char* Version_getDisplayVersion(DenkiVersion* version) => Module1.getDisplayVersion(version);
+  internal static bool Profile_lock(DenkiProfile* profile, uint msec) => Module1.lockProfile(profile, msec);
+  internal static bool Profile_unlock(DenkiProfile* profile) => Module1.unlockProfile(profile);
+  internal static uint Profile_getWaitToRunTimeout(DenkiProfile* profile) => Module1.getWaitToRunTimeout(profile);
   internal static char* Profile_getEnvDescription(DenkiProfile* profile) => Module1.getEnvDescription(profile);
   internal static void Profile_setEnvDescription(DenkiProfile* profile, string Description) => Module1.setEnvDescription(profile, Description);
   internal static char* Profile_findDirectory(DenkiProfile* profile, string SearchFile) => Module1.findDirectory(profile, SearchFile);
@@ -55,16 +55,16 @@ static unsafe class DenkiAPI
 
   internal static DenkiAccessRights* AccessRights_Create() => Module1.DefaultAccessRights((DenkiAccessRights*)Module1.@new(8uL));
   internal static void AccessRights_Release(DenkiAccessRights* rights) => Module1.delete(rights);
-  internal static char* AccessRights_getOnwer(DenkiAccessRights* rights) => Module1.hw(rights);
-  internal static char* AccessRights_getOwnerDomain(DenkiAccessRights* rights) => Module1.hv(rights);
-  internal static DenkiAccessRights.Value AccessRights_getRight(DenkiAccessRights* rights, DenkiAccessRights.Name name) => Module1.hu(rights, name);
-  internal static void AccessRights_setRight(DenkiAccessRights* rights, DenkiAccessRights.Name name, DenkiAccessRights.Value value) => Module1.ht(rights, name, value);
-  internal static bool AccessRights_isDenied(DenkiAccessRights* rights, DenkiAccessRights.Name name) => Module1.hs(rights, name);
-  internal static bool AccessRights_isSpecified(DenkiAccessRights* rights, DenkiAccessRights.Name name) => Module1.hr(rights, name);
-  internal static bool AccessRights_isAllowed(DenkiAccessRights* rights, DenkiAccessRights.Name name) => Module1.hq(rights, name);
+  internal static char* AccessRights_getOwner(DenkiAccessRights* rights) => Module1.getOwner(rights);
+  internal static char* AccessRights_getOwnerDomain(DenkiAccessRights* rights) => Module1.getOwnerDomain(rights);
+  internal static DenkiAccessRights.Value AccessRights_getRight(DenkiAccessRights* rights, DenkiAccessRights.Name name) => Module1.getRight(rights, name);
+  internal static void AccessRights_setRight(DenkiAccessRights* rights, DenkiAccessRights.Name name, DenkiAccessRights.Value value) => Module1.setRight(rights, name, value);
+  internal static bool AccessRights_isDenied(DenkiAccessRights* rights, DenkiAccessRights.Name name) => Module1.isDenied(rights, name);
+  internal static bool AccessRights_isSpecified(DenkiAccessRights* rights, DenkiAccessRights.Name name) => Module1.isSpecified(rights, name);
+  internal static bool AccessRights_isAllowed(DenkiAccessRights* rights, DenkiAccessRights.Name name) => Module1.isAllowed(rights, name);
 
   internal static DenkiPackFile* PackFile_Create(string FileName) => Module1.CreatePackFile((DenkiPackFile*)Module1.@new(8uL), FileName);
   internal static void PackFile_Release(DenkiPackFile* pack) => Module1.delete(pack);
-  internal static bool Product_Package_openForUpdate(DenkiPackFile* pack, DenkiProductCore* prod) => Module1.ml(pack, prod);
-  internal static void Product_Package_close(DenkiPackFile* pack) => Module1.mk(pack);
+  internal static bool Product_Package_openForUpdate(DenkiPackFile* pack, DenkiProductCore* prod) => Module1.openForUpdate(pack, prod);
+  internal static void Product_Package_close(DenkiPackFile* pack) => Module1.close(pack);
 }

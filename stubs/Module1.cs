@@ -41,17 +41,17 @@ static unsafe class Module1
 
   // Products
 
-  internal static DenkiProduct* mv() => Host.Read() == null ? null : (DenkiProduct*)(Product.Current != IntPtr.Zero ? Product.Current : Product.Pointer);
-  internal static bool mu(DenkiProductCore* core) => Core.Of(core)?.Exists ?? false;
-  internal static char* la(DenkiProductCore* core) => Str(Core.Of(core), Core.Of(core)?.Name);
-  internal static char* kz(DenkiProductCore* core) => CoreStr(core, "Display");
+  internal static DenkiProduct* getCurProd() => Host.Read() == null ? null : (DenkiProduct*)(Product.Current != IntPtr.Zero ? Product.Current : Product.Pointer);
+  internal static bool isValid(DenkiProductCore* core) => Core.Of(core)?.Exists ?? false;
+  internal static char* getProdName(DenkiProductCore* core) => Str(Core.Of(core), Core.Of(core)?.Name);
+  internal static char* getDisplayString(DenkiProductCore* core) => CoreStr(core, "Display");
   internal static char* getDisplayVersion(DenkiProductCore* core) => CoreStr(core, "DisplayVersion");
   internal static char* getProductVersion(DenkiProductCore* core) => CoreStr(core, "Version");
-  internal static bool kt(DenkiProductCore* core, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(core)?.Folder("Program"));
-  internal static bool ks(DenkiProductCore* core, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(core)?.Folder("SystemData"));
-  internal static bool kr(DenkiProductCore* core, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(core)?.Folder("EnvDefaults"));
-  internal static bool kq(DenkiProductCore* core, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(core)?.Folder("SampleSymbols"));
-  internal static bool kp(DenkiProductCore* core, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(core)?.Folder("SampleDrawings"));
+  internal static bool getProgramLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(core)?.Folder("Program"));
+  internal static bool getSystemDataLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(core)?.Folder("SystemData"));
+  internal static bool getEnvDefaultsLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(core)?.Folder("EnvDefaults"));
+  internal static bool getSampleSymbolsLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(core)?.Folder("SampleSymbols"));
+  internal static bool getSampleDrawingsLocation(DenkiProductCore* core, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(core)?.Folder("SampleDrawings"));
 
   internal static bool getSystemDataSubLocation(DenkiProductCore* core, DenkiRawLocator* loc, string SubDir)
   {
@@ -61,11 +61,11 @@ static unsafe class Module1
     return Heap.Fill(loc, Path.Combine(dir, SubDir));
   }
 
-  internal static bool ms(DenkiProduct* prod, DenkiEnvironment* env, bool CopyDefaults) => Heap.Get<Env>(env)?.New(Product.Of(prod), CopyDefaults) ?? false;
-  internal static bool mq(DenkiProduct* prod, DenkiEnvironment* env) => Heap.Get<Env>(env)?.Last(Product.Of(prod)) ?? false;
-  internal static bool kb(DenkiProduct* prod, DenkiEnvironment* env) => Heap.Get<Env>(env)?.SeedOf(Product.Of(prod)) ?? false;
+  internal static bool newEnv(DenkiProduct* prod, DenkiEnvironment* env, bool CopyDefaults) => Heap.Get<Env>(env)?.New(Product.Of(prod), CopyDefaults) ?? false;
+  internal static bool getLastEnv(DenkiProduct* prod, DenkiEnvironment* env) => Heap.Get<Env>(env)?.Last(Product.Of(prod)) ?? false;
+  internal static bool getEnvSeed(DenkiProduct* prod, DenkiEnvironment* env) => Heap.Get<Env>(env)?.SeedOf(Product.Of(prod)) ?? false;
 
-  internal static bool kc(DenkiProduct* prod)
+  internal static bool setCurProd(DenkiProduct* prod)
   {
     if (Product.Of(prod) == null)
       return false;
@@ -73,7 +73,7 @@ static unsafe class Module1
     return true;
   }
 
-  internal static bool kd(DenkiProduct* prod, DenkiCADProduct* target)
+  internal static bool setTargetProduct(DenkiProduct* prod, DenkiCADProduct* target)
   {
     Product p = Product.Of(prod);
     if (p == null || (target != null && Heap.Get<Cad>(target) == null))
@@ -100,7 +100,7 @@ static unsafe class Module1
   // Sub-products
 
   internal static DenkiSubProduct* getSubProduct(string ProdName) => SubProd.Find(ProdName);
-  internal static bool nh(DenkiSubProduct* sub, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(sub)?.Folder("SampleData"));
+  internal static bool getSampleDataLocation(DenkiSubProduct* sub, DenkiRawLocator* loc) => Heap.Fill(loc, Core.Of(sub)?.Folder("SampleData"));
   internal static char* getDocumentSubDirectory(DenkiSubProduct* sub) => CoreStr(sub, "Documents");
   internal static void setDocumentSubDirectory(DenkiSubProduct* sub, string Dir) => Core.Of(sub)?.Set("Documents", Dir);
 
@@ -111,7 +111,7 @@ static unsafe class Module1
     return Str(s, (s == null || dir == null) ? null : Path.Combine(dir, s.Get("Documents")));
   }
 
-  internal static bool nd(DenkiSubProduct* sub, DenkiEnvironment* env)
+  internal static bool appendEnv(DenkiSubProduct* sub, DenkiEnvironment* env)
   {
     SubProd s = Heap.Get<SubProd>(sub);
     Env e = Env.Of(env);
@@ -119,7 +119,7 @@ static unsafe class Module1
   }
 
   /// <summary>The sub-product's priority plus 1 for its own product, NotApplicable for another, 0 when unknown.</summary>
-  internal static int nc(DenkiSubProduct* sub, DenkiProduct* prod)
+  internal static int getPriority(DenkiSubProduct* sub, DenkiProduct* prod)
   {
     SubProd s = Heap.Get<SubProd>(sub);
     Product p = Product.Of(prod);
@@ -147,7 +147,7 @@ static unsafe class Module1
   internal static DenkiEnvironment* constructEnvironment(DenkiEnvironment* mem) => Heap.Put(mem, new Env());
 
   /// <summary>Destroys the environment; flag bit 1 also frees its memory.</summary>
-  internal static void dp(DenkiEnvironment* env, uint flag)
+  internal static void deleteEnvironment(DenkiEnvironment* env, uint flag)
   {
     if ((flag & 1u) != 0)
       Heap.Delete(env);
@@ -155,39 +155,30 @@ static unsafe class Module1
       Heap.Destroy(env);
   }
 
-  internal static bool el(DenkiEnvironment* env, DenkiEnvironment* from, bool ClearAll) => Env.Of(env)?.CopyFrom(Env.Of(from), ClearAll) ?? false;
-  internal static bool ho(DenkiEnvironment* env, bool EraseAllFiles) => Env.Of(env)?.Delete(EraseAllFiles) ?? false;
-  internal static bool hn(DenkiEnvironment* env, DenkiPackFile* pack) => Env.Of(env)?.PackOut(Heap.Get<Pack>(pack), false) ?? false;
-  internal static bool hm(DenkiEnvironment* env, int reserved) => Env.Of(env)?.Load(Env.Of(env).Prod, Env.Of(env).Dir) ?? false;
-  internal static bool hl(DenkiEnvironment* env, DenkiPackFile* pack, bool ClearAll) => Env.Of(env)?.PackIn(Heap.Get<Pack>(pack), ClearAll) ?? false;
-  internal static bool hk(DenkiEnvironment* env, DenkiPackFile* pack) => Env.Of(env)?.PackOut(Heap.Get<Pack>(pack), true) ?? false;
-  internal static char* hj(DenkiProductCore* core) => la(core);
-  internal static char* hi(DenkiProductCore* core) => kz(core);
-  internal static bool hh(DenkiProductCore* core, DenkiRawLocator* loc) => kt(core, loc);
-  internal static bool hg(DenkiProductCore* core, DenkiRawLocator* loc) => ks(core, loc);
-  internal static bool hf(DenkiProductCore* core, DenkiRawLocator* loc) => kr(core, loc);
-  internal static bool he(DenkiProductCore* core, DenkiRawLocator* loc) => kq(core, loc);
-  internal static bool hd(DenkiProductCore* core, DenkiRawLocator* loc) => kp(core, loc);
-  internal static bool gq(DenkiProduct* prod) => kc(prod);
-  internal static bool gp(DenkiProduct* prod, DenkiEnvironment* env) => kb(prod, env);
+  internal static bool copyEnvFrom(DenkiEnvironment* env, DenkiEnvironment* from, bool ClearAll) => Env.Of(env)?.CopyFrom(Env.Of(from), ClearAll) ?? false;
+  internal static bool deleteEnv(DenkiEnvironment* env, bool EraseAllFiles) => Env.Of(env)?.Delete(EraseAllFiles) ?? false;
+  internal static bool updateEnv(DenkiEnvironment* env, DenkiPackFile* pack) => Env.Of(env)?.PackOut(Heap.Get<Pack>(pack), false) ?? false;
+  internal static bool reloadEnv(DenkiEnvironment* env, int reserved) => Env.Of(env)?.Load(Env.Of(env).Prod, Env.Of(env).Dir) ?? false;
+  internal static bool packin(DenkiEnvironment* env, DenkiPackFile* pack, bool ClearAll) => Env.Of(env)?.PackIn(Heap.Get<Pack>(pack), ClearAll) ?? false;
+  internal static bool packout(DenkiEnvironment* env, DenkiPackFile* pack) => Env.Of(env)?.PackOut(Heap.Get<Pack>(pack), true) ?? false;
 
-  internal static bool fv(DenkiEnvironment* env, DenkiProduct* prod)
+  internal static bool isProductOf(DenkiEnvironment* env, DenkiProduct* prod)
   {
     Env e = Env.Of(env);
     Product p = Product.Of(prod);
     return e != null && p != null && string.Equals(e.ProdName, p.Name, StringComparison.OrdinalIgnoreCase);
   }
 
-  internal static bool fu(DenkiEnvironment* env, DenkiSubProduct* sub) => Heap.Get<SubProd>(sub) != null && (Env.Of(env)?.HasSubProduct(Heap.Get<SubProd>(sub).Name) ?? false);
-  internal static bool fs(DenkiEnvironment* env, DenkiSubProduct* sub) => Heap.Get<SubProd>(sub) != null && (Env.Of(env)?.RetireSubProduct(Heap.Get<SubProd>(sub).Name) ?? false);
+  internal static bool hasSubProduct(DenkiEnvironment* env, DenkiSubProduct* sub) => Heap.Get<SubProd>(sub) != null && (Env.Of(env)?.HasSubProduct(Heap.Get<SubProd>(sub).Name) ?? false);
+  internal static bool retireSubProduct(DenkiEnvironment* env, DenkiSubProduct* sub) => Heap.Get<SubProd>(sub) != null && (Env.Of(env)?.RetireSubProduct(Heap.Get<SubProd>(sub).Name) ?? false);
   internal static bool hasSubProduct(DenkiEnvironment* env, string SubProdName) => Env.Of(env)?.HasSubProduct(SubProdName) ?? false;
   internal static bool retireSubProduct(DenkiEnvironment* env, string SubProdName) => Env.Of(env)?.RetireSubProduct(SubProdName) ?? false;
   internal static bool hasInstalledSubProduct(DenkiEnvironment* env, string SubProdName) => Env.Of(env) != null && SubProd.Find(SubProdName) != null;
-  internal static bool fp(DenkiEnvironment* env, DenkiEnvLocator* loc) => Heap.Fill(loc, Env.Of(env)?.UserData);
-  internal static bool fo(DenkiEnvironment* env, DenkiRawLocator* loc) => Heap.Fill(loc, Env.Of(env)?.Dir);
-  internal static bool fm(DenkiEnvironment* env, DenkiRawLocator* loc) => Heap.Fill(loc, Env.Of(env) != null ? Path.Combine(Env.Of(env).Dir, "defaults") : null);
-  internal static bool fl(DenkiEnvironment* env, DenkiRawLocator* loc) => Heap.Fill(loc, Env.Of(env)?.SymbolLibrary);
-  internal static bool fk(DenkiEnvironment* env, DenkiRawLocator* loc) => Heap.Fill(loc, Env.Of(env)?.Documents);
+  internal static bool getUserDataLocation(DenkiEnvironment* env, DenkiEnvLocator* loc) => Heap.Fill(loc, Env.Of(env)?.UserData);
+  internal static bool getEnvLocation(DenkiEnvironment* env, DenkiRawLocator* loc) => Heap.Fill(loc, Env.Of(env)?.Dir);
+  internal static bool getUserDefaultsLocation(DenkiEnvironment* env, DenkiRawLocator* loc) => Heap.Fill(loc, Env.Of(env) != null ? Path.Combine(Env.Of(env).Dir, "defaults") : null);
+  internal static bool getSymbolLibraryLocation(DenkiEnvironment* env, DenkiRawLocator* loc) => Heap.Fill(loc, Env.Of(env)?.SymbolLibrary);
+  internal static bool getDocumentLocation(DenkiEnvironment* env, DenkiRawLocator* loc) => Heap.Fill(loc, Env.Of(env)?.Documents);
   internal static bool getEnvSubLocation(DenkiEnvironment* env, DenkiRawLocator* loc, string SubDir, bool CreateIfNotExist) => Heap.Fill(loc, Env.Of(env)?.SubLocation(SubDir, CreateIfNotExist));
   internal static char* getEnvSymbolLibraryDirectory(DenkiEnvironment* env) => EnvStr(env, e => e.SymbolDir);
   internal static char* getEnvDocumentDirectory(DenkiEnvironment* env) => EnvStr(env, e => e.DocumentDir);
@@ -204,43 +195,43 @@ static unsafe class Module1
     return e != null && e.SetDirectory(ref e.DocumentDir, Dir, CopyFromProduct, "SampleDrawings");
   }
 
-  internal static bool fh(DenkiEnvironment* env, bool EraseAllFiles)
+  internal static bool unsetEnvSymbolLibraryDirectory(DenkiEnvironment* env, bool EraseAllFiles)
   {
     Env e = Env.Of(env);
     return e != null && e.UnsetDirectory(ref e.SymbolDir, EraseAllFiles);
   }
 
-  internal static bool fe(DenkiEnvironment* env, bool EraseAllFiles)
+  internal static bool unsetEnvDocumentDirectory(DenkiEnvironment* env, bool EraseAllFiles)
   {
     Env e = Env.Of(env);
     return e != null && e.UnsetDirectory(ref e.DocumentDir, EraseAllFiles);
   }
 
-  internal static char* fd(DenkiEnvironment* env) => EnvStr(env, e => e.User);
-  internal static char* fc(DenkiEnvironment* env) => EnvStr(env, e => e.Domain);
+  internal static char* getCUser(DenkiEnvironment* env) => EnvStr(env, e => e.User);
+  internal static char* getCDomain(DenkiEnvironment* env) => EnvStr(env, e => e.Domain);
   internal static char* getCUserSid(DenkiEnvironment* env) => EnvStr(env, e => e.Sid);
   internal static char* getEnvVersion(DenkiEnvironment* env) => EnvStr(env, e => e.Version);
-  internal static char* en(DenkiEnvironment* env) => EnvStr(env, e => e.Id);
+  internal static char* getUniqueEnvId(DenkiEnvironment* env) => EnvStr(env, e => e.Id);
   internal static bool isEnvHandle(DenkiEnvironment* env, string Str) => Env.Of(env) != null && Env.Of(env).Id == Str;
   internal static long getCTime(DenkiEnvironment* env) => Env.Of(env)?.CTime.ToFileTime() ?? 0;
   internal static long getUTime(DenkiEnvironment* env) => Env.Of(env)?.UTime.ToFileTime() ?? 0;
-  internal static bool ey(DenkiEnvironment* env) => Env.Of(env)?.Updated ?? false;
+  internal static bool getEnvUpdated(DenkiEnvironment* env) => Env.Of(env)?.Updated ?? false;
 
-  internal static void ex(DenkiEnvironment* env)
+  internal static void resetUpdateMarker(DenkiEnvironment* env)
   {
     Env e = Env.Of(env);
     if (e != null)
       e.Updated = false;
   }
 
-  internal static bool ew(DenkiEnvironment* env) => Env.Of(env)?.Save() ?? false;
-  internal static bool eu(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.GetRights(Env.Of(env).Effective, rights) ?? false;
-  internal static bool et(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.SetRights(Env.Of(env).Effective, rights) ?? false;
-  internal static bool es(DenkiEnvironment* env) => Env.Of(env) != null && (Env.Of(env).Engineers.Any || Env.Of(env).Operators.Any);
-  internal static bool er(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.GetRights(Env.Of(env).Engineers, rights) ?? false;
-  internal static bool eq(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.SetRights(Env.Of(env).Engineers, rights) ?? false;
-  internal static bool ep(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.GetRights(Env.Of(env).Operators, rights) ?? false;
-  internal static bool eo(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.SetRights(Env.Of(env).Operators, rights) ?? false;
+  internal static bool rebuildProfile(DenkiEnvironment* env) => Env.Of(env)?.Save() ?? false;
+  internal static bool getEffectiveAccessRights(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.GetRights(Env.Of(env).Effective, rights) ?? false;
+  internal static bool setEffectiveAccessRights(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.SetRights(Env.Of(env).Effective, rights) ?? false;
+  internal static bool getAccessControlled(DenkiEnvironment* env) => Env.Of(env) != null && (Env.Of(env).Engineers.Any || Env.Of(env).Operators.Any);
+  internal static bool getEngineersAccessRights(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.GetRights(Env.Of(env).Engineers, rights) ?? false;
+  internal static bool setEngineersAccessRights(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.SetRights(Env.Of(env).Engineers, rights) ?? false;
+  internal static bool getOperatorsAccessRights(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.GetRights(Env.Of(env).Operators, rights) ?? false;
+  internal static bool setOperatorsAccessRights(DenkiEnvironment* env, DenkiAccessRights* rights) => Env.Of(env)?.SetRights(Env.Of(env).Operators, rights) ?? false;
 
   /// <summary>Starts Application (relative names from the product's Program folder) in the environment.</summary>
   internal static bool call(DenkiEnvironment* env, DenkiProductCore* prod, string Application, string CmdOption, bool Suspended, int CmdShow, string CurDir, _PROCESS_INFORMATION* pi)
@@ -257,20 +248,15 @@ static unsafe class Module1
   // Profiles
 
   internal static DenkiProfile* OwnerProfile_NotNull(DenkiProfile* mem) => Heap.Put(mem, new Profile());
-  internal static void nu(DenkiProfile* profile) => Heap.Destroy(profile);
-  internal static char* jx(DenkiProfile* profile) => ProfileStr(profile, e => e.Prod.Name);
-  internal static char* jw(DenkiProfile* profile) => ProfileStr(profile, e => e.Prod.Get("Display") + " " + e.Prod.Get("DisplayVersion"));
-  internal static bool jp(DenkiProfile* profile, uint msec) => Profile.Lock(Profile.Of(profile), msec);
-  internal static bool jo(DenkiProfile* profile) => Profile.Unlock(Profile.Of(profile));
-  internal static uint jn(DenkiProfile* profile) => Profile.Of(profile) != null ? Values.ToUInt32(Profile.Of(profile).Prod.Get("WaitToRun")) : 0u;
-  internal static char* gl(DenkiProfile* profile) => jx(profile);
-  internal static char* gk(DenkiProfile* profile) => jw(profile);
-  internal static DenkiVersion* gh(DenkiProfile* profile) => Profile.Of(profile) != null ? Profile.Of(profile).Prod.Version : null;
-  internal static char* gg(DenkiVersion* version) => Str(Heap.Get<Core>(version), Heap.Get<Core>(version)?.Get("Version"));
-  internal static char* gf(DenkiVersion* version) => Str(Heap.Get<Core>(version), Heap.Get<Core>(version)?.Get("DisplayVersion"));
-  internal static bool fy(DenkiProfile* profile, uint msec) => jp(profile, msec);
-  internal static bool fx(DenkiProfile* profile) => jo(profile);
-  internal static uint fw(DenkiProfile* profile) => jn(profile);
+  internal static void destroyProfile(DenkiProfile* profile) => Heap.Destroy(profile);
+  internal static char* getProductKey(DenkiProfile* profile) => ProfileStr(profile, e => e.Prod.Name);
+  internal static char* getProfileName(DenkiProfile* profile) => ProfileStr(profile, e => e.Prod.Get("Display") + " " + e.Prod.Get("DisplayVersion"));
+  internal static bool lockProfile(DenkiProfile* profile, uint msec) => Profile.Lock(Profile.Of(profile), msec);
+  internal static bool unlockProfile(DenkiProfile* profile) => Profile.Unlock(Profile.Of(profile));
+  internal static uint getWaitToRunTimeout(DenkiProfile* profile) => Profile.Of(profile) != null ? Values.ToUInt32(Profile.Of(profile).Prod.Get("WaitToRun")) : 0u;
+  internal static DenkiVersion* getVersion(DenkiProfile* profile) => Profile.Of(profile) != null ? Profile.Of(profile).Prod.Version : null;
+  internal static char* getExternalVersion(DenkiVersion* version) => Str(Heap.Get<Core>(version), Heap.Get<Core>(version)?.Get("Version"));
+  internal static char* getDisplayVersion(DenkiVersion* version) => Str(Heap.Get<Core>(version), Heap.Get<Core>(version)?.Get("DisplayVersion"));
   internal static char* getEnvDescription(DenkiProfile* profile) => ProfileStr(profile, e => e.Description);
   internal static void setEnvDescription(DenkiProfile* profile, string Description) => Profile.Of(profile)?.Rename(Description);
   internal static char* findDirectory(DenkiProfile* profile, string SearchFile) => ProfileStr(profile, e => e.FindDirectory(SearchFile));
@@ -287,28 +273,28 @@ static unsafe class Module1
   // Access rights
 
   internal static DenkiAccessRights* DefaultAccessRights(DenkiAccessRights* mem) => Heap.Put(mem, new Rights());
-  internal static void hx(DenkiAccessRights* rights) => Heap.Destroy(rights);
-  internal static char* hw(DenkiAccessRights* rights) => Str(Heap.Get<Rights>(rights), Heap.Get<Rights>(rights)?.Owner);
-  internal static char* hv(DenkiAccessRights* rights) => Str(Heap.Get<Rights>(rights), Heap.Get<Rights>(rights)?.Domain);
-  internal static DenkiAccessRights.Value hu(DenkiAccessRights* rights, DenkiAccessRights.Name name) => (DenkiAccessRights.Value)(Heap.Get<Rights>(rights)?[name] ?? 0);
+  internal static void destroyAccessRights(DenkiAccessRights* rights) => Heap.Destroy(rights);
+  internal static char* getOwner(DenkiAccessRights* rights) => Str(Heap.Get<Rights>(rights), Heap.Get<Rights>(rights)?.Owner);
+  internal static char* getOwnerDomain(DenkiAccessRights* rights) => Str(Heap.Get<Rights>(rights), Heap.Get<Rights>(rights)?.Domain);
+  internal static DenkiAccessRights.Value getRight(DenkiAccessRights* rights, DenkiAccessRights.Name name) => (DenkiAccessRights.Value)(Heap.Get<Rights>(rights)?[name] ?? 0);
 
-  internal static void ht(DenkiAccessRights* rights, DenkiAccessRights.Name name, DenkiAccessRights.Value value)
+  internal static void setRight(DenkiAccessRights* rights, DenkiAccessRights.Name name, DenkiAccessRights.Value value)
   {
     Rights r = Heap.Get<Rights>(rights);
     if (r != null)
       r[name] = (int)value;
   }
 
-  internal static bool hs(DenkiAccessRights* rights, DenkiAccessRights.Name name) => hu(rights, name) == DenkiAccessRights.Value.IsDenied;
-  internal static bool hr(DenkiAccessRights* rights, DenkiAccessRights.Name name) => hu(rights, name) != DenkiAccessRights.Value.IsNotSpecified;
-  internal static bool hq(DenkiAccessRights* rights, DenkiAccessRights.Name name) => hu(rights, name) == DenkiAccessRights.Value.IsAllowed;
+  internal static bool isDenied(DenkiAccessRights* rights, DenkiAccessRights.Name name) => getRight(rights, name) == DenkiAccessRights.Value.IsDenied;
+  internal static bool isSpecified(DenkiAccessRights* rights, DenkiAccessRights.Name name) => getRight(rights, name) != DenkiAccessRights.Value.IsNotSpecified;
+  internal static bool isAllowed(DenkiAccessRights* rights, DenkiAccessRights.Name name) => getRight(rights, name) == DenkiAccessRights.Value.IsAllowed;
 
   // Archives
 
   internal static DenkiPackFile* CreatePackFile(DenkiPackFile* mem, string FileName) => Heap.Put(mem, new Pack { FileName = FileName });
-  internal static void mo(DenkiPackFile* pack) => Heap.Destroy(pack);
-  internal static bool ml(DenkiPackFile* pack, DenkiProductCore* prod) => Heap.Get<Pack>(pack)?.Open(Core.Of(prod)) ?? false;
-  internal static void mk(DenkiPackFile* pack) => Heap.Get<Pack>(pack)?.Close();
+  internal static void destroyPackFile(DenkiPackFile* pack) => Heap.Destroy(pack);
+  internal static bool openForUpdate(DenkiPackFile* pack, DenkiProductCore* prod) => Heap.Get<Pack>(pack)?.Open(Core.Of(prod)) ?? false;
+  internal static void close(DenkiPackFile* pack) => Heap.Get<Pack>(pack)?.Close();
 
   // Last data
 

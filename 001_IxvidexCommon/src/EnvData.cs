@@ -41,7 +41,7 @@ namespace Ixvidex.Common {
 
             DenkiEnvironment* p;
             // Every member reads the native handle first and throws InvalidOperationException once
-            // it is zero, which la leaves behind after Dispose.
+            // it is zero, which destroyImp leaves behind after Dispose.
             p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
@@ -63,7 +63,7 @@ namespace Ixvidex.Common {
 
             // ClearAll is marshalled as a one-byte bool and passed through unchanged; the default
             // is false.
-            bool ret = Module1.el(p, FromEnv____, ClearAll);
+            bool ret = Module1.copyEnvFrom(p, FromEnv____, ClearAll);
 
             return ret;
         }
@@ -78,7 +78,7 @@ namespace Ixvidex.Common {
             }
             // EraseAllFiles defaults to false, so a plain call does not ask the native side to
             // erase files.
-            bool ret = Module1.ho(p, EraseAllFiles);
+            bool ret = Module1.deleteEnv(p, EraseAllFiles);
             return ret;
         }
 
@@ -102,7 +102,7 @@ namespace Ixvidex.Common {
                 throw new ArgumentNullException("Pak", "null PackFile");
             }
 
-            bool ret = Module1.hn(p, Pak____);
+            bool ret = Module1.updateEnv(p, Pak____);
 
             return ret;
         }
@@ -115,7 +115,7 @@ namespace Ixvidex.Common {
                 throw new InvalidOperationException();
             }
             // The second argument is always 0 here; callers have no way to pass another value.
-            bool ret = Module1.hm(p, 0);
+            bool ret = Module1.reloadEnv(p, 0);
             return ret;
         }
 
@@ -142,7 +142,7 @@ namespace Ixvidex.Common {
             }
 
             // Import from the pack file. ClearAll defaults to false, as in copyEnvFrom.
-            bool ret = Module1.hl(p, Pak____, ClearAll);
+            bool ret = Module1.packin(p, Pak____, ClearAll);
 
             return ret;
         }
@@ -168,7 +168,7 @@ namespace Ixvidex.Common {
             }
 
             // Export to the pack file; the pack's native handle must be non-null.
-            bool ret = Module1.hk(p, Pak____);
+            bool ret = Module1.packout(p, Pak____);
 
             return ret;
         }
@@ -192,7 +192,7 @@ namespace Ixvidex.Common {
                 string ___ret = null;
                 // The environment pointer is cast to the product-core view with no offset, unlike
                 // the profile calls, which add 4 bytes.
-                char* ret = Module1.hj((DenkiProductCore*)p);                ___ret = new string(ret);
+                char* ret = Module1.getProdName((DenkiProductCore*)p);                ___ret = new string(ret);
                 return ___ret;
             }
         }
@@ -205,7 +205,7 @@ namespace Ixvidex.Common {
                     throw new InvalidOperationException();
                 }
                 string ___ret = null;
-                char* ret = Module1.hi((DenkiProductCore*)p);                ___ret = new string(ret);
+                char* ret = Module1.getDisplayString((DenkiProductCore*)p);                ___ret = new string(ret);
                 return ___ret;
             }
         }
@@ -240,7 +240,7 @@ namespace Ixvidex.Common {
                     // The locator is created empty and the native call fills it. On a false result
                     // it is disposed and null is returned, so callers must check for null rather
                     // than expect an exception.
-                    if (Module1.hh((DenkiProductCore*)p,
+                    if (Module1.getProgramLocation((DenkiProductCore*)p,
                     (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)locator)?.Dispose();
@@ -265,7 +265,7 @@ namespace Ixvidex.Common {
                 {
                     location = new RawLocator();
                     // Same fill-or-null pattern as ProgramLocation.
-                    if (Module1.hg((DenkiProductCore*)p,
+                    if (Module1.getSystemDataLocation((DenkiProductCore*)p,
                     (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)location)?.Dispose();
@@ -290,7 +290,7 @@ namespace Ixvidex.Common {
                 {
                     location = new RawLocator();
                     // Same fill-or-null pattern as ProgramLocation.
-                    if (Module1.hf((DenkiProductCore*)p,
+                    if (Module1.getEnvDefaultsLocation((DenkiProductCore*)p,
                     (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)location)?.Dispose();
@@ -315,7 +315,7 @@ namespace Ixvidex.Common {
                 {
                     location = new RawLocator();
                     // Same fill-or-null pattern as ProgramLocation.
-                    if (Module1.he((DenkiProductCore*)p,
+                    if (Module1.getSampleSymbolsLocation((DenkiProductCore*)p,
                     (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)location)?.Dispose();
@@ -340,7 +340,7 @@ namespace Ixvidex.Common {
                 {
                     location = new RawLocator();
                     // Same fill-or-null pattern as ProgramLocation.
-                    if (Module1.hd((DenkiProductCore*)p,
+                    if (Module1.getSampleDrawingsLocation((DenkiProductCore*)p,
                     (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)location)?.Dispose();
@@ -374,7 +374,7 @@ namespace Ixvidex.Common {
 
             // Uses the same native call as ProgramLocation, so the property and this method agree
             // on what counts as success.
-            bool ret = Module1.hh((DenkiProductCore*)p, loc____);
+            bool ret = Module1.getProgramLocation((DenkiProductCore*)p, loc____);
 
             return ret;
         }
@@ -395,7 +395,7 @@ namespace Ixvidex.Common {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.hg((DenkiProductCore*)p, loc____);
+            bool ret = Module1.getSystemDataLocation((DenkiProductCore*)p, loc____);
 
             return ret;
         }
@@ -416,7 +416,7 @@ namespace Ixvidex.Common {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.hf((DenkiProductCore*)p, loc____);
+            bool ret = Module1.getEnvDefaultsLocation((DenkiProductCore*)p, loc____);
 
             return ret;
         }
@@ -437,7 +437,7 @@ namespace Ixvidex.Common {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.he((DenkiProductCore*)p, loc____);
+            bool ret = Module1.getSampleSymbolsLocation((DenkiProductCore*)p, loc____);
 
             return ret;
         }
@@ -458,7 +458,7 @@ namespace Ixvidex.Common {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.hd((DenkiProductCore*)p, loc____);
+            bool ret = Module1.getSampleDrawingsLocation((DenkiProductCore*)p, loc____);
 
             return ret;
         }
@@ -502,7 +502,7 @@ namespace Ixvidex.Common {
                 Target____ = null;
             }
 
-            bool ret = Module1.kd((DenkiProduct*)p, Target____);
+            bool ret = Module1.setTargetProduct((DenkiProduct*)p, Target____);
 
             return ret;
         }
@@ -609,7 +609,7 @@ namespace Ixvidex.Common {
         public virtual unsafe bool setCurProd() {
             // This reads m_pImp directly and has no handle check before the native call.
             DenkiEnvironment* p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
-            bool ret = Module1.gq((DenkiProduct*)p);
+            bool ret = Module1.setCurProd((DenkiProduct*)p);
             return ret;
         }
 
@@ -630,7 +630,7 @@ namespace Ixvidex.Common {
                 seed = new EnvData();
                 // The seed is a new EnvData that the native call fills. On failure it is disposed
                 // and null is returned, so a non-null result always holds a filled environment.
-                if (Module1.gp((DenkiProduct*)p,
+                if (Module1.getEnvSeed((DenkiProduct*)p,
                     (DenkiEnvironment*)(void*)(IntPtr)seed.UnmanagedObject) == false) {
 
                 ((IDisposable)(object)seed)?.Dispose();
@@ -677,7 +677,7 @@ namespace Ixvidex.Common {
                 // The profile part of the native object is reached at byte offset 4 from the
                 // environment pointer. ProductKey, ProfileName, Version, DisplayVersion, both lock
                 // overloads, unlock and getWaitToRunTimeout all depend on that offset.
-                char* ret = Module1.gl((DenkiProfile*)((byte*)p + 4));                ___ret = new string(ret);
+                char* ret = Module1.getProductKey((DenkiProfile*)((byte*)p + 4));                ___ret = new string(ret);
                 return ___ret;
             }
         }
@@ -690,7 +690,7 @@ namespace Ixvidex.Common {
                     throw new InvalidOperationException();
                 }
                 string ___ret = null;
-                char* ret = Module1.gk((DenkiProfile*)((byte*)p + 4));                ___ret = new string(ret);
+                char* ret = Module1.getProfileName((DenkiProfile*)((byte*)p + 4));                ___ret = new string(ret);
                 return ___ret;
             }
         }
@@ -710,7 +710,7 @@ namespace Ixvidex.Common {
                 {
                         // A null version block means the profile has no version, and this is
                         // reported as InvalidOperationException rather than a null Version.
-                        version = Module1.gh((DenkiProfile*)((byte*)p + 4));
+                        version = Module1.getVersion((DenkiProfile*)((byte*)p + 4));
                     if (version == null) {
                         throw new InvalidOperationException();
                     }
@@ -718,7 +718,7 @@ namespace Ixvidex.Common {
 
                         {
                             Version ___ret;
-                            char* ret = Module1.gg(version);                            ___v = new string(ret);
+                            char* ret = Module1.getExternalVersion(version);                            ___v = new string(ret);
                             // System.Version parses the native text, so text that is not two to
                             // four dot-separated numbers throws ArgumentException or
                             // FormatException out of this getter.
@@ -738,14 +738,14 @@ namespace Ixvidex.Common {
                     throw new InvalidOperationException();
                 }
 
-                    version = Module1.gh((DenkiProfile*)((byte*)p + 4));
+                    version = Module1.getVersion((DenkiProfile*)((byte*)p + 4));
                 if (version == null) {
                     throw new InvalidOperationException();
                 }
 
                 {
                         string ___ret = null;
-                        char* ret = Module1.gf(version);                        ___ret = new string(ret);
+                        char* ret = Module1.getDisplayVersion(version);                        ___ret = new string(ret);
                         return ___ret;
                 }
             }
@@ -761,7 +761,7 @@ namespace Ixvidex.Common {
 
             // Takes the profile lock with the caller's timeout in milliseconds; the bool result is
             // returned as is.
-            bool ret = Module1.fy((DenkiProfile*)((byte*)p + 4), timeoutMSec);
+            bool ret = Module1.lockProfile((DenkiProfile*)((byte*)p + 4), timeoutMSec);
             return ret;
         }
 
@@ -775,7 +775,7 @@ namespace Ixvidex.Common {
 
             // The parameterless overload always passes uint.MaxValue as the timeout. The other
             // overload passes timeoutMSec unchanged, so 0 reaches the native side as 0.
-            bool ret = Module1.fy((DenkiProfile*)((byte*)p + 4), uint.MaxValue);
+            bool ret = Module1.lockProfile((DenkiProfile*)((byte*)p + 4), uint.MaxValue);
             return ret;
         }
 
@@ -788,7 +788,7 @@ namespace Ixvidex.Common {
             }
 
             // Releases through the same profile pointer at offset 4 that the lock calls use.
-            bool ret = Module1.fx((DenkiProfile*)((byte*)p + 4));
+            bool ret = Module1.unlockProfile((DenkiProfile*)((byte*)p + 4));
             return ret;
         }
 
@@ -800,7 +800,7 @@ namespace Ixvidex.Common {
             }
 
             // Reads the timeout through the profile pointer; the value is returned as a raw uint.
-            uint ret = Module1.fw((DenkiProfile*)((byte*)p + 4));
+            uint ret = Module1.getWaitToRunTimeout((DenkiProfile*)((byte*)p + 4));
             return ret;
         }
 
@@ -885,7 +885,7 @@ namespace Ixvidex.Common {
                 throw new ArgumentNullException("prod", "null product");
             }
 
-            bool ret = Module1.fv(p, prod____);
+            bool ret = Module1.isProductOf(p, prod____);
 
             return ret;
         }
@@ -911,7 +911,7 @@ namespace Ixvidex.Common {
             }
 
             // The sub-product and its native handle must both be non-null before the query.
-            bool ret = Module1.fu(p, SubProd____);
+            bool ret = Module1.hasSubProduct(p, SubProd____);
 
             return ret;
         }
@@ -961,7 +961,7 @@ namespace Ixvidex.Common {
             }
 
             // Same argument checks as hasSubProduct before the native retire call.
-            bool ret = Module1.fs(p, SubProd____);
+            bool ret = Module1.retireSubProduct(p, SubProd____);
 
             return ret;
         }
@@ -1007,7 +1007,7 @@ namespace Ixvidex.Common {
                     location = new EnvLocator();
                     // Fills an EnvLocator rather than a RawLocator. Null is returned when the
                     // native call fails.
-                    if (Module1.fp(p,
+                    if (Module1.getUserDataLocation(p,
                     (DenkiEnvLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)location)?.Dispose();
@@ -1032,7 +1032,7 @@ namespace Ixvidex.Common {
                 {
                     location = new RawLocator();
                     // Same fill-or-null pattern; a false result disposes the locator.
-                    if (Module1.fo(p,
+                    if (Module1.getEnvLocation(p,
                     (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)location)?.Dispose();
@@ -1065,7 +1065,7 @@ namespace Ixvidex.Common {
                 {
                     location = new RawLocator();
                     // Same fill-or-null pattern; a false result disposes the locator.
-                    if (Module1.fm(p,
+                    if (Module1.getUserDefaultsLocation(p,
                     (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)location)?.Dispose();
@@ -1090,7 +1090,7 @@ namespace Ixvidex.Common {
                 {
                     location = new RawLocator();
                     // Same fill-or-null pattern; a false result disposes the locator.
-                    if (Module1.fl(p,
+                    if (Module1.getSymbolLibraryLocation(p,
                     (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)location)?.Dispose();
@@ -1115,7 +1115,7 @@ namespace Ixvidex.Common {
                 {
                     location = new RawLocator();
                     // Same fill-or-null pattern; a false result disposes the locator.
-                    if (Module1.fk(p,
+                    if (Module1.getDocumentLocation(p,
                     (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)location)?.Dispose();
@@ -1144,7 +1144,7 @@ namespace Ixvidex.Common {
             }
 
             // Same native call as UserDataLocation; the result goes into the caller's EnvLocator.
-            bool ret = Module1.fp(p, loc____);
+            bool ret = Module1.getUserDataLocation(p, loc____);
 
             return ret;
         }
@@ -1165,7 +1165,7 @@ namespace Ixvidex.Common {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.fo(p, loc____);
+            bool ret = Module1.getEnvLocation(p, loc____);
 
             return ret;
         }
@@ -1235,7 +1235,7 @@ namespace Ixvidex.Common {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.fm(p, loc____);
+            bool ret = Module1.getUserDefaultsLocation(p, loc____);
 
             return ret;
         }
@@ -1256,7 +1256,7 @@ namespace Ixvidex.Common {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.fl(p, loc____);
+            bool ret = Module1.getSymbolLibraryLocation(p, loc____);
 
             return ret;
         }
@@ -1297,7 +1297,7 @@ namespace Ixvidex.Common {
                 throw new InvalidOperationException();
             }
             // EraseAllFiles defaults to false.
-            bool ret = Module1.fh(p, EraseAllFiles);
+            bool ret = Module1.unsetEnvSymbolLibraryDirectory(p, EraseAllFiles);
             return ret;
         }
 
@@ -1317,7 +1317,7 @@ namespace Ixvidex.Common {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.fk(p, loc____);
+            bool ret = Module1.getDocumentLocation(p, loc____);
 
             return ret;
         }
@@ -1356,7 +1356,7 @@ namespace Ixvidex.Common {
                 throw new InvalidOperationException();
             }
             // EraseAllFiles defaults to false.
-            bool ret = Module1.fe(p, EraseAllFiles);
+            bool ret = Module1.unsetEnvDocumentDirectory(p, EraseAllFiles);
             return ret;
         }
 
@@ -1367,7 +1367,7 @@ namespace Ixvidex.Common {
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret;                char* ret = Module1.fd(p);                ___ret = new string(ret);
+                string ___ret;                char* ret = Module1.getCUser(p);                ___ret = new string(ret);
                 return ___ret;
             }
         }
@@ -1379,7 +1379,7 @@ namespace Ixvidex.Common {
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret;                char* ret = Module1.fc(p);                ___ret = new string(ret);
+                string ___ret;                char* ret = Module1.getCDomain(p);                ___ret = new string(ret);
                 return ___ret;
             }
         }
@@ -1435,7 +1435,7 @@ namespace Ixvidex.Common {
                 }
 
                 // This flag stays as the native side reports it until resetUpdateMarker is called.
-                bool ret = Module1.ey(p);
+                bool ret = Module1.getEnvUpdated(p);
                 return ret;
             }
         }
@@ -1448,7 +1448,7 @@ namespace Ixvidex.Common {
             }
 
             // Clears the marker that EnvUpdated reads.
-            Module1.ex(p);
+            Module1.resetUpdateMarker(p);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -1459,7 +1459,7 @@ namespace Ixvidex.Common {
                 throw new InvalidOperationException();
             }
 
-            bool ret = Module1.ew(p);
+            bool ret = Module1.rebuildProfile(p);
             return ret;
         }
 
@@ -1601,7 +1601,7 @@ namespace Ixvidex.Common {
                     // Failure here disposes the fresh AccessRights and throws. Access-rights
                     // getters never return null, unlike the locator getters, which return null on
                     // failure.
-                    if (Module1.eu(p,
+                    if (Module1.getEffectiveAccessRights(p,
                         (DenkiAccessRights*)(void*)(IntPtr)rights.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)rights)?.Dispose();
@@ -1631,7 +1631,7 @@ namespace Ixvidex.Common {
                 // On refusal the AccessRights the caller passed in is disposed before the
                 // exception is thrown, so the caller must not use that object after a failed
                 // assignment.
-                if (Module1.et(p, rights____) == false) {
+                if (Module1.setEffectiveAccessRights(p, rights____) == false) {
                     ((IDisposable)(object)(value))?.Dispose();
                     throw new UnauthorizedAccessException("change access rights not permitted.");
                 }
@@ -1651,7 +1651,7 @@ namespace Ixvidex.Common {
 
                 // Reports whether access control is on; the rights properties are read and set
                 // regardless of this value.
-                bool ret = Module1.es(p);
+                bool ret = Module1.getAccessControlled(p);
                 return ret;
             }
         }
@@ -1670,7 +1670,7 @@ namespace Ixvidex.Common {
                 {
                     rights = new AccessRights();
                     // Same throw-on-failure rule as EffectiveAccessRights.
-                    if (Module1.er(p,
+                    if (Module1.getEngineersAccessRights(p,
                         (DenkiAccessRights*)(void*)(IntPtr)rights.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)rights)?.Dispose();
@@ -1699,7 +1699,7 @@ namespace Ixvidex.Common {
 
                 // As in the effective-rights setter, a refused change disposes the caller's value
                 // and throws UnauthorizedAccessException instead of returning false.
-                if (Module1.eq(p, rights____) == false) {
+                if (Module1.setEngineersAccessRights(p, rights____) == false) {
                     ((IDisposable)(object)(value))?.Dispose();
                     throw new UnauthorizedAccessException("change access rights not permitted.");
                 }
@@ -1722,7 +1722,7 @@ namespace Ixvidex.Common {
                 {
                     rights = new AccessRights();
                     // Same throw-on-failure rule as EffectiveAccessRights.
-                    if (Module1.ep(p,
+                    if (Module1.getOperatorsAccessRights(p,
                         (DenkiAccessRights*)(void*)(IntPtr)rights.UnmanagedObject) == false) {
 
                     ((IDisposable)(object)rights)?.Dispose();
@@ -1750,7 +1750,7 @@ namespace Ixvidex.Common {
                 }
 
                 // Same rule for operators: refusal disposes value, then throws.
-                if (Module1.eo(p, rights____) == false) {
+                if (Module1.setOperatorsAccessRights(p, rights____) == false) {
                     ((IDisposable)(object)(value))?.Dispose();
                     throw new UnauthorizedAccessException("change access rights not permitted.");
                 }
@@ -1769,7 +1769,7 @@ namespace Ixvidex.Common {
 
                 // A null native string is turned into InvalidOperationException. The other string
                 // getters pass the pointer straight to new string.
-                char* ret = Module1.en(p);
+                char* ret = Module1.getUniqueEnvId(p);
                 if (ret == null) {
                     throw new InvalidOperationException();
                 }
@@ -1792,19 +1792,19 @@ namespace Ixvidex.Common {
         }
 
         /// <summary>
-        /// A true argument routes through la, which clears the handle first; false routes through
-        /// lb. Both release the native object with the same call and flag 1.
+        /// A true argument routes through destroyImp, which clears the handle first; false routes through
+        /// finalizeImp. Both release the native object with the same call and flag 1.
         /// </summary>
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing) {
             if (disposing) //can be called only from Dispose
             {
-                la();
+                destroyImp();
             } else {
-                lb();
+                finalizeImp();
             }
         }
 
-        private unsafe void la() {
+        private unsafe void destroyImp() {
             DenkiEnvironment* pd;
             DenkiEnvironment* p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
             if (p != null) {
@@ -1812,17 +1812,17 @@ namespace Ixvidex.Common {
                 pd = p;
                 // The native release call gets the pointer only after the field is zeroed, so a
                 // second Dispose(true) finds IntPtr.Zero and calls nothing.
-                Module1.dp(pd, 1u);
+                Module1.deleteEnvironment(pd, 1u);
             }
         }
-        private unsafe void lb() {
+        private unsafe void finalizeImp() {
             DenkiEnvironment* pd;
             DenkiEnvironment* p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
             if (p != null) {
                 pd = p;
-                // Unlike la, this path leaves m_pImp as it is; the field keeps the released
+                // Unlike destroyImp, this path leaves m_pImp as it is; the field keeps the released
                 // address after the native call.
-                Module1.dp(pd, 1u);
+                Module1.deleteEnvironment(pd, 1u);
             }
         }
 

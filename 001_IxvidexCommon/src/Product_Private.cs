@@ -1212,7 +1212,7 @@ namespace Ixvidex.Common
 		public unsafe String Owner {
 			get {
 				DenkiAccessRights* @this = (DenkiAccessRights*)m_pImp;
-				return new string(DenkiAPI.AccessRights_getOnwer(@this));
+				return new string(DenkiAPI.AccessRights_getOwner(@this));
 			}
 		}
 		public unsafe String OwnerDomain {

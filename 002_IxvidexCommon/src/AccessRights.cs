@@ -92,7 +92,7 @@ namespace Ixvidex.Common
 			if (rights != null)
 			{
 				m_pImp = IntPtr.Zero;
-				Module1.hx(rights);
+				Module1.destroyAccessRights(rights);
 				Module1.delete((void*)rights);
 			}
 		}
@@ -102,7 +102,7 @@ namespace Ixvidex.Common
 			DenkiAccessRights* rights = (DenkiAccessRights*)(void*)(IntPtr)m_pImp;
 			if (rights != null)
 			{
-				Module1.hx(rights);
+				Module1.destroyAccessRights(rights);
 				Module1.delete((void*)rights);
 			}
 		}
@@ -113,7 +113,7 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				return new string(Module1.hw((DenkiAccessRights*)(void*)(IntPtr)m_pImp));
+				return new string(Module1.getOwner((DenkiAccessRights*)(void*)(IntPtr)m_pImp));
 			}
 		}
 
@@ -121,7 +121,7 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				return new string(Module1.hv((DenkiAccessRights*)(void*)(IntPtr)m_pImp));
+				return new string(Module1.getOwnerDomain((DenkiAccessRights*)(void*)(IntPtr)m_pImp));
 			}
 		}
 
@@ -133,7 +133,7 @@ namespace Ixvidex.Common
 				Value result;
 				// Only -1 and IsAllowed are mapped explicitly. Every other native value reads as
 				// IsNotSpecified.
-				switch (Module1.hu((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name))
+				switch (Module1.getRight((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name))
 				{
 				case (DenkiAccessRights.Value)(-1):
 					result = Value.IsDenied;
@@ -151,26 +151,26 @@ namespace Ixvidex.Common
 			{
 				// The value is cast without a range check, so out-of-range enum values reach
 				// native code.
-				Module1.ht((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name, (DenkiAccessRights.Value)value);
+				Module1.setRight((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name, (DenkiAccessRights.Value)value);
 			}
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool isDenied(Name name)
 		{
-			return Module1.hs((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name);
+			return Module1.isDenied((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool isSpecified(Name name)
 		{
-			return Module1.hr((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name);
+			return Module1.isSpecified((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool isAllowed(Name name)
 		{
-			return Module1.hq((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name);
+			return Module1.isAllowed((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name);
 		}
 
 		[HandleProcessCorruptedStateExceptions]

@@ -44,7 +44,7 @@ namespace Ixvidex.Common
 			if (pack != null)
 			{
 				m_pImp = IntPtr.Zero;
-				Module1.mo(pack);
+				Module1.destroyPackFile(pack);
 				Module1.delete((void*)pack);
 			}
 		}
@@ -54,7 +54,7 @@ namespace Ixvidex.Common
 			DenkiPackFile* pack = (DenkiPackFile*)(void*)(IntPtr)m_pImp;
 			if (pack != null)
 			{
-				Module1.mo(pack);
+				Module1.destroyPackFile(pack);
 				Module1.delete((void*)pack);
 			}
 		}
@@ -84,7 +84,7 @@ namespace Ixvidex.Common
 				{
 					throw new ArgumentNullException("Prod", "null ProductCore");
 				}
-				return Module1.ml(pack, core);
+				return Module1.openForUpdate(pack, core);
 			}
 		}
 
@@ -101,7 +101,7 @@ namespace Ixvidex.Common
 				{
 					throw new InvalidOperationException();
 				}
-				Module1.mk(pack);
+				Module1.close(pack);
 			}
 		}
 

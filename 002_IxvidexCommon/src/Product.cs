@@ -23,8 +23,8 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProduct* product = Module1.mv();
-				if (Module1.mu((DenkiProductCore*)product))
+				DenkiProduct* product = Module1.getCurProd();
+				if (Module1.isValid((DenkiProductCore*)product))
 				{
 					return new Product((void*)product);
 				}
@@ -47,7 +47,7 @@ namespace Ixvidex.Common
 			void* imp = (void*)(IntPtr)m_pImp;
 			EnvData env = new EnvData();
 			DenkiEnvironment* raw = (DenkiEnvironment*)(void*)(IntPtr)env.UnmanagedObject;
-			if (!Module1.ms((DenkiProduct*)imp, raw, CopyDefaults))
+			if (!Module1.newEnv((DenkiProduct*)imp, raw, CopyDefaults))
 			{
 				env?.Dispose();
 				return null;
@@ -60,7 +60,7 @@ namespace Ixvidex.Common
 			void* imp = (void*)(IntPtr)m_pImp;
 			EnvData env = new EnvData();
 			DenkiEnvironment* raw = (DenkiEnvironment*)(void*)(IntPtr)env.UnmanagedObject;
-			if (!Module1.mq((DenkiProduct*)imp, raw))
+			if (!Module1.getLastEnv((DenkiProduct*)imp, raw))
 			{
 				env?.Dispose();
 				return null;
@@ -90,7 +90,7 @@ namespace Ixvidex.Common
 				{
 					target = null;
 				}
-				return Module1.kd(product, target);
+				return Module1.setTargetProduct(product, target);
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				return Module1.kc((DenkiProduct*)(void*)(IntPtr)m_pImp);
+				return Module1.setCurProd((DenkiProduct*)(void*)(IntPtr)m_pImp);
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace Ixvidex.Common
 				}
 				env = new EnvData();
 				DenkiEnvironment* raw = (DenkiEnvironment*)(void*)(IntPtr)env.UnmanagedObject;
-				if (!Module1.kb(product, raw))
+				if (!Module1.getEnvSeed(product, raw))
 				{
 					env?.Dispose();
 					return null;

@@ -23,7 +23,7 @@ namespace Ixvidex.Common
 					}
 					// The native text is copied into a new managed string, so the result stays
 					// valid after the native object goes away.
-					return new string(Module1.la(core));
+					return new string(Module1.getProdName(core));
 				}
 			}
 		}
@@ -39,7 +39,7 @@ namespace Ixvidex.Common
 					{
 						throw new InvalidOperationException();
 					}
-					return new string(Module1.kz(core));
+					return new string(Module1.getDisplayString(core));
 				}
 			}
 		}
@@ -99,7 +99,7 @@ namespace Ixvidex.Common
 					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
 					// The native call fills the locator in place. A false result means no
 					// location, not an exception.
-					if (!Module1.kt(core, raw))
+					if (!Module1.getProgramLocation(core, raw))
 					{
 						locator?.Dispose();
 						return null;
@@ -123,7 +123,7 @@ namespace Ixvidex.Common
 					}
 					locator = new RawLocator();
 					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
-					if (!Module1.ks(core, raw))
+					if (!Module1.getSystemDataLocation(core, raw))
 					{
 						locator?.Dispose();
 						return null;
@@ -147,7 +147,7 @@ namespace Ixvidex.Common
 					}
 					locator = new RawLocator();
 					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
-					if (!Module1.kr(core, raw))
+					if (!Module1.getEnvDefaultsLocation(core, raw))
 					{
 						locator?.Dispose();
 						return null;
@@ -171,7 +171,7 @@ namespace Ixvidex.Common
 					}
 					locator = new RawLocator();
 					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
-					if (!Module1.kq(core, raw))
+					if (!Module1.getSampleSymbolsLocation(core, raw))
 					{
 						locator?.Dispose();
 						return null;
@@ -195,7 +195,7 @@ namespace Ixvidex.Common
 					}
 					locator = new RawLocator();
 					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
-					if (!Module1.kp(core, raw))
+					if (!Module1.getSampleDrawingsLocation(core, raw))
 					{
 						locator?.Dispose();
 						return null;
@@ -227,7 +227,7 @@ namespace Ixvidex.Common
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
 				}
-				return Module1.kt(core, raw);
+				return Module1.getProgramLocation(core, raw);
 			}
 		}
 
@@ -246,7 +246,7 @@ namespace Ixvidex.Common
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
 				}
-				return Module1.ks(core, raw);
+				return Module1.getSystemDataLocation(core, raw);
 			}
 		}
 
@@ -265,7 +265,7 @@ namespace Ixvidex.Common
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
 				}
-				return Module1.kr(core, raw);
+				return Module1.getEnvDefaultsLocation(core, raw);
 			}
 		}
 
@@ -284,7 +284,7 @@ namespace Ixvidex.Common
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
 				}
-				return Module1.kq(core, raw);
+				return Module1.getSampleSymbolsLocation(core, raw);
 			}
 		}
 
@@ -303,7 +303,7 @@ namespace Ixvidex.Common
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
 				}
-				return Module1.kp(core, raw);
+				return Module1.getSampleDrawingsLocation(core, raw);
 			}
 		}
 

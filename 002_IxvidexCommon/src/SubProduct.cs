@@ -34,7 +34,7 @@ namespace Ixvidex.Common
 					void* imp = (void*)(IntPtr)m_pImp;
 					RawLocator locator = new RawLocator();
 					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
-					if (!Module1.nh((DenkiSubProduct*)imp, raw))
+					if (!Module1.getSampleDataLocation((DenkiSubProduct*)imp, raw))
 					{
 						locator?.Dispose();
 						return null;
@@ -57,7 +57,7 @@ namespace Ixvidex.Common
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
 				}
-				return Module1.nh((DenkiSubProduct*)imp, raw);
+				return Module1.getSampleDataLocation((DenkiSubProduct*)imp, raw);
 			}
 		}
 
@@ -123,7 +123,7 @@ namespace Ixvidex.Common
 					throw new ArgumentNullException("Env", "null EnvData");
 				}
 				DenkiEnvironment* raw = (DenkiEnvironment*)(void*)(IntPtr)Env.UnmanagedObject;
-				return Module1.nd((DenkiSubProduct*)imp, raw);
+				return Module1.appendEnv((DenkiSubProduct*)imp, raw);
 			}
 		}
 
@@ -141,7 +141,7 @@ namespace Ixvidex.Common
 				// The native code starts at 1, so subtracting 1 lines it up with the case labels.
 				// For example, native 1 maps to NotApplicable and native 7 maps to Mandatory.
 				// Zero, negative or out-of-range values map to Error.
-				switch ((int)Module1.nc((DenkiSubProduct*)imp, product) - 1)
+				switch ((int)Module1.getPriority((DenkiSubProduct*)imp, product) - 1)
 				{
 				case 0:
 					priority = ProductPriority.NotApplicable;

@@ -28,7 +28,7 @@ namespace Ixvidex.Common
 				// The handle is cleared before the native release, so a second Dispose finds zero
 				// and does nothing.
 				m_pImp = IntPtr.Zero;
-				Module1.nu(profile);
+				Module1.destroyProfile(profile);
 				Module1.delete((void*)profile);
 			}
 		}
@@ -42,7 +42,7 @@ namespace Ixvidex.Common
 			DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)m_pImp;
 			if (profile != null)
 			{
-				Module1.nu(profile);
+				Module1.destroyProfile(profile);
 				Module1.delete((void*)profile);
 			}
 		}
@@ -60,7 +60,7 @@ namespace Ixvidex.Common
 					{
 						throw new InvalidOperationException();
 					}
-					return new string(Module1.jx(profile));
+					return new string(Module1.getProductKey(profile));
 				}
 			}
 		}
@@ -76,7 +76,7 @@ namespace Ixvidex.Common
 					{
 						throw new InvalidOperationException();
 					}
-					return new string(Module1.jw(profile));
+					return new string(Module1.getProfileName(profile));
 				}
 			}
 		}
@@ -169,7 +169,7 @@ namespace Ixvidex.Common
 				{
 					throw new InvalidOperationException();
 				}
-				return Module1.jp(profile, timeoutSeconds);
+				return Module1.lockProfile(profile, timeoutSeconds);
 			}
 		}
 
@@ -184,7 +184,7 @@ namespace Ixvidex.Common
 					throw new InvalidOperationException();
 				}
 				// 0xFFFFFFFF is uint.MaxValue, the largest timeout this method can pass.
-				return Module1.jp(profile, 0xFFFFFFFFu);
+				return Module1.lockProfile(profile, 0xFFFFFFFFu);
 			}
 		}
 
@@ -198,7 +198,7 @@ namespace Ixvidex.Common
 				{
 					throw new InvalidOperationException();
 				}
-				return Module1.jo(profile);
+				return Module1.unlockProfile(profile);
 			}
 		}
 
@@ -211,7 +211,7 @@ namespace Ixvidex.Common
 				{
 					throw new InvalidOperationException();
 				}
-				return Module1.jn(profile);
+				return Module1.getWaitToRunTimeout(profile);
 			}
 		}
 

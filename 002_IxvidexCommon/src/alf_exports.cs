@@ -199,7 +199,7 @@ namespace Ixvidex.Common
                 {
                     if(pProf != null)
                     {
-                        Module1.nu(pProf);
+                        Module1.destroyProfile(pProf);
                         Module1.delete((void*)pProf);
                     }
                     throw new System.InvalidOperationException();
