@@ -28,10 +28,10 @@ namespace Ixvidex.Common {
                     pEnv = null;
                 }
             } catch (Exception) {
-                Module1.delete((void*)pMem);
+                Module1.delete(pMem);
                 throw;
             }
-            m_pImp = (IntPtr)(void*)pEnv;
+            m_pImp = (IntPtr)pEnv;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -42,12 +42,12 @@ namespace Ixvidex.Common {
             DenkiEnvironment* p;
             // Every member reads the native handle first and throws InvalidOperationException once
             // it is zero, which destroyImp leaves behind after Dispose.
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiEnvironment* FromEnv____;
+            DenkiEnvironment* pFromEnv;
 
             if (FromEnv == null) {
                 throw new ArgumentNullException("FromEnv", "null EnvData");
@@ -55,15 +55,15 @@ namespace Ixvidex.Common {
 
             // Both the argument object and its native handle must be non-null. Either case throws
             // ArgumentNullException with the same parameter name.
-            FromEnv____ = (DenkiEnvironment*)(void*)(IntPtr)FromEnv.UnmanagedObject;
+            pFromEnv = (DenkiEnvironment*)FromEnv.UnmanagedObject;
 
-            if (FromEnv____ == null) {
+            if (pFromEnv == null) {
                 throw new ArgumentNullException("FromEnv", "null EnvData");
             }
 
             // ClearAll is marshalled as a one-byte bool and passed through unchanged; the default
             // is false.
-            bool ret = Module1.copyEnvFrom(p, FromEnv____, ClearAll);
+            bool ret = Module1.copyEnvFrom(p, pFromEnv, ClearAll);
 
             return ret;
         }
@@ -72,7 +72,7 @@ namespace Ixvidex.Common {
         public unsafe bool deleteEnv([In, Optional, DefaultParameterValue(false),
             MarshalAs(UnmanagedType.U1)]bool EraseAllFiles) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -85,24 +85,24 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool updateEnv([In]  PackFile Pak) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiPackFile* Pak____;
+            DenkiPackFile* pPak;
 
             if (Pak == null) {
                 throw new ArgumentNullException("Pak", "null PackFile");
             }
 
-            Pak____ = (DenkiPackFile*)(void*)(IntPtr)Pak.UnmanagedObject;
+            pPak = (DenkiPackFile*)Pak.UnmanagedObject;
 
-            if (Pak____ == null) {
+            if (pPak == null) {
                 throw new ArgumentNullException("Pak", "null PackFile");
             }
 
-            bool ret = Module1.updateEnv(p, Pak____);
+            bool ret = Module1.updateEnv(p, pPak);
 
             return ret;
         }
@@ -110,7 +110,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool reloadEnv() {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -124,25 +124,25 @@ namespace Ixvidex.Common {
             [In, Optional, DefaultParameterValue(false),
             MarshalAs(UnmanagedType.U1)]bool ClearAll) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiPackFile* Pak____;
+            DenkiPackFile* pPak;
 
             if (Pak == null) {
                 throw new ArgumentNullException("Pak", "null PackFile");
             }
 
-            Pak____ = (DenkiPackFile*)(void*)(IntPtr)Pak.UnmanagedObject;
+            pPak = (DenkiPackFile*)Pak.UnmanagedObject;
 
-            if (Pak____ == null) {
+            if (pPak == null) {
                 throw new ArgumentNullException("Pak", "null PackFile");
             }
 
             // Import from the pack file. ClearAll defaults to false, as in copyEnvFrom.
-            bool ret = Module1.packin(p, Pak____, ClearAll);
+            bool ret = Module1.packin(p, pPak, ClearAll);
 
             return ret;
         }
@@ -150,25 +150,25 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool packout([In]  PackFile Pak) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiPackFile* Pak____;
+            DenkiPackFile* pPak;
 
             if (Pak == null) {
                 throw new ArgumentNullException("Pak", "null PackFile");
             }
 
-            Pak____ = (DenkiPackFile*)(void*)(IntPtr)Pak.UnmanagedObject;
+            pPak = (DenkiPackFile*)Pak.UnmanagedObject;
 
-            if (Pak____ == null) {
+            if (pPak == null) {
                 throw new ArgumentNullException("Pak", "null PackFile");
             }
 
             // Export to the pack file; the pack's native handle must be non-null.
-            bool ret = Module1.packout(p, Pak____);
+            bool ret = Module1.packout(p, pPak);
 
             return ret;
         }
@@ -185,43 +185,36 @@ namespace Ixvidex.Common {
         public virtual unsafe string ProdName {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret = null;
                 // The environment pointer is cast to the product-core view with no offset, unlike
                 // the profile calls, which add 4 bytes.
-                char* ret = Module1.getProdName((DenkiProductCore*)p);                ___ret = new string(ret);
-                return ___ret;
+                return new string(Module1.getProdName((DenkiProductCore*)p));
             }
         }
 
         public virtual unsafe string DisplayString {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret = null;
-                char* ret = Module1.getDisplayString((DenkiProductCore*)p);                ___ret = new string(ret);
-                return ___ret;
+                return new string(Module1.getDisplayString((DenkiProductCore*)p));
             }
         }
 
         public virtual unsafe Version ProductVersion {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___v = null;
                 // The native text is "a.b.c.d"; System.Version parses it.
-                char* ret = Module1.getProductVersion((DenkiProductCore*)p);                ___v = new string(ret);
-                Version ___ret = new Version(___v);
-                return ___ret;
+                return new Version(new string(Module1.getProductVersion((DenkiProductCore*)p)));
             }
         }
 
@@ -230,7 +223,7 @@ namespace Ixvidex.Common {
                 RawLocator locator = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -241,9 +234,9 @@ namespace Ixvidex.Common {
                     // it is disposed and null is returned, so callers must check for null rather
                     // than expect an exception.
                     if (Module1.getProgramLocation((DenkiProductCore*)p,
-                    (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject) == false) {
+                    (DenkiRawLocator*)locator.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)locator)?.Dispose();
+                    locator.Dispose();
                     
                         return null;
                     }
@@ -257,7 +250,7 @@ namespace Ixvidex.Common {
                 RawLocator location = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -266,9 +259,9 @@ namespace Ixvidex.Common {
                     location = new RawLocator();
                     // Same fill-or-null pattern as ProgramLocation.
                     if (Module1.getSystemDataLocation((DenkiProductCore*)p,
-                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+                    (DenkiRawLocator*)location.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)location)?.Dispose();
+                    location.Dispose();
                     
                         return null;
                     }
@@ -282,7 +275,7 @@ namespace Ixvidex.Common {
                 RawLocator location = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -291,9 +284,9 @@ namespace Ixvidex.Common {
                     location = new RawLocator();
                     // Same fill-or-null pattern as ProgramLocation.
                     if (Module1.getEnvDefaultsLocation((DenkiProductCore*)p,
-                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+                    (DenkiRawLocator*)location.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)location)?.Dispose();
+                    location.Dispose();
                     
                         return null;
                     }
@@ -307,7 +300,7 @@ namespace Ixvidex.Common {
                 RawLocator location = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -316,9 +309,9 @@ namespace Ixvidex.Common {
                     location = new RawLocator();
                     // Same fill-or-null pattern as ProgramLocation.
                     if (Module1.getSampleSymbolsLocation((DenkiProductCore*)p,
-                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+                    (DenkiRawLocator*)location.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)location)?.Dispose();
+                    location.Dispose();
                     
                         return null;
                     }
@@ -332,7 +325,7 @@ namespace Ixvidex.Common {
                 RawLocator location = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -341,9 +334,9 @@ namespace Ixvidex.Common {
                     location = new RawLocator();
                     // Same fill-or-null pattern as ProgramLocation.
                     if (Module1.getSampleDrawingsLocation((DenkiProductCore*)p,
-                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+                    (DenkiRawLocator*)location.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)location)?.Dispose();
+                    location.Dispose();
                     
                         return null;
                     }
@@ -359,22 +352,22 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getProgramLocation([In]  RawLocator loc) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiRawLocator* loc____;
+            DenkiRawLocator* pLoc;
 
-            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiRawLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
             // Uses the same native call as ProgramLocation, so the property and this method agree
             // on what counts as success.
-            bool ret = Module1.getProgramLocation((DenkiProductCore*)p, loc____);
+            bool ret = Module1.getProgramLocation((DenkiProductCore*)p, pLoc);
 
             return ret;
         }
@@ -382,20 +375,20 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getSystemDataLocation([In]  RawLocator loc) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiRawLocator* loc____;
+            DenkiRawLocator* pLoc;
 
-            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiRawLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.getSystemDataLocation((DenkiProductCore*)p, loc____);
+            bool ret = Module1.getSystemDataLocation((DenkiProductCore*)p, pLoc);
 
             return ret;
         }
@@ -403,20 +396,20 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getEnvDefaultsLocation([In]  RawLocator loc) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiRawLocator* loc____;
+            DenkiRawLocator* pLoc;
 
-            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiRawLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.getEnvDefaultsLocation((DenkiProductCore*)p, loc____);
+            bool ret = Module1.getEnvDefaultsLocation((DenkiProductCore*)p, pLoc);
 
             return ret;
         }
@@ -424,20 +417,20 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getSampleSymbolsLocation([In]  RawLocator loc) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiRawLocator* loc____;
+            DenkiRawLocator* pLoc;
 
-            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiRawLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.getSampleSymbolsLocation((DenkiProductCore*)p, loc____);
+            bool ret = Module1.getSampleSymbolsLocation((DenkiProductCore*)p, pLoc);
 
             return ret;
         }
@@ -445,20 +438,20 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getSampleDrawingsLocation([In]  RawLocator loc) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiRawLocator* loc____;
+            DenkiRawLocator* pLoc;
 
-            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiRawLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.getSampleDrawingsLocation((DenkiProductCore*)p, loc____);
+            bool ret = Module1.getSampleDrawingsLocation((DenkiProductCore*)p, pLoc);
 
             return ret;
         }
@@ -466,21 +459,21 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getSystemDataSubLocation([In]  RawLocator loc, [In]  string SubDir) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiRawLocator* loc____;
+            DenkiRawLocator* pLoc;
 
-            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiRawLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
             // Fills loc with SubDir inside the system data folder.
-            bool ret = Module1.getSystemDataSubLocation((DenkiProductCore*)p, loc____, SubDir);
+            bool ret = Module1.getSystemDataSubLocation((DenkiProductCore*)p, pLoc, SubDir);
 
             return ret;
         }
@@ -488,21 +481,21 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool setTargetProduct([In]  TargetProduct Target) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiCADProduct* Target____;
+            DenkiCADProduct* pTarget;
 
             // A null Target is passed on as a null product, which forgets the target product.
             if (Target != null) {
-                Target____ = (DenkiCADProduct*)(void*)(IntPtr)Target.UnmanagedObject;
+                pTarget = (DenkiCADProduct*)Target.UnmanagedObject;
             } else {
-                Target____ = null;
+                pTarget = null;
             }
 
-            bool ret = Module1.setTargetProduct((DenkiProduct*)p, Target____);
+            bool ret = Module1.setTargetProduct((DenkiProduct*)p, pTarget);
 
             return ret;
         }
@@ -510,20 +503,18 @@ namespace Ixvidex.Common {
         public virtual unsafe string EnvBaseDirectory {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret = null;
                 // The product's folder for new environments; the setter writes it back.
-                char* ret = Module1.getEnvBaseDirectory((DenkiProduct*)p);                ___ret = new string(ret);
-                return ___ret;
+                return new string(Module1.getEnvBaseDirectory((DenkiProduct*)p));
             }
 
             [param: In]
             set {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -535,19 +526,17 @@ namespace Ixvidex.Common {
         public virtual unsafe string SymbolLibraryDirectory {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret = null;
-                char* ret = Module1.getSymbolLibraryDirectory((DenkiProduct*)p);                ___ret = new string(ret);
-                return ___ret;
+                return new string(Module1.getSymbolLibraryDirectory((DenkiProduct*)p));
             }
 
             [param: In]
             set {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -559,19 +548,17 @@ namespace Ixvidex.Common {
         public virtual unsafe string DocumentDirectory {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret = null;
-                char* ret = Module1.getDocumentDirectory((DenkiProduct*)p);                ___ret = new string(ret);
-                return ___ret;
+                return new string(Module1.getDocumentDirectory((DenkiProduct*)p));
             }
 
             [param: In]
             set {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -583,7 +570,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool openTargetProduct([Out] out TargetProduct Target) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -596,7 +583,7 @@ namespace Ixvidex.Common {
 
         public virtual unsafe void closeTargetProduct([In, Out] ref TargetProduct Target) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -608,7 +595,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool setCurProd() {
             // This reads m_pImp directly and has no handle check before the native call.
-            DenkiEnvironment* p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
+            DenkiEnvironment* p = (DenkiEnvironment*)m_pImp;
             bool ret = Module1.setCurProd((DenkiProduct*)p);
             return ret;
         }
@@ -621,7 +608,7 @@ namespace Ixvidex.Common {
             EnvData seed = null;
 
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
+            p = (DenkiEnvironment*)m_pImp;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -631,9 +618,9 @@ namespace Ixvidex.Common {
                 // The seed is a new EnvData that the native call fills. On failure it is disposed
                 // and null is returned, so a non-null result always holds a filled environment.
                 if (Module1.getEnvSeed((DenkiProduct*)p,
-                    (DenkiEnvironment*)(void*)(IntPtr)seed.UnmanagedObject) == false) {
+                    (DenkiEnvironment*)seed.UnmanagedObject) == false) {
 
-                ((IDisposable)(object)seed)?.Dispose();
+                seed.Dispose();
 
                     return null;
                 }
@@ -644,7 +631,7 @@ namespace Ixvidex.Common {
         public virtual unsafe CompatibilityStatus getProductCompatibility([In]  string ProdName,
             [In, Optional, DefaultParameterValue(CompatibilityCategory.ImportCompatibility)]CompatibilityCategory Cat) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -657,7 +644,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool isImportCompatible([In]  string ProdName) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -669,29 +656,25 @@ namespace Ixvidex.Common {
         public virtual unsafe string ProductKey {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret = null;
                 // The profile part of the native object is reached at byte offset 4 from the
                 // environment pointer. ProductKey, ProfileName, Version, DisplayVersion, both lock
                 // overloads, unlock and getWaitToRunTimeout all depend on that offset.
-                char* ret = Module1.getProductKey((DenkiProfile*)((byte*)p + 4));                ___ret = new string(ret);
-                return ___ret;
+                return new string(Module1.getProductKey((DenkiProfile*)((byte*)p + 4)));
             }
         }
 
         public virtual unsafe string ProfileName {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret = null;
-                char* ret = Module1.getProfileName((DenkiProfile*)((byte*)p + 4));                ___ret = new string(ret);
-                return ___ret;
+                return new string(Module1.getProfileName((DenkiProfile*)((byte*)p + 4)));
             }
         }
 
@@ -700,9 +683,7 @@ namespace Ixvidex.Common {
                 DenkiVersion* version;
                 DenkiEnvironment* p;
                 
-                string ___v = null;
-                
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -717,13 +698,10 @@ namespace Ixvidex.Common {
 
 
                         {
-                            Version ___ret;
-                            char* ret = Module1.getExternalVersion(version);                            ___v = new string(ret);
                             // System.Version parses the native text, so text that is not two to
                             // four dot-separated numbers throws ArgumentException or
                             // FormatException out of this getter.
-                            ___ret = new Version(___v);
-                            return ___ret;
+                            return new Version(new string(Module1.getExternalVersion(version)));
                         }
                 }
             }
@@ -733,7 +711,7 @@ namespace Ixvidex.Common {
             get {
                 DenkiVersion* version;
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -744,9 +722,7 @@ namespace Ixvidex.Common {
                 }
 
                 {
-                        string ___ret = null;
-                        char* ret = Module1.getDisplayVersion(version);                        ___ret = new string(ret);
-                        return ___ret;
+                        return new string(Module1.getDisplayVersion(version));
                 }
             }
         }
@@ -754,7 +730,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool @lock(uint timeoutMSec) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -768,7 +744,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool @lock() {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -782,7 +758,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool unlock() {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -794,7 +770,7 @@ namespace Ixvidex.Common {
 
         public virtual unsafe uint getWaitToRunTimeout() {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -807,20 +783,18 @@ namespace Ixvidex.Common {
         public virtual unsafe string EnvDescription {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret = null;
                 // Read and written through the profile pointer at offset 4.
-                char* ret = Module1.getEnvDescription((DenkiProfile*)((byte*)p + 4));                ___ret = new string(ret);
-                return ___ret;
+                return new string(Module1.getEnvDescription((DenkiProfile*)((byte*)p + 4)));
             }
 
             [param: In]
             set {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -831,7 +805,7 @@ namespace Ixvidex.Common {
 
         public virtual unsafe string findDirectory([In]  string SearchFile) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -853,7 +827,7 @@ namespace Ixvidex.Common {
             System.Diagnostics.ProcessWindowStyle CmdShow,
             [In, Optional]  string CurDir) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -872,20 +846,20 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool isProductOf([In]  Product prod) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiProduct* prod____;
+            DenkiProduct* pProd;
 
-            prod____ = (DenkiProduct*)(void*)(IntPtr)prod.UnmanagedObject;
+            pProd = (DenkiProduct*)prod.UnmanagedObject;
 
-            if (prod____ == null) {
+            if (pProd == null) {
                 throw new ArgumentNullException("prod", "null product");
             }
 
-            bool ret = Module1.isProductOf(p, prod____);
+            bool ret = Module1.isProductOf(p, pProd);
 
             return ret;
         }
@@ -893,25 +867,25 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool hasSubProduct([In]  SubProduct SubProd) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiSubProduct* SubProd____;
+            DenkiSubProduct* pSubProd;
 
             if (SubProd == null) {
                 throw new ArgumentNullException("SubProd", "null sub product");
             }
 
-            SubProd____ = (DenkiSubProduct*)(void*)(IntPtr)SubProd.UnmanagedObject;
+            pSubProd = (DenkiSubProduct*)SubProd.UnmanagedObject;
 
-            if (SubProd____ == null) {
+            if (pSubProd == null) {
                 throw new ArgumentNullException("SubProd", "null sub product");
             }
 
             // The sub-product and its native handle must both be non-null before the query.
-            bool ret = Module1.hasSubProduct(p, SubProd____);
+            bool ret = Module1.hasSubProduct(p, pSubProd);
 
             return ret;
         }
@@ -919,7 +893,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool hasSubProduct([In]  string SubProdName) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -931,7 +905,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool hasInstalledSubProduct([In]  string SubProdName) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -943,25 +917,25 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool retireSubProduct([In]  SubProduct SubProd) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiSubProduct* SubProd____;
+            DenkiSubProduct* pSubProd;
 
             if (SubProd == null) {
                 throw new ArgumentNullException("SubProd", "null sub product");
             }
 
-            SubProd____ = (DenkiSubProduct*)(void*)(IntPtr)SubProd.UnmanagedObject;
+            pSubProd = (DenkiSubProduct*)SubProd.UnmanagedObject;
 
-            if (SubProd____ == null) {
+            if (pSubProd == null) {
                 throw new ArgumentNullException("SubProd", "null sub product");
             }
 
             // Same argument checks as hasSubProduct before the native retire call.
-            bool ret = Module1.retireSubProduct(p, SubProd____);
+            bool ret = Module1.retireSubProduct(p, pSubProd);
 
             return ret;
         }
@@ -969,7 +943,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool retireSubProduct([In]  string SubProdName) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -981,15 +955,12 @@ namespace Ixvidex.Common {
         public virtual unsafe Version EnvVersion {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___v = null;
                 // The version the environment was created with, parsed like Version.
-                char* ret = Module1.getEnvVersion(p);                ___v = new string(ret);
-                Version ___ret = new Version(___v);
-                return ___ret;
+                return new Version(new string(Module1.getEnvVersion(p)));
             }
         }
 
@@ -998,7 +969,7 @@ namespace Ixvidex.Common {
                 EnvLocator location = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1008,9 +979,9 @@ namespace Ixvidex.Common {
                     // Fills an EnvLocator rather than a RawLocator. Null is returned when the
                     // native call fails.
                     if (Module1.getUserDataLocation(p,
-                    (DenkiEnvLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+                    (DenkiEnvLocator*)location.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)location)?.Dispose();
+                    location.Dispose();
                     
                         return null;
                     }
@@ -1024,7 +995,7 @@ namespace Ixvidex.Common {
                 RawLocator location = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1033,9 +1004,9 @@ namespace Ixvidex.Common {
                     location = new RawLocator();
                     // Same fill-or-null pattern; a false result disposes the locator.
                     if (Module1.getEnvLocation(p,
-                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+                    (DenkiRawLocator*)location.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)location)?.Dispose();
+                    location.Dispose();
                     
                         return null;
                     }
@@ -1057,7 +1028,7 @@ namespace Ixvidex.Common {
                 RawLocator location = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1066,9 +1037,9 @@ namespace Ixvidex.Common {
                     location = new RawLocator();
                     // Same fill-or-null pattern; a false result disposes the locator.
                     if (Module1.getUserDefaultsLocation(p,
-                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+                    (DenkiRawLocator*)location.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)location)?.Dispose();
+                    location.Dispose();
                     
                         return null;
                     }
@@ -1082,7 +1053,7 @@ namespace Ixvidex.Common {
                 RawLocator location = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1091,9 +1062,9 @@ namespace Ixvidex.Common {
                     location = new RawLocator();
                     // Same fill-or-null pattern; a false result disposes the locator.
                     if (Module1.getSymbolLibraryLocation(p,
-                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+                    (DenkiRawLocator*)location.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)location)?.Dispose();
+                    location.Dispose();
                     
                         return null;
                     }
@@ -1107,7 +1078,7 @@ namespace Ixvidex.Common {
                 RawLocator location = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1116,9 +1087,9 @@ namespace Ixvidex.Common {
                     location = new RawLocator();
                     // Same fill-or-null pattern; a false result disposes the locator.
                     if (Module1.getDocumentLocation(p,
-                    (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject) == false) {
+                    (DenkiRawLocator*)location.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)location)?.Dispose();
+                    location.Dispose();
                     
                         return null;
                     }
@@ -1130,21 +1101,21 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getUserDataLocation([In]  EnvLocator loc) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiEnvLocator* loc____;
+            DenkiEnvLocator* pLoc;
 
-            loc____ = (DenkiEnvLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiEnvLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null EnvLocator");
             }
 
             // Same native call as UserDataLocation; the result goes into the caller's EnvLocator.
-            bool ret = Module1.getUserDataLocation(p, loc____);
+            bool ret = Module1.getUserDataLocation(p, pLoc);
 
             return ret;
         }
@@ -1152,20 +1123,20 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getEnvLocation([In]  RawLocator loc) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiRawLocator* loc____;
+            DenkiRawLocator* pLoc;
 
-            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiRawLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.getEnvLocation(p, loc____);
+            bool ret = Module1.getEnvLocation(p, pLoc);
 
             return ret;
         }
@@ -1175,21 +1146,21 @@ namespace Ixvidex.Common {
             [In, Optional, DefaultParameterValue(false),
             MarshalAs(UnmanagedType.U1)]bool CreateIfNotExist) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiRawLocator* loc____;
+            DenkiRawLocator* pLoc;
 
-            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiRawLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
             // CreateIfNotExist defaults to false, so a missing folder is not made.
-            bool ret = Module1.getEnvSubLocation(p, loc____, SubDir, CreateIfNotExist);
+            bool ret = Module1.getEnvSubLocation(p, pLoc, SubDir, CreateIfNotExist);
 
             return ret;
         }
@@ -1200,7 +1171,7 @@ namespace Ixvidex.Common {
             RawLocator location = null;
 
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -1209,9 +1180,9 @@ namespace Ixvidex.Common {
                 location = new RawLocator();
                 // Same fill-or-null pattern as EnvLocation.
                 if (Module1.getEnvSubLocation(p,
-                (DenkiRawLocator*)(void*)(IntPtr)location.UnmanagedObject, SubDir, CreateIfNotExist) == false) {
+                (DenkiRawLocator*)location.UnmanagedObject, SubDir, CreateIfNotExist) == false) {
 
-                ((IDisposable)(object)location)?.Dispose();
+                location.Dispose();
                 
                     return null;
                 }
@@ -1222,20 +1193,20 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getUserDefaultsLocation([In]  RawLocator loc) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiRawLocator* loc____;
+            DenkiRawLocator* pLoc;
 
-            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiRawLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.getUserDefaultsLocation(p, loc____);
+            bool ret = Module1.getUserDefaultsLocation(p, pLoc);
 
             return ret;
         }
@@ -1243,34 +1214,32 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getSymbolLibraryLocation([In]  RawLocator loc) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiRawLocator* loc____;
+            DenkiRawLocator* pLoc;
 
-            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiRawLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.getSymbolLibraryLocation(p, loc____);
+            bool ret = Module1.getSymbolLibraryLocation(p, pLoc);
 
             return ret;
         }
 
         public virtual unsafe string getEnvSymbolLibraryDirectory() {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
-            string ___ret = null;
             // The environment's own folder as recorded; empty when none is set.
-            char* ret = Module1.getEnvSymbolLibraryDirectory(p);                ___ret = new string(ret);
-            return ___ret;
+            return new string(Module1.getEnvSymbolLibraryDirectory(p));
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -1278,7 +1247,7 @@ namespace Ixvidex.Common {
             [In, Optional, DefaultParameterValue(false),
             MarshalAs(UnmanagedType.U1)]bool CopyFromProduct) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -1292,7 +1261,7 @@ namespace Ixvidex.Common {
         public virtual unsafe bool unsetEnvSymbolLibraryDirectory([In, Optional, DefaultParameterValue(false),
             MarshalAs(UnmanagedType.U1)]bool EraseAllFiles) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -1304,33 +1273,31 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool getDocumentLocation([In]  RawLocator loc) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiRawLocator* loc____;
+            DenkiRawLocator* pLoc;
 
-            loc____ = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+            pLoc = (DenkiRawLocator*)loc.UnmanagedObject;
 
-            if (loc____ == null) {
+            if (pLoc == null) {
                 throw new ArgumentNullException("loc", "null RawLocator");
             }
 
-            bool ret = Module1.getDocumentLocation(p, loc____);
+            bool ret = Module1.getDocumentLocation(p, pLoc);
 
             return ret;
         }
 
         public virtual unsafe string getEnvDocumentDirectory() {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
-            string ___ret = null;
-            char* ret = Module1.getEnvDocumentDirectory(p);                ___ret = new string(ret);
-            return ___ret;
+            return new string(Module1.getEnvDocumentDirectory(p));
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -1338,7 +1305,7 @@ namespace Ixvidex.Common {
             [In, Optional, DefaultParameterValue(false),
             MarshalAs(UnmanagedType.U1)]bool CopyFromProduct) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -1351,7 +1318,7 @@ namespace Ixvidex.Common {
         public virtual unsafe bool unsetEnvDocumentDirectory([In, Optional, DefaultParameterValue(false),
             MarshalAs(UnmanagedType.U1)]bool EraseAllFiles) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -1363,47 +1330,41 @@ namespace Ixvidex.Common {
         public virtual unsafe string CUser {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret;                char* ret = Module1.getCUser(p);                ___ret = new string(ret);
-                return ___ret;
+                return new string(Module1.getCUser(p));
             }
         }
 
         public virtual unsafe string CDomain {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___ret;                char* ret = Module1.getCDomain(p);                ___ret = new string(ret);
-                return ___ret;
+                return new string(Module1.getCDomain(p));
             }
         }
 
         public virtual unsafe System.Security.Principal.SecurityIdentifier CUserSid {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
-                string ___v = null;
                 // The native side gives the owner's SID as SDDL text.
-                char* ret = Module1.getCUserSid(p);                ___v = new string(ret);
-                System.Security.Principal.SecurityIdentifier ___ret;
-                ___ret = new System.Security.Principal.SecurityIdentifier(___v);
-                return ___ret;
+                return new System.Security.Principal.SecurityIdentifier(new string(Module1.getCUserSid(p)));
             }
         }
 
         public virtual unsafe DateTime CTime {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1416,7 +1377,7 @@ namespace Ixvidex.Common {
         public virtual unsafe DateTime UTime {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1429,7 +1390,7 @@ namespace Ixvidex.Common {
             [return: MarshalAs(UnmanagedType.U1)]
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1442,7 +1403,7 @@ namespace Ixvidex.Common {
 
         public virtual unsafe void resetUpdateMarker() {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -1454,7 +1415,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool rebuildProfile() {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -1472,27 +1433,27 @@ namespace Ixvidex.Common {
             System.Diagnostics.ProcessWindowStyle CmdShow,
             [In, Optional]  string CurDir) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiProductCore* Prod____;
+            DenkiProductCore* pProd;
 
             if (Prod == null) {
                 throw new ArgumentNullException("Prod", "null ProductCore");
             }
 
-            Prod____ = (DenkiProductCore*)(void*)(IntPtr)Prod.UnmanagedObject;
+            pProd = (DenkiProductCore*)Prod.UnmanagedObject;
 
-            if (Prod____ == null) {
+            if (pProd == null) {
                 throw new ArgumentNullException("Prod", "null ProductCore");
             }
 
             _PROCESS_INFORMATION pi;
 
             // Application is looked up in Prod's program folder; null when it can't start.
-            if (Module1.call(p, Prod____, Application, CmdOption,
+            if (Module1.call(p, pProd, Application, CmdOption,
                 Suspended, (int)CmdShow, CurDir, &pi) == false) {
                 return null;
             }
@@ -1508,7 +1469,7 @@ namespace Ixvidex.Common {
             System.Diagnostics.ProcessWindowStyle CmdShow,
             [In, Optional]  string CurDir) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -1533,27 +1494,27 @@ namespace Ixvidex.Common {
             System.Diagnostics.ProcessWindowStyle CmdShow,
             [In, Optional]  string CurDir) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
 
-            DenkiProductCore* Prod____;
+            DenkiProductCore* pProd;
 
             if (Prod == null) {
                 throw new ArgumentNullException("Prod", "null ProductCore");
             }
 
-            Prod____ = (DenkiProductCore*)(void*)(IntPtr)Prod.UnmanagedObject;
+            pProd = (DenkiProductCore*)Prod.UnmanagedObject;
 
-            if (Prod____ == null) {
+            if (pProd == null) {
                 throw new ArgumentNullException("Prod", "null ProductCore");
             }
 
             _PROCESS_INFORMATION pi;
 
             // Application is looked up in Prod's program folder; null when it can't start.
-            if (Module1.call32(p, Prod____, Application, CmdOption,
+            if (Module1.call32(p, pProd, Application, CmdOption,
                 Suspended, (int)CmdShow, CurDir, &pi) == false) {
                 return null;
             }
@@ -1569,7 +1530,7 @@ namespace Ixvidex.Common {
             System.Diagnostics.ProcessWindowStyle CmdShow,
             [In, Optional]  string CurDir) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -1591,7 +1552,7 @@ namespace Ixvidex.Common {
                 AccessRights rights = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1602,9 +1563,9 @@ namespace Ixvidex.Common {
                     // getters never return null, unlike the locator getters, which return null on
                     // failure.
                     if (Module1.getEffectiveAccessRights(p,
-                        (DenkiAccessRights*)(void*)(IntPtr)rights.UnmanagedObject) == false) {
+                        (DenkiAccessRights*)rights.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)rights)?.Dispose();
+                    rights.Dispose();
                     
                         throw new InvalidOperationException();
                     }
@@ -1615,24 +1576,24 @@ namespace Ixvidex.Common {
             [param: In]
             set {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
 
-                DenkiAccessRights* rights____;
+                DenkiAccessRights* pRights;
 
-                rights____ = (DenkiAccessRights*)(void*)(IntPtr)value.UnmanagedObject;
+                pRights = (DenkiAccessRights*)value.UnmanagedObject;
 
-                if (rights____ == null) {
+                if (pRights == null) {
                     throw new ArgumentNullException("Rights", "null AccessRights");
                 }
 
                 // On refusal the AccessRights the caller passed in is disposed before the
                 // exception is thrown, so the caller must not use that object after a failed
                 // assignment.
-                if (Module1.setEffectiveAccessRights(p, rights____) == false) {
-                    ((IDisposable)(object)(value))?.Dispose();
+                if (Module1.setEffectiveAccessRights(p, pRights) == false) {
+                    value.Dispose();
                     throw new UnauthorizedAccessException("change access rights not permitted.");
                 }
             }
@@ -1644,7 +1605,7 @@ namespace Ixvidex.Common {
             [return: MarshalAs(UnmanagedType.U1)]
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1662,7 +1623,7 @@ namespace Ixvidex.Common {
                 AccessRights rights = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1671,9 +1632,9 @@ namespace Ixvidex.Common {
                     rights = new AccessRights();
                     // Same throw-on-failure rule as EffectiveAccessRights.
                     if (Module1.getEngineersAccessRights(p,
-                        (DenkiAccessRights*)(void*)(IntPtr)rights.UnmanagedObject) == false) {
+                        (DenkiAccessRights*)rights.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)rights)?.Dispose();
+                    rights.Dispose();
                     
                         throw new InvalidOperationException();
                     }
@@ -1684,23 +1645,23 @@ namespace Ixvidex.Common {
             [param: In]
             set {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
 
-                DenkiAccessRights* rights____;
+                DenkiAccessRights* pRights;
 
-                rights____ = (DenkiAccessRights*)(void*)(IntPtr)value.UnmanagedObject;
+                pRights = (DenkiAccessRights*)value.UnmanagedObject;
 
-                if (rights____ == null) {
+                if (pRights == null) {
                     throw new ArgumentNullException("Rights", "null AccessRights");
                 }
 
                 // As in the effective-rights setter, a refused change disposes the caller's value
                 // and throws UnauthorizedAccessException instead of returning false.
-                if (Module1.setEngineersAccessRights(p, rights____) == false) {
-                    ((IDisposable)(object)(value))?.Dispose();
+                if (Module1.setEngineersAccessRights(p, pRights) == false) {
+                    value.Dispose();
                     throw new UnauthorizedAccessException("change access rights not permitted.");
                 }
             }
@@ -1714,7 +1675,7 @@ namespace Ixvidex.Common {
                 AccessRights rights = null;
 
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1723,9 +1684,9 @@ namespace Ixvidex.Common {
                     rights = new AccessRights();
                     // Same throw-on-failure rule as EffectiveAccessRights.
                     if (Module1.getOperatorsAccessRights(p,
-                        (DenkiAccessRights*)(void*)(IntPtr)rights.UnmanagedObject) == false) {
+                        (DenkiAccessRights*)rights.UnmanagedObject) == false) {
 
-                    ((IDisposable)(object)rights)?.Dispose();
+                    rights.Dispose();
                     
                         throw new InvalidOperationException();
                     }
@@ -1736,22 +1697,22 @@ namespace Ixvidex.Common {
             [param: In]
             set {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
 
-                DenkiAccessRights* rights____;
+                DenkiAccessRights* pRights;
 
-                rights____ = (DenkiAccessRights*)(void*)(IntPtr)value.UnmanagedObject;
+                pRights = (DenkiAccessRights*)value.UnmanagedObject;
 
-                if (rights____ == null) {
+                if (pRights == null) {
                     throw new ArgumentNullException("Rights", "null AccessRights");
                 }
 
                 // Same rule for operators: refusal disposes value, then throws.
-                if (Module1.setOperatorsAccessRights(p, rights____) == false) {
-                    ((IDisposable)(object)(value))?.Dispose();
+                if (Module1.setOperatorsAccessRights(p, pRights) == false) {
+                    value.Dispose();
                     throw new UnauthorizedAccessException("change access rights not permitted.");
                 }
             }
@@ -1762,7 +1723,7 @@ namespace Ixvidex.Common {
         public virtual unsafe string EnvHandle {
             get {
                 DenkiEnvironment* p;
-                p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+                p = (DenkiEnvironment*)UnmanagedObject;
                 if (p == null) {
                     throw new InvalidOperationException();
                 }
@@ -1781,7 +1742,7 @@ namespace Ixvidex.Common {
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool isEnvHandle([In]  string Str) {
             DenkiEnvironment* p;
-            p = (DenkiEnvironment*)(void*)(IntPtr)UnmanagedObject;
+            p = (DenkiEnvironment*)UnmanagedObject;
             if (p == null) {
                 throw new InvalidOperationException();
             }
@@ -1805,24 +1766,20 @@ namespace Ixvidex.Common {
         }
 
         private unsafe void destroyImp() {
-            DenkiEnvironment* pd;
-            DenkiEnvironment* p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
+            DenkiEnvironment* p = (DenkiEnvironment*)m_pImp;
             if (p != null) {
                 m_pImp = IntPtr.Zero;
-                pd = p;
                 // The native release call gets the pointer only after the field is zeroed, so a
                 // second Dispose(true) finds IntPtr.Zero and calls nothing.
-                Module1.deleteEnvironment(pd, 1u);
+                Module1.deleteEnvironment(p, 1u);
             }
         }
         private unsafe void finalizeImp() {
-            DenkiEnvironment* pd;
-            DenkiEnvironment* p = (DenkiEnvironment*)(void*)(IntPtr)m_pImp;
+            DenkiEnvironment* p = (DenkiEnvironment*)m_pImp;
             if (p != null) {
-                pd = p;
                 // Unlike destroyImp, this path leaves m_pImp as it is; the field keeps the released
                 // address after the native call.
-                Module1.deleteEnvironment(pd, 1u);
+                Module1.deleteEnvironment(p, 1u);
             }
         }
 

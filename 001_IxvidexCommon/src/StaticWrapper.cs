@@ -46,7 +46,7 @@ namespace Ixvidex.Common
 		public LastData([In] Product prod)
 		{
 			if (prod == null) throw new ArgumentNullException("prod", "null product");
-			DenkiProduct* p = (DenkiProduct*)(void*)prod.UnmanagedObject;
+			DenkiProduct* p = (DenkiProduct*)prod.UnmanagedObject;
 			// A disposed product has a zero handle and is refused the same way.
 			if (p == null) throw new ArgumentNullException("prod", "null product");
 			m_pImp = (IntPtr)NativeMethods.LastData_Create(p);
@@ -62,7 +62,7 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				DenkiLastData* ld = (DenkiLastData*)(void*)m_pImp;
+				DenkiLastData* ld = (DenkiLastData*)m_pImp;
 				if (ld == null) throw new InvalidOperationException();
 				DenkiProfile* f = NativeMethods.LastData_GetProfile(ld);
 				// No last environment means no profile, which is an error rather than null.
@@ -72,9 +72,9 @@ namespace Ixvidex.Common
 			[param : In]
 			set
 			{
-				DenkiLastData* ld = (DenkiLastData*)(void*)m_pImp;
+				DenkiLastData* ld = (DenkiLastData*)m_pImp;
 				if (ld == null) throw new InvalidOperationException();
-				DenkiProfile* p = (DenkiProfile*)(void*)value.UnmanagedObject;
+				DenkiProfile* p = (DenkiProfile*)value.UnmanagedObject;
 				// The native call reports failure by returning false, which is turned into an
 				// ArgumentException.
 				if (!NativeMethods.LastData_SetProfile(ld, p))
@@ -88,12 +88,12 @@ namespace Ixvidex.Common
 		{
 			if ((void*)m_pImp != null)
 			{
-				DenkiLastData* ld = (DenkiLastData*)(void*)m_pImp;
+				DenkiLastData* ld = (DenkiLastData*)m_pImp;
 				void* p;
 				if (ld != null)
 					p = NativeMethods.Preferences_MemberTable_Remove(ld, 1);
 				else
-					p = (void*)0;
+					p = null;
 				// The pointer is cleared after removal so a second Dispose finds zero and does
 				// nothing.
 				m_pImp = IntPtr.Zero;
@@ -107,12 +107,12 @@ namespace Ixvidex.Common
 		{
 			if ((void*)m_pImp != null)
 			{
-				DenkiLastData* ld = (DenkiLastData*)(void*)m_pImp;
+				DenkiLastData* ld = (DenkiLastData*)m_pImp;
 				void* p;
 				if (ld != null)
 					p = NativeMethods.Preferences_MemberTable_Remove(ld, 1);
 				else
-					p = (void*)0;
+					p = null;
 			}
 		}
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
@@ -139,28 +139,28 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual void set_Int32([In] UInt32 Name, [In] Int32 Data)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 			// Int32 data goes through the UInt32 setter; the cast keeps the bit pattern, so -1 is
 			// stored as 0xFFFFFFFF.
-			NativeMethods.Preferences_SetUInt32(ld, (uint)Name, (uint)Data);
+			NativeMethods.Preferences_SetUInt32(ld, Name, (uint)Data);
 		}
 		[SpecialName]
 		public virtual void set_Int32([In] string Name, [In] Int32 Data)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 			NativeMethods.Preferences_SetUInt32(ld, Name, (uint)Data);
 		}
 
 		[SpecialName]
 		public virtual void set_UInt32([In] UInt32 Name, [In] UInt32 Data)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
-			NativeMethods.Preferences_SetUInt32(ld, (uint)Name, (uint)Data);
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
+			NativeMethods.Preferences_SetUInt32(ld, Name, Data);
 		}
 		[SpecialName]
 		public virtual void set_UInt32([In] string Name, [In] UInt32 Data)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 			NativeMethods.Preferences_SetUInt32(ld, Name, Data);
 		}
 
@@ -168,14 +168,14 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+				DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 				// Key names the section the values are kept in.
 				return new string(NativeMethods.Preferences_GetKey(ld));
 			}
 			[param : In]
 			set
 			{
-				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+				DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 				NativeMethods.Preferences_SetKey(ld, value);
 			}
 		}
@@ -183,54 +183,54 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual string get_String([In] UInt32 Name)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 			// A value never set reads as an empty string.
-			return new string(NativeMethods.Preferences_GetString(ld, (uint)Name));
+			return new string(NativeMethods.Preferences_GetString(ld, Name));
 		}
 		[SpecialName]
 		public virtual string get_String([In] string Name)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 			return new string(NativeMethods.Preferences_GetString(ld, Name));
 		}
 
 		[SpecialName]
 		public virtual void set_String([In] UInt32 Name, [In] string Data)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
-			NativeMethods.Preferences_SetString(ld, (uint)Name, Data);
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
+			NativeMethods.Preferences_SetString(ld, Name, Data);
 		}
 		[SpecialName]
 		public virtual void set_String([In] string Name, [In] string Data)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 			NativeMethods.Preferences_SetString(ld, Name, Data);
 		}
 
 		[SpecialName]
 		public virtual Int32 get_Int32([In] UInt32 Name)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 			// Int32 and UInt32 share one store; the cast gives the stored bits back as signed.
-			return (int)NativeMethods.Preferences_GetUInt32(ld, (uint)Name);
+			return (int)NativeMethods.Preferences_GetUInt32(ld, Name);
 		}
 		[SpecialName]
 		public virtual Int32 get_Int32([In] string Name)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 			return (int)NativeMethods.Preferences_GetUInt32(ld, Name);
 		}
 
 		[SpecialName]
 		public virtual UInt32 get_UInt32([In] UInt32 Name)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
-			return NativeMethods.Preferences_GetUInt32(ld, (uint)Name);
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
+			return NativeMethods.Preferences_GetUInt32(ld, Name);
 		}
 		[SpecialName]
 		public virtual UInt32 get_UInt32([In] string Name)
 		{
-			DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+			DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 			return NativeMethods.Preferences_GetUInt32(ld, Name);
 		}
 
@@ -239,14 +239,14 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
-				return NativeMethods.Preferences_GetDouble(ld, (uint)Name);
+				DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
+				return NativeMethods.Preferences_GetDouble(ld, Name);
 			}
 			[param : In]
 			set
 			{
-				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
-				NativeMethods.Preferences_SetDouble(ld, (uint)Name, value);
+				DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
+				NativeMethods.Preferences_SetDouble(ld, Name, value);
 			}
 		}
 
@@ -255,13 +255,13 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+				DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 				return NativeMethods.Preferences_GetDouble(ld, Name);
 			}
 			[param : In]
 			set
 			{
-				DenkiPreferences* ld = (DenkiPreferences*)(void*)m_pImp;
+				DenkiPreferences* ld = (DenkiPreferences*)m_pImp;
 				NativeMethods.Preferences_SetDouble(ld, Name, value);
 			}
 		}
@@ -280,7 +280,7 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 				if (pImp == null) throw new InvalidOperationException();
 
 				// Defaults only; subclasses override them to do real work.
@@ -289,7 +289,7 @@ namespace Ixvidex.Common
 			[param : In]
 			set
 			{
-				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 				if (pImp == null) throw new InvalidOperationException();
 
 			}
@@ -298,7 +298,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual string get_String([In] UInt32 Name)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			return "";
@@ -306,7 +306,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual string get_String([In] string Name)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			return "";
@@ -315,13 +315,13 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual void set_String([In] UInt32 Name, [In] string Data)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 		}
 		[SpecialName]
 		public virtual void set_String([In] string Name, [In] string Data)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 		}
@@ -329,7 +329,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual int get_Int32([In] UInt32 Name)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			return 0;
@@ -337,7 +337,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual int get_Int32([In] string Name)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			return 0;
@@ -346,13 +346,13 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual void set_Int32([In] UInt32 Name, [In] int Data)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 		}
 		[SpecialName]
 		public virtual void set_Int32([In] string Name, [In] int Data)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 		}
@@ -360,7 +360,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual UInt32 get_UInt32([In] UInt32 Name)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			return 0;
@@ -368,7 +368,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual UInt32 get_UInt32([In] string Name)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			return 0;
@@ -377,14 +377,14 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual void set_UInt32([In] UInt32 Name, [In] UInt32 Data)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 		}
 		[SpecialName]
 		public virtual void set_UInt32([In] string Name, [In] UInt32 Data)
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 		}
@@ -394,7 +394,7 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 				if (pImp == null) throw new InvalidOperationException();
 
 				return 0.0;
@@ -402,7 +402,7 @@ namespace Ixvidex.Common
 			[param : In]
 			set
 			{
-				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 				if (pImp == null) throw new InvalidOperationException();
 
 			}
@@ -413,7 +413,7 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 				if (pImp == null) throw new InvalidOperationException();
 
 				return 0.0;
@@ -421,7 +421,7 @@ namespace Ixvidex.Common
 			[param : In]
 			set
 			{
-				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 				if (pImp == null) throw new InvalidOperationException();
 
 			}
@@ -433,7 +433,7 @@ namespace Ixvidex.Common
 		[return : MarshalAs(UnmanagedType.U1)]
 		public virtual bool savePreferences()
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			// Always reports success once a native object exists.
@@ -442,14 +442,14 @@ namespace Ixvidex.Common
 
 		public virtual void closePreferences()
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 		}
 
 		public virtual void clearPreferences()
 		{
-			DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+			DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 		}
@@ -462,7 +462,7 @@ namespace Ixvidex.Common
 			get
 			{
 				uint feature;
-				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 				if (pImp == null) throw new InvalidOperationException();
 
 				// Always 0 whenever a native object exists.
@@ -476,7 +476,7 @@ namespace Ixvidex.Common
 			get
 			{
 				uint mode;
-				DenkiPreferences* pImp = (DenkiPreferences*)(void*)UnmanagedObject;
+				DenkiPreferences* pImp = (DenkiPreferences*)UnmanagedObject;
 				if (pImp == null) throw new InvalidOperationException();
 
 				mode = 0;
@@ -496,7 +496,7 @@ namespace Ixvidex.Common
 			{
 				int c;
 				uint count = 0;
-				DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+				DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)UnmanagedObject;
 				if (pImp == null) throw new InvalidOperationException();
 
 				count = 0;
@@ -520,7 +520,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual string get_NameAt([In] UInt32 Index)
 		{
-			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			char* ps = NativeMethods.GlobalPreferences_GetNameAt(pImp, (int)Index);
@@ -536,7 +536,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual void set_NameAt([In] UInt32 Index, [In] string Name)
 		{
-			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			// Index ValueCount appends a new entry; the failure checks are those of set_Int32At.
@@ -553,7 +553,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual string get_StringAt([In] UInt32 Name)
 		{
-			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			char* ps = NativeMethods.GlobalPreferences_GetStringAt(pImp, (int)Name);
@@ -567,7 +567,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual void set_StringAt([In] UInt32 Name, [In] string Data)
 		{
-			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			if (!NativeMethods.GlobalPreferences_SetStringAt(pImp, (int)Name, Data))
@@ -583,7 +583,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual Int32 get_Int32At([In] UInt32 Name)
 		{
-			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			uint data;
@@ -599,7 +599,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual void set_Int32At([In] UInt32 Name, [In] Int32 Data)
 		{
-			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			// The index is passed as int, so names above int.MaxValue reach the native side as
@@ -619,10 +619,10 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual void set_UInt32At([In] UInt32 Name, [In] UInt32 Data)
 		{
-			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
-			if (!NativeMethods.GlobalPreferences_SetUInt32At(pImp, (int)Name, (uint)Data))
+			if (!NativeMethods.GlobalPreferences_SetUInt32At(pImp, (int)Name, Data))
 			{
 				if (Name > ValueCount) throw new IndexOutOfRangeException();
 				if ((this.OpenMode & 0x1000u) == 0)
@@ -634,7 +634,7 @@ namespace Ixvidex.Common
 		[SpecialName]
 		public virtual UInt32 get_UInt32At([In] UInt32 Name)
 		{
-			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+			DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)UnmanagedObject;
 			if (pImp == null) throw new InvalidOperationException();
 
 			uint data;
@@ -654,7 +654,7 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+				DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)UnmanagedObject;
 				if (pImp == null) throw new InvalidOperationException();
 
 				double data;
@@ -668,7 +668,7 @@ namespace Ixvidex.Common
 			[param : In]
 			set
 			{
-				DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)(void*)UnmanagedObject;
+				DenkiGlobalPreferences* pImp = (DenkiGlobalPreferences*)UnmanagedObject;
 				if (pImp == null) throw new InvalidOperationException();
 
 				if (!NativeMethods.GlobalPreferences_SetDoubleAt(pImp, (int)Name, value))
@@ -702,12 +702,12 @@ namespace Ixvidex.Common
 		{
 			if ((void*)m_pImp != null)
 			{
-				DenkiIniSection* pImp = (DenkiIniSection*)(void*)m_pImp;
+				DenkiIniSection* pImp = (DenkiIniSection*)m_pImp;
 				void* p;
 				if (pImp != null)
 					p = NativeMethods.Preferences_MemberTable_Remove(pImp, 1);
 				else
-					p = (void*)0;
+					p = null;
 				// Cleared after removal so repeated Dispose calls do nothing.
 				m_pImp = IntPtr.Zero;
 			}
@@ -716,12 +716,12 @@ namespace Ixvidex.Common
 		{
 			if ((void*)m_pImp != null)
 			{
-				DenkiIniSection* pImp = (DenkiIniSection*)(void*)m_pImp;
+				DenkiIniSection* pImp = (DenkiIniSection*)m_pImp;
 				void* p;
 				if (pImp != null)
 					p = NativeMethods.Preferences_MemberTable_Remove(pImp, 1);
 				else
-					p = (void*)0;
+					p = null;
 			}
 		}
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
@@ -770,7 +770,7 @@ namespace Ixvidex.Common
 			public ValueType Handle{ get { return Handle_;} }
 			unsafe private void Release()
 			{
-				void ** h = (void**)(void*)Handle_;
+				void ** h = (void**)Handle_;
 				// With AutoClose false the handle is never closed by this object; the caller keeps
 				// ownership.
 				if (AutoClose && h!=null)
@@ -783,7 +783,7 @@ namespace Ixvidex.Common
 			}
 			unsafe private void AutoDispose()
 			{
-				void ** h = (void**)(void*)Handle_;
+				void ** h = (void**)Handle_;
 				if (AutoClose && h!=null)
 				{
 					NativeMethods.CloseHandle((void*)h);
@@ -814,21 +814,21 @@ namespace Ixvidex.Common
 	{
 		[return : MarshalAs(UnmanagedType.U1)]
 		public bool isNull(){ 
-			 DenkiFileLocator *pFL = (DenkiFileLocator*)(void*)UnmanagedObject;
+			 DenkiFileLocator *pFL = (DenkiFileLocator*)UnmanagedObject;
 			bool bBlank = (pFL == null);
 			if (bBlank == false)
 				bBlank = NativeMethods.FileLocator_IsBlank_platform(pFL);
 			return bBlank;
 		}
 		public void setNull(){
-			DenkiFileLocator *pFL = (DenkiFileLocator*)(void*)UnmanagedObject;
+			DenkiFileLocator *pFL = (DenkiFileLocator*)UnmanagedObject;
 			// Unlike isNull and isValid, resetting needs a native object and throws without one.
 			if (pFL == null) throw new InvalidOperationException();
 			NativeMethods.FileLocator_Reset(pFL);
 		}
 		[return : MarshalAs(UnmanagedType.U1)]
 		public bool isValid() {
-			DenkiFileLocator *pFL = (DenkiFileLocator*)(void*)UnmanagedObject;
+			DenkiFileLocator *pFL = (DenkiFileLocator*)UnmanagedObject;
 			// No native object means not valid, so this never throws.
 			if (pFL == null) return false;
 			return NativeMethods.FileLocator_IsValid_platform(pFL);
@@ -848,12 +848,12 @@ namespace Ixvidex.Common
 		{
 			if ((void*)m_pImp != null)
 			{
-				DenkiRawLocator* pImp = (DenkiRawLocator*)(void*)m_pImp;
+				DenkiRawLocator* pImp = (DenkiRawLocator*)m_pImp;
 				void* p;
 				if (pImp != null)
 					p = NativeMethods.Platform_Heap_Free(pImp, 1);
 				else
-					p = (void*)0;
+					p = null;
 				// Cleared after freeing so a repeated Dispose does not free twice.
 				m_pImp = IntPtr.Zero;
 			}
@@ -862,12 +862,12 @@ namespace Ixvidex.Common
 		{
 			if ((void*)m_pImp != null)
 			{
-				DenkiRawLocator* pImp = (DenkiRawLocator*)(void*)m_pImp;
+				DenkiRawLocator* pImp = (DenkiRawLocator*)m_pImp;
 				void* p;
 				if (pImp != null)
 					p = NativeMethods.Platform_Heap_Free(pImp, 1);
 				else
-					p = (void*)0;
+					p = null;
 			}
 		}
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
@@ -895,10 +895,10 @@ namespace Ixvidex.Common
 			DenkiRawLocator *dst;
 			DenkiRawLocator *src_;
 
-			dst = (DenkiRawLocator*)(void*)m_pImp;
+			dst = (DenkiRawLocator*)m_pImp;
 			if (dst == null) throw new InvalidOperationException();
 
-			src_ = (DenkiRawLocator*)(void*)src.m_pImp;
+			src_ = (DenkiRawLocator*)src.m_pImp;
 			if (src_ == null) throw new ArgumentNullException("src", "null right value");
 			// Copies the native contents; both wrappers keep their own native objects.
 			NativeMethods.RawLocator_Copy_platform(dst, src_);
@@ -920,7 +920,7 @@ namespace Ixvidex.Common
 
 		private void Release()
 		{
-			DenkiEnvLocator* pEL = (DenkiEnvLocator*)(void*)m_pImp;
+			DenkiEnvLocator* pEL = (DenkiEnvLocator*)m_pImp;
 			if (pEL != null)
 			{
 				// Cleared before freeing so the field never points at freed memory.
@@ -931,13 +931,13 @@ namespace Ixvidex.Common
 					if (p != null)
 						pHeap = NativeMethods.Platform_Heap_Free(p, 1);
 					else
-						pHeap = (void*)0;
+						pHeap = null;
 				}
 			}
 		}
 		private void AutoDispose()
 		{
-			DenkiEnvLocator* pEL = (DenkiEnvLocator*)(void*)m_pImp;
+			DenkiEnvLocator* pEL = (DenkiEnvLocator*)m_pImp;
 			if (pEL != null)
 			{
 				{
@@ -946,7 +946,7 @@ namespace Ixvidex.Common
 					if (p != null)
 						pHeap = NativeMethods.Platform_Heap_Free(p, 1);
 					else
-						pHeap = (void*)0;
+						pHeap = null;
 				}
 			}
 		}
@@ -1049,7 +1049,7 @@ namespace Ixvidex.Common
 		public string Name{ 
 			get
 			{
-				DenkiCADProduct *p = (DenkiCADProduct*)(void*)m_pImp;
+				DenkiCADProduct *p = (DenkiCADProduct*)m_pImp;
 				if (p == null) throw new InvalidOperationException();
 				char *ps = NativeMethods.CAD_Product_GetName(p);
 				// The string is copied up to the terminating null character, so it stays usable
@@ -1061,7 +1061,7 @@ namespace Ixvidex.Common
 		public string DisplayVersion{ 
 			get
 			{
-				DenkiCADProduct *p = (DenkiCADProduct*)(void*)m_pImp;
+				DenkiCADProduct *p = (DenkiCADProduct*)m_pImp;
 				if (p == null) throw new InvalidOperationException();
 				char *ps = NativeMethods.CAD_Product_GetDisplayVersion(p);
 				string version = new string(ps);
@@ -1071,7 +1071,7 @@ namespace Ixvidex.Common
 		public string Description{ 
 			get
 			{
-				DenkiCADProduct *p = (DenkiCADProduct*)(void*)m_pImp;
+				DenkiCADProduct *p = (DenkiCADProduct*)m_pImp;
 				if (p == null) throw new InvalidOperationException();
 				char *ps = NativeMethods.CAD_Product_GetDescription(p);
 				string description = new string(ps);
@@ -1081,7 +1081,7 @@ namespace Ixvidex.Common
 		public string Location{ 
 			get
 			{
-				DenkiCADProduct *p = (DenkiCADProduct*)(void*)m_pImp;
+				DenkiCADProduct *p = (DenkiCADProduct*)m_pImp;
 				if (p == null) throw new InvalidOperationException();
 				char *ps = NativeMethods.CAD_Product_GetLocation(p);
 				string location = new string(ps);
@@ -1091,7 +1091,7 @@ namespace Ixvidex.Common
 		public string FileName{ 
 			get
 			{
-				DenkiCADProduct *p = (DenkiCADProduct*)(void*)m_pImp;
+				DenkiCADProduct *p = (DenkiCADProduct*)m_pImp;
 				if (p == null) throw new InvalidOperationException();
 				char *ps = NativeMethods.CAD_Product_GetFileName(p);
 				string file = new string(ps);
@@ -1102,7 +1102,7 @@ namespace Ixvidex.Common
 			[return : MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				DenkiCADProduct *p = (DenkiCADProduct*)(void*)m_pImp;
+				DenkiCADProduct *p = (DenkiCADProduct*)m_pImp;
 				if (p == null) throw new InvalidOperationException();
 				bool allow = NativeMethods.CAD_Product_GetAllowUTF16(p);
 				return allow;

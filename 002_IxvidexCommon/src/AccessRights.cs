@@ -80,30 +80,30 @@ namespace Ixvidex.Common
 			}
 			catch (Exception)
 			{
-				Module1.delete((void*)mem);
+				Module1.delete(mem);
 				throw;
 			}
-			m_pImp = (IntPtr)(void*)rights;
+			m_pImp = (IntPtr)rights;
 		}
 
 		private unsafe void destroyImp()
 		{
-			DenkiAccessRights* rights = (DenkiAccessRights*)(void*)(IntPtr)m_pImp;
+			DenkiAccessRights* rights = (DenkiAccessRights*)m_pImp;
 			if (rights != null)
 			{
 				m_pImp = IntPtr.Zero;
 				Module1.destroyAccessRights(rights);
-				Module1.delete((void*)rights);
+				Module1.delete(rights);
 			}
 		}
 
 		private unsafe void finalizeImp()
 		{
-			DenkiAccessRights* rights = (DenkiAccessRights*)(void*)(IntPtr)m_pImp;
+			DenkiAccessRights* rights = (DenkiAccessRights*)m_pImp;
 			if (rights != null)
 			{
 				Module1.destroyAccessRights(rights);
-				Module1.delete((void*)rights);
+				Module1.delete(rights);
 			}
 		}
 
@@ -113,7 +113,7 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				return new string(Module1.getOwner((DenkiAccessRights*)(void*)(IntPtr)m_pImp));
+				return new string(Module1.getOwner((DenkiAccessRights*)m_pImp));
 			}
 		}
 
@@ -121,7 +121,7 @@ namespace Ixvidex.Common
 		{
 			get
 			{
-				return new string(Module1.getOwnerDomain((DenkiAccessRights*)(void*)(IntPtr)m_pImp));
+				return new string(Module1.getOwnerDomain((DenkiAccessRights*)m_pImp));
 			}
 		}
 
@@ -133,9 +133,9 @@ namespace Ixvidex.Common
 				Value result;
 				// Only -1 and IsAllowed are mapped explicitly. Every other native value reads as
 				// IsNotSpecified.
-				switch (Module1.getRight((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name))
+				switch (Module1.getRight((DenkiAccessRights*)m_pImp, (DenkiAccessRights.Name)name))
 				{
-				case (DenkiAccessRights.Value)(-1):
+				case DenkiAccessRights.Value.IsDenied:
 					result = Value.IsDenied;
 					break;
 				case DenkiAccessRights.Value.IsAllowed:
@@ -151,26 +151,26 @@ namespace Ixvidex.Common
 			{
 				// The value is cast without a range check, so out-of-range enum values reach
 				// native code.
-				Module1.setRight((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name, (DenkiAccessRights.Value)value);
+				Module1.setRight((DenkiAccessRights*)m_pImp, (DenkiAccessRights.Name)name, (DenkiAccessRights.Value)value);
 			}
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool isDenied(Name name)
 		{
-			return Module1.isDenied((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name);
+			return Module1.isDenied((DenkiAccessRights*)m_pImp, (DenkiAccessRights.Name)name);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool isSpecified(Name name)
 		{
-			return Module1.isSpecified((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name);
+			return Module1.isSpecified((DenkiAccessRights*)m_pImp, (DenkiAccessRights.Name)name);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool isAllowed(Name name)
 		{
-			return Module1.isAllowed((DenkiAccessRights*)(void*)(IntPtr)m_pImp, (DenkiAccessRights.Name)name);
+			return Module1.isAllowed((DenkiAccessRights*)m_pImp, (DenkiAccessRights.Name)name);
 		}
 
 		[HandleProcessCorruptedStateExceptions]

@@ -31,7 +31,7 @@ namespace Ixvidex.Common
                     Cp = null;
             }
             catch (System.Exception)
-            {   Module1.delete((void*)pMem);
+            {   Module1.delete(pMem);
                 throw;
             }
             m_pImp = (IntPtr)Cp;
@@ -87,14 +87,14 @@ namespace Ixvidex.Common
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool copyEnvFrom([In] EnvData FromEnv, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool ClearAll)
         {
-            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             // Every native call first requires a live implementation pointer. After Dispose the
             // pointer is null, so any use of a disposed instance throws InvalidOperationException.
             if (Cp == null) throw new System.InvalidOperationException();
             // A null source object and a source whose native part is already gone both raise
             // ArgumentNullException for FromEnv.
             if (FromEnv == null) throw new System.ArgumentNullException("FromEnv", "null EnvData");
-            DenkiEnvironment* Fr = (DenkiEnvironment*)(IntPtr)FromEnv.UnmanagedObject;
+            DenkiEnvironment* Fr = (DenkiEnvironment*)FromEnv.UnmanagedObject;
             if (Fr == null) throw new System.ArgumentNullException("FromEnv", "null EnvData");
 
             // ClearAll defaults to false when the caller omits it. The value is marshalled as a
@@ -106,7 +106,7 @@ namespace Ixvidex.Common
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool deleteEnv([In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool EraseAllFiles)
         {
-            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             // EraseAllFiles defaults to false, so by default this call does not ask the native
@@ -118,12 +118,12 @@ namespace Ixvidex.Common
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool updateEnv([In] PackFile Pak)
         {
-            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
             // The pack file must be non-null and still hold its native object. Both cases report
             // ArgumentNullException for Pak.
             if (Pak == null) throw new System.ArgumentNullException("Pak", "null PackFile");
-            DenkiPackFile*    Pf = (DenkiPackFile*)(IntPtr)Pak.UnmanagedObject;
+            DenkiPackFile*    Pf = (DenkiPackFile*)Pak.UnmanagedObject;
             if (Pf == null) throw new System.ArgumentNullException("Pak", "null PackFile");
 
             return Ixvidex.Common.EnvData.updateEnv(Cp, Pf);
@@ -133,7 +133,7 @@ namespace Ixvidex.Common
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool reloadEnv()
         {
-            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             // The second argument is always passed as 0. Callers have no way to choose it.
@@ -144,12 +144,12 @@ namespace Ixvidex.Common
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool packin([In] PackFile Pak, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool ClearAll)
         {
-            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
             // Both a null archive and one whose native part is released are rejected before the
             // native pack call.
             if (Pak == null) throw new System.ArgumentNullException("Pak", "null PackFile");
-            DenkiPackFile*    Pf = (DenkiPackFile*)(IntPtr)Pak.UnmanagedObject;
+            DenkiPackFile*    Pf = (DenkiPackFile*)Pak.UnmanagedObject;
             if (Pf == null) throw new System.ArgumentNullException("Pak", "null PackFile");
 
             return Ixvidex.Common.EnvData.packin(Cp, Pf, ClearAll);
@@ -159,11 +159,11 @@ namespace Ixvidex.Common
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool packout([In] PackFile Pak)
         {
-            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
             // As in packin, the archive must be live on both the managed and the native side.
             if (Pak == null) throw new System.ArgumentNullException("Pak", "null PackFile");
-            DenkiPackFile*    Pf = (DenkiPackFile*)(IntPtr)Pak.UnmanagedObject;
+            DenkiPackFile*    Pf = (DenkiPackFile*)Pak.UnmanagedObject;
             if (Pf == null) throw new System.ArgumentNullException("Pak", "null PackFile");
 
             return Ixvidex.Common.EnvData.packout(Cp, Pf);
@@ -171,7 +171,7 @@ namespace Ixvidex.Common
 
         /// <summary>Name</summary>
         public virtual string ProdName
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 // The native character buffer is copied into a new managed string, so the returned
@@ -181,7 +181,7 @@ namespace Ixvidex.Common
 
         /// <summary>Display name, suitable for UI</summary>
         public virtual string DisplayString
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new String(Ixvidex.Common.EnvData.getdisplay(Cp));
@@ -189,7 +189,7 @@ namespace Ixvidex.Common
 
         /// <summary>Display version of the profile's product</summary>
         public virtual string DisplayVersion
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 // The profile's version block; a missing one is an error, not an empty string.
                 DenkiVersion* Vp = Ixvidex.Common.EnvData.getVersion(Cp);
@@ -200,7 +200,7 @@ namespace Ixvidex.Common
 
         /// <summary>Product version, parsed from the native "a.b.c.d" text</summary>
         public virtual System.Version ProductVersion
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new System.Version(new String(Ixvidex.Common.EnvData.getProductVersion(Cp)));
@@ -208,12 +208,12 @@ namespace Ixvidex.Common
 
         /// <summary>Get locator describing path to running program that has created this environment instance</summary>
         public virtual RawLocator ProgramLocation
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 // The getter builds a new locator that the caller owns and must dispose. The
                 // native call fills that locator in place.
                 RawLocator retval = new Ixvidex.Common.RawLocator();
-                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+                DenkiRawLocator* Rp = (DenkiRawLocator*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getProgramLocation(Cp, Rp))
                     { retval.Dispose();
@@ -224,10 +224,10 @@ namespace Ixvidex.Common
 
         /// <summary>Get locator of product system data folder</summary>
         public virtual RawLocator SystemDataLocation
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 RawLocator retval = new Ixvidex.Common.RawLocator();
-                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+                DenkiRawLocator* Rp = (DenkiRawLocator*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getSystemDataLocation(Cp, Rp))
                     { retval.Dispose();
@@ -238,10 +238,10 @@ namespace Ixvidex.Common
 
         /// <summary>Get locator of environment default data folder</summary>
         public virtual RawLocator EnvDefaultsLocation
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 RawLocator retval = new Ixvidex.Common.RawLocator();
-                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+                DenkiRawLocator* Rp = (DenkiRawLocator*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getEnvDefaultsLocation(Cp, Rp))
                     { retval.Dispose();
@@ -252,10 +252,10 @@ namespace Ixvidex.Common
 
         /// <summary>Get locator of product sample symbol library</summary>
         public virtual RawLocator SampleSymbolsLocation
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 RawLocator retval = new Ixvidex.Common.RawLocator();
-                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+                DenkiRawLocator* Rp = (DenkiRawLocator*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getSampleSymbolsLocation(Cp, Rp))
                     { retval.Dispose();
@@ -266,10 +266,10 @@ namespace Ixvidex.Common
 
         /// <summary>Get locator of product sample document folder</summary>
         public virtual RawLocator SampleDrawingsLocation
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 RawLocator retval = new Ixvidex.Common.RawLocator();
-                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+                DenkiRawLocator* Rp = (DenkiRawLocator*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getSampleDrawingsLocation(Cp, Rp))
                     { retval.Dispose();
@@ -281,12 +281,12 @@ namespace Ixvidex.Common
         /// <summary>Fill path of running program into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getProgramLocation([In] RawLocator loc)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
             // The loc parameter is dereferenced without a managed null check, so callers must pass
             // a non-null locator. The explicit check only covers a locator whose native part is
             // gone.
-            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)loc.UnmanagedObject;
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             return Ixvidex.Common.EnvData.getProgramLocation(Cp, Rl);
@@ -295,11 +295,11 @@ namespace Ixvidex.Common
         /// <summary>Fill path of product system data folder into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getSystemDataLocation([In] RawLocator loc)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
             // The loc parameter must be non-null. Only a released native part is turned into
             // ArgumentNullException.
-            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)loc.UnmanagedObject;
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             return Ixvidex.Common.EnvData.getSystemDataLocation(Cp, Rl);
@@ -308,9 +308,9 @@ namespace Ixvidex.Common
         /// <summary>Fill path of environment default data folder into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getEnvDefaultsLocation([In] RawLocator loc)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
-            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)loc.UnmanagedObject;
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             return Ixvidex.Common.EnvData.getEnvDefaultsLocation(Cp, Rl);
@@ -319,9 +319,9 @@ namespace Ixvidex.Common
         /// <summary>Fill path of product sample symbol library into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getSampleSymbolsLocation([In] RawLocator loc)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
-            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)loc.UnmanagedObject;
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             return Ixvidex.Common.EnvData.getSampleSymbolsLocation(Cp, Rl);
@@ -330,9 +330,9 @@ namespace Ixvidex.Common
         /// <summary>Fill path of product sample document folder into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getSampleDrawingsLocation([In] RawLocator loc)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
-            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)loc.UnmanagedObject;
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             return Ixvidex.Common.EnvData.getSampleDrawingsLocation(Cp, Rl);
@@ -341,9 +341,9 @@ namespace Ixvidex.Common
         /// <summary>Fill path of sub folder of product system data folder into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getSystemDataSubLocation([In] RawLocator loc, [In] string SubDir)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
-            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)loc.UnmanagedObject;
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             return Ixvidex.Common.EnvData.getSystemDataSubLocation(Cp, Rl, SubDir);
@@ -351,13 +351,13 @@ namespace Ixvidex.Common
 
         /// <summary>Base folder of new environments</summary>
         public virtual string EnvBaseDirectory
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new String(Ixvidex.Common.EnvData.getEnvBaseDirectory(Cp));
             }
             [param: In]
-            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 Ixvidex.Common.EnvData.setEnvBaseDirectory(Cp, value);
@@ -365,13 +365,13 @@ namespace Ixvidex.Common
 
         /// <summary>Product's symbol library folder</summary>
         public virtual string SymbolLibraryDirectory
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new String(Ixvidex.Common.EnvData.getSymbolLibraryDirectory(Cp));
             }
             [param: In]
-            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 Ixvidex.Common.EnvData.setSymbolLibraryDirectory(Cp, value);
@@ -379,13 +379,13 @@ namespace Ixvidex.Common
 
         /// <summary>Product's document folder</summary>
         public virtual string DocumentDirectory
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new String(Ixvidex.Common.EnvData.getDocumentDirectory(Cp));
             }
             [param: In]
-            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 Ixvidex.Common.EnvData.setDocumentDirectory(Cp, value);
@@ -394,7 +394,7 @@ namespace Ixvidex.Common
         /// <summary>Open the CAD product set by setTargetProduct</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool openTargetProduct([Out] out TargetProduct Target)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             // Target is null when no CAD product is set.
@@ -405,7 +405,7 @@ namespace Ixvidex.Common
 
         /// <summary>Close a CAD product opened by openTargetProduct</summary>
         public virtual void closeTargetProduct(ref TargetProduct Target)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             // No native call: the target is closed and cleared as TargetProduct.close does.
@@ -415,19 +415,19 @@ namespace Ixvidex.Common
         /// <summary>Set current product according to running program</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool setTargetProduct([In] TargetProduct Target)
-        {   DenkiProduct* Pp = (DenkiProduct*)(IntPtr)m_pImp;
+        {   DenkiProduct* Pp = (DenkiProduct*)m_pImp;
             if (Pp == null) throw new System.InvalidOperationException();
             DenkiCADProduct* Cp = null;
             // A null Target is allowed and is forwarded as a null native product, not rejected.
             if (Target != null)
-                Cp = (DenkiCADProduct*)(IntPtr)Target.UnmanagedObject;
+                Cp = (DenkiCADProduct*)Target.UnmanagedObject;
 
             return Ixvidex.Common.EnvData.setTargetProduct(Pp, Cp);
         }
 
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool setCurProd()
-        {   DenkiProduct* Pp = (DenkiProduct*)(IntPtr)m_pImp;
+        {   DenkiProduct* Pp = (DenkiProduct*)m_pImp;
 
             // This call has no null check on the implementation pointer, unlike the other members,
             // so it forwards whatever the pointer holds.
@@ -436,12 +436,12 @@ namespace Ixvidex.Common
 
         /// <summary>Get top level product's environment seed of a subproduct product</summary>
         public virtual EnvData getEnvSeed()
-        {   DenkiProduct* Pp = (DenkiProduct*)(IntPtr)m_pImp;
+        {   DenkiProduct* Pp = (DenkiProduct*)m_pImp;
             if (Pp == null) throw new System.InvalidOperationException();
             // A fresh EnvData receives the seed. On failure it is disposed and null is returned,
             // so the caller owns only successful results.
             EnvData retval = new Ixvidex.Common.EnvData();
-            DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)retval.UnmanagedObject;
+            DenkiEnvironment* Cp = (DenkiEnvironment*)retval.UnmanagedObject;
 
             if (!Ixvidex.Common.EnvData.getEnvSeed(Pp, Cp))
                 { retval.Dispose();
@@ -452,7 +452,7 @@ namespace Ixvidex.Common
 
         /// <summary>Compatibility of the named product with this product</summary>
         public virtual CompatibilityStatus getProductCompatibility([In] string ProdName, [In, Optional, DefaultParameterValue(CompatibilityCategory.ImportCompatibility)] CompatibilityCategory Cat)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return (CompatibilityStatus)Ixvidex.Common.EnvData.getProductCompatibility(Cp, ProdName, (int)Cat);
@@ -461,7 +461,7 @@ namespace Ixvidex.Common
         /// <summary>Test if data of the named product can be imported</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool isImportCompatible([In] string ProdName)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return Ixvidex.Common.EnvData.isImportCompatible(Cp, ProdName);
@@ -469,7 +469,7 @@ namespace Ixvidex.Common
 
         /// <summary>Product key of the profile</summary>
         public virtual string ProductKey
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new String(Ixvidex.Common.EnvData.getProductKey(Cp));
@@ -477,7 +477,7 @@ namespace Ixvidex.Common
 
         /// <summary>Profile name, suitable for UI</summary>
         public virtual string ProfileName
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new String(Ixvidex.Common.EnvData.getProfileName(Cp));
@@ -485,7 +485,7 @@ namespace Ixvidex.Common
 
         /// <summary>Version of the profile's product</summary>
         public virtual System.Version Version
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 DenkiVersion* Vp = Ixvidex.Common.EnvData.getVersion(Cp);
                 if (Vp == null) throw new System.InvalidOperationException();
@@ -497,7 +497,7 @@ namespace Ixvidex.Common
         /// <summary>Lock the profile, waiting up to timeoutMSec milliseconds</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool @lock(uint timeoutMSec)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return Ixvidex.Common.EnvData.lockProfile(Cp, timeoutMSec);
@@ -506,7 +506,7 @@ namespace Ixvidex.Common
         /// <summary>Lock the profile, waiting without limit</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool @lock()
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return Ixvidex.Common.EnvData.lockProfile(Cp, uint.MaxValue);
@@ -515,7 +515,7 @@ namespace Ixvidex.Common
         /// <summary>Release the profile lock</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool unlock()
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return Ixvidex.Common.EnvData.unlockProfile(Cp);
@@ -523,7 +523,7 @@ namespace Ixvidex.Common
 
         /// <summary>Timeout used while waiting for the lock before running</summary>
         public virtual uint getWaitToRunTimeout()
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return Ixvidex.Common.EnvData.getWaitToRunTimeout(Cp);
@@ -531,13 +531,13 @@ namespace Ixvidex.Common
 
         /// <summary>Environment description</summary>
         public virtual string EnvDescription
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new String(Ixvidex.Common.EnvData.getEnvDescription(Cp));
             }
             [param: In]
-            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 Ixvidex.Common.EnvData.setEnvDescription(Cp, value);
@@ -545,7 +545,7 @@ namespace Ixvidex.Common
 
         /// <summary>Find the first profile folder holding SearchFile</summary>
         public virtual string findDirectory([In] string SearchFile)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             char* dir = Ixvidex.Common.EnvData.findDirectory(Cp, SearchFile);
@@ -557,7 +557,7 @@ namespace Ixvidex.Common
 
         /// <summary>Run the product's program; null when it cannot start</summary>
         public virtual ProcessInformation run([In, Optional] string CmdOption, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool Suspended, [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)] System.Diagnostics.ProcessWindowStyle CmdShow, [In, Optional] string CurDir)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             _PROCESS_INFORMATION pi;
@@ -570,11 +570,11 @@ namespace Ixvidex.Common
         /// <summary>Test if this product is e.g. a component of the other larger product</summary> 
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool isProductOf([In] Product prod)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
             // The prod parameter must be non-null. A null reference fails before the
             // native-pointer check.
-            DenkiProduct* Pp = (DenkiProduct*)(IntPtr)prod.UnmanagedObject;
+            DenkiProduct* Pp = (DenkiProduct*)prod.UnmanagedObject;
             if (Pp == null) throw new System.ArgumentNullException("prod", "null product");
 
             return Ixvidex.Common.EnvData.isProductOf(Cp, Pp);
@@ -583,11 +583,11 @@ namespace Ixvidex.Common
         /// <summary>Test for availabilty of subproduct on this running product</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool hasSubProduct([In] SubProduct SubProd)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
             // A null SubProduct and a released one both map to ArgumentNullException for SubProd.
             if (SubProd == null) throw new System.ArgumentNullException("SubProd", "null sub product");
-            DenkiSubProduct*    Sp = (DenkiSubProduct*)(IntPtr)SubProd.UnmanagedObject;
+            DenkiSubProduct*    Sp = (DenkiSubProduct*)SubProd.UnmanagedObject;
             if (Sp == null) throw new System.ArgumentNullException("SubProd", "null sub product");
 
             return Ixvidex.Common.EnvData.hasSubProduct(Cp, Sp);
@@ -596,7 +596,7 @@ namespace Ixvidex.Common
         /// <summary>Test for availabilty of named subproduct on this running product</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool hasSubProduct([In] string SubProdName)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return Ixvidex.Common.EnvData.hasSubProduct(Cp, SubProdName);
@@ -605,7 +605,7 @@ namespace Ixvidex.Common
         /// <summary>Test if named subproduct is installed</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool hasInstalledSubProduct([In] string SubProdName)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return Ixvidex.Common.EnvData.hasInstalledSubProduct(Cp, SubProdName);
@@ -614,11 +614,11 @@ namespace Ixvidex.Common
         /// <summary>Remove subproduct from this running product</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool retireSubProduct([In] SubProduct SubProd)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
             // The sub product must be live on both sides before the native removal runs.
             if (SubProd == null) throw new System.ArgumentNullException("SubProd", "null sub product");
-            DenkiSubProduct*    Sp = (DenkiSubProduct*)(IntPtr)SubProd.UnmanagedObject;
+            DenkiSubProduct*    Sp = (DenkiSubProduct*)SubProd.UnmanagedObject;
             if (Sp == null) throw new System.ArgumentNullException("SubProd", "null sub product");
 
             return Ixvidex.Common.EnvData.retireSubProduct(Cp, Sp);
@@ -627,7 +627,7 @@ namespace Ixvidex.Common
         /// <summary>Remove named subproduct from this running product</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool retireSubProduct([In] string SubProdName)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return Ixvidex.Common.EnvData.retireSubProduct(Cp, SubProdName);
@@ -635,7 +635,7 @@ namespace Ixvidex.Common
 
         /// <summary>Version of the product that created this environment</summary>
         public virtual System.Version EnvVersion
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new System.Version(new String(Ixvidex.Common.EnvData.getEnvVersion(Cp)));
@@ -643,12 +643,12 @@ namespace Ixvidex.Common
 
         /// <summary>Get environment's user specific locator</summary>
         public virtual EnvLocator UserDataLocation
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 // The caller owns the new EnvLocator. If the native fill fails, it is disposed and
                 // the property returns null.
                 EnvLocator retval = new Ixvidex.Common.EnvLocator();
-                DenkiEnvLocator* Lp = (DenkiEnvLocator*)(IntPtr)retval.UnmanagedObject;
+                DenkiEnvLocator* Lp = (DenkiEnvLocator*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getUserDataLocation(Cp, Lp))
                     { retval.Dispose();
@@ -659,10 +659,10 @@ namespace Ixvidex.Common
 
         /// <summary>Get locator instance describing path to Denki environment directory</summary>
         public virtual RawLocator EnvLocation
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 RawLocator retval = new Ixvidex.Common.RawLocator();
-                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+                DenkiRawLocator* Rp = (DenkiRawLocator*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getEnvLocation(Cp, Rp))
                     { retval.Dispose();
@@ -678,10 +678,10 @@ namespace Ixvidex.Common
 
         /// <summary>Get user default data locator</summary>
         public virtual RawLocator UserDefaultsLocation
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 RawLocator retval = new Ixvidex.Common.RawLocator();
-                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+                DenkiRawLocator* Rp = (DenkiRawLocator*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getUserDefaultsLocation(Cp, Rp))
                     { retval.Dispose();
@@ -692,10 +692,10 @@ namespace Ixvidex.Common
 
         /// <summary>Get location of user temporary symbol library</summary>
         public virtual RawLocator SymbolLibraryLocation
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 RawLocator retval = new Ixvidex.Common.RawLocator();
-                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+                DenkiRawLocator* Rp = (DenkiRawLocator*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getSymbolLibraryLocation(Cp, Rp))
                     { retval.Dispose();
@@ -706,10 +706,10 @@ namespace Ixvidex.Common
 
         /// <summary>Get locator of document path</summary>
         public virtual RawLocator DocumentLocation
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 RawLocator retval = new Ixvidex.Common.RawLocator();
-                DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+                DenkiRawLocator* Rp = (DenkiRawLocator*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getDocumentLocation(Cp, Rp))
                     { retval.Dispose();
@@ -721,11 +721,11 @@ namespace Ixvidex.Common
         /// <summary>Fill path of environment user data folder into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getUserDataLocation([In] EnvLocator loc)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
             // The loc parameter must be non-null. A released native locator is reported as
             // ArgumentNullException.
-            DenkiEnvLocator*  El = (DenkiEnvLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiEnvLocator*  El = (DenkiEnvLocator*)loc.UnmanagedObject;
             if (El == null) throw new System.ArgumentNullException("loc", "null EnvLocator");
 
             return Ixvidex.Common.EnvData.getUserDataLocation(Cp, El);
@@ -734,9 +734,9 @@ namespace Ixvidex.Common
         /// <summary>Fill path of environment main folder into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getEnvLocation([In] RawLocator loc)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
-            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)loc.UnmanagedObject;
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             return Ixvidex.Common.EnvData.getEnvLocation(Cp, Rl);
@@ -745,9 +745,9 @@ namespace Ixvidex.Common
         /// <summary>Fill path of environment sub folder into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getEnvSubLocation([In] RawLocator loc, [In] string SubDir, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool CreateIfNotExist)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
-            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)loc.UnmanagedObject;
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             // CreateIfNotExist defaults to false, so a missing folder is not made unless asked.
@@ -756,10 +756,10 @@ namespace Ixvidex.Common
 
         /// <summary>Get locator of environment sub folder</summary>
         public virtual RawLocator getEnvSubLocation([In] string SubDir, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool CreateIfNotExist)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
             RawLocator retval = new Ixvidex.Common.RawLocator();
-            DenkiRawLocator* Rp = (DenkiRawLocator*)(IntPtr)retval.UnmanagedObject;
+            DenkiRawLocator* Rp = (DenkiRawLocator*)retval.UnmanagedObject;
 
             if (!Ixvidex.Common.EnvData.getEnvSubLocation(Cp, Rp, SubDir, CreateIfNotExist))
                 { retval.Dispose();
@@ -771,9 +771,9 @@ namespace Ixvidex.Common
         /// <summary>Fill path of environment user default data folder into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getUserDefaultsLocation([In] RawLocator loc)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
-            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)loc.UnmanagedObject;
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             return Ixvidex.Common.EnvData.getUserDefaultsLocation(Cp, Rl);
@@ -782,9 +782,9 @@ namespace Ixvidex.Common
         /// <summary>Fill path of environment user symbol library into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getSymbolLibraryLocation([In] RawLocator loc)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
-            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)loc.UnmanagedObject;
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             return Ixvidex.Common.EnvData.getSymbolLibraryLocation(Cp, Rl);
@@ -792,7 +792,7 @@ namespace Ixvidex.Common
 
         /// <summary>Environment's own symbol library folder, empty when unset</summary>
         public virtual string getEnvSymbolLibraryDirectory()
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return new String(Ixvidex.Common.EnvData.getEnvSymbolLibraryDirectory(Cp));
@@ -801,7 +801,7 @@ namespace Ixvidex.Common
         /// <summary>Set up symbol folder</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool setEnvSymbolLibraryDirectory([In] string Dir, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool CopyFromProduct)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             // CopyFromProduct defaults to false, so the product's sample symbols are copied
@@ -812,7 +812,7 @@ namespace Ixvidex.Common
         /// <summary>Clean up symbol folder</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool unsetEnvSymbolLibraryDirectory([In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool EraseAllFiles)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             // EraseAllFiles defaults to false, so by default only the directory setting is cleaned
@@ -823,9 +823,9 @@ namespace Ixvidex.Common
         /// <summary>Fill path of document folder into locator</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool getDocumentLocation([In] RawLocator loc)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
-            DenkiRawLocator*  Rl = (DenkiRawLocator*)(IntPtr)loc.UnmanagedObject;
+            DenkiRawLocator*  Rl = (DenkiRawLocator*)loc.UnmanagedObject;
             if (Rl == null) throw new System.ArgumentNullException("loc", "null RawLocator");
 
             return Ixvidex.Common.EnvData.getDocumentLocation(Cp, Rl);
@@ -833,7 +833,7 @@ namespace Ixvidex.Common
 
         /// <summary>Environment's own document folder, empty when unset</summary>
         public virtual string getEnvDocumentDirectory()
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return new String(Ixvidex.Common.EnvData.getEnvDocumentDirectory(Cp));
@@ -842,7 +842,7 @@ namespace Ixvidex.Common
         /// <summary>Set up document folder</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool setEnvDocumentDirectory([In] string Dir, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool CopyFromProduct)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             // CopyFromProduct defaults to false, so the product's sample drawings are copied
@@ -853,7 +853,7 @@ namespace Ixvidex.Common
         /// <summary>Clean up document folder</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool unsetEnvDocumentDirectory([In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool EraseAllFiles)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             // EraseAllFiles defaults to false. Pass true to have the native side also erase the
@@ -863,7 +863,7 @@ namespace Ixvidex.Common
 
         /// <summary>Operating user name</summary>
         public virtual string CUser
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new String(Ixvidex.Common.EnvData.getcuser(Cp));
@@ -871,7 +871,7 @@ namespace Ixvidex.Common
 
         /// <summary>Operating system attributed domain for CUser</summary>
         public virtual string CDomain
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new String(Ixvidex.Common.EnvData.getcdomain(Cp));
@@ -879,7 +879,7 @@ namespace Ixvidex.Common
 
         /// <summary>Security identifier of CUser</summary>
         public virtual System.Security.Principal.SecurityIdentifier CUserSid
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return new System.Security.Principal.SecurityIdentifier(new String(Ixvidex.Common.EnvData.getCUserSid(Cp)));
@@ -887,7 +887,7 @@ namespace Ixvidex.Common
 
         /// <summary>Creation time of environment</summary>
         public virtual System.DateTime CTime
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return System.DateTime.FromFileTime(Ixvidex.Common.EnvData.getCTime(Cp));
@@ -895,7 +895,7 @@ namespace Ixvidex.Common
 
         /// <summary>Last update time of environment</summary>
         public virtual System.DateTime UTime
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 return System.DateTime.FromFileTime(Ixvidex.Common.EnvData.getUTime(Cp));
@@ -904,7 +904,7 @@ namespace Ixvidex.Common
         /// <summary>Ask whether environment data has been modified</summary>
         public virtual bool EnvUpdated
         {   [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-            get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 // This reports the native update marker, which stays set until resetUpdateMarker
@@ -914,7 +914,7 @@ namespace Ixvidex.Common
 
         /// <summary>Clear environment update marker</summary>
         public virtual void resetUpdateMarker()
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             Ixvidex.Common.EnvData.resetupdate(Cp);
@@ -923,7 +923,7 @@ namespace Ixvidex.Common
         /// <summary>Rebuild user profile</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool rebuildProfile()
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return Ixvidex.Common.EnvData.rebuildProfile(Cp);
@@ -931,13 +931,13 @@ namespace Ixvidex.Common
 
         /// <summary>Start application of Prod's program folder; null when it cannot start</summary>
         public virtual ProcessInformation call([In] ProductCore Prod, [In] string Application, [In, Optional] string CmdOption, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool Suspended, [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)] System.Diagnostics.ProcessWindowStyle CmdShow, [In, Optional] string CurDir)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             DenkiProductCore* Pc = null;
             // A null Prod is forwarded as a null native product: the environment's product is used.
             if (Prod != null)
-                Pc = (DenkiProductCore*)(IntPtr)Prod.UnmanagedObject;
+                Pc = (DenkiProductCore*)Prod.UnmanagedObject;
             _PROCESS_INFORMATION pi;
             if (!Ixvidex.Common.EnvData.call(Cp, Pc, Application, CmdOption, Suspended, (int)CmdShow, CurDir, &pi))
                 return null;
@@ -947,7 +947,7 @@ namespace Ixvidex.Common
 
         /// <summary>Start application of the environment's product; null when it cannot start</summary>
         public virtual ProcessInformation call([In] string Application, [In, Optional] string CmdOption, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool Suspended, [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)] System.Diagnostics.ProcessWindowStyle CmdShow, [In, Optional] string CurDir)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             _PROCESS_INFORMATION pi;
@@ -959,13 +959,13 @@ namespace Ixvidex.Common
 
         /// <summary>Start application of Prod's program folder as 32-bit program; null when it cannot start</summary>
         public virtual ProcessInformation call32([In] ProductCore Prod, [In] string Application, [In, Optional] string CmdOption, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool Suspended, [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)] System.Diagnostics.ProcessWindowStyle CmdShow, [In, Optional] string CurDir)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             DenkiProductCore* Pc = null;
             // A null Prod is forwarded as a null native product: the environment's product is used.
             if (Prod != null)
-                Pc = (DenkiProductCore*)(IntPtr)Prod.UnmanagedObject;
+                Pc = (DenkiProductCore*)Prod.UnmanagedObject;
             _PROCESS_INFORMATION pi;
             if (!Ixvidex.Common.EnvData.call32(Cp, Pc, Application, CmdOption, Suspended, (int)CmdShow, CurDir, &pi))
                 return null;
@@ -975,7 +975,7 @@ namespace Ixvidex.Common
 
         /// <summary>Start application of the environment's product as 32-bit program; null when it cannot start</summary>
         public virtual ProcessInformation call32([In] string Application, [In, Optional] string CmdOption, [In, Optional, DefaultParameterValue(false), MarshalAs(UnmanagedType.U1)] bool Suspended, [In, Optional, DefaultParameterValue(System.Diagnostics.ProcessWindowStyle.Normal)] System.Diagnostics.ProcessWindowStyle CmdShow, [In, Optional] string CurDir)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             _PROCESS_INFORMATION pi;
@@ -987,10 +987,10 @@ namespace Ixvidex.Common
 
         /// <summary>Access rights at startup of running product</summary>
         public virtual AccessRights EffectiveAccessRights
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 AccessRights retval = new Ixvidex.Common.AccessRights();
-                DenkiAccessRights* Ap = (DenkiAccessRights*)(IntPtr)retval.UnmanagedObject;
+                DenkiAccessRights* Ap = (DenkiAccessRights*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getEffectiveAccessRights(Cp, Ap))
                     { retval.Dispose();
@@ -1002,11 +1002,11 @@ namespace Ixvidex.Common
                 return retval;
             }
             [param: In]
-            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 // The value parameter must be non-null. A released native rights object raises
                 // ArgumentNullException under the name Rights.
-                DenkiAccessRights*    Ar = (DenkiAccessRights*)(IntPtr)value.UnmanagedObject;
+                DenkiAccessRights*    Ar = (DenkiAccessRights*)value.UnmanagedObject;
                 if (Ar == null) throw new System.ArgumentNullException("Rights", "null AccessRights");
 
                 if (!Ixvidex.Common.EnvData.setEffectiveAccessRights(Cp, Ar))
@@ -1018,7 +1018,7 @@ namespace Ixvidex.Common
         /// <summary>Test for access rights installation, read only property</summary>
         public virtual bool AccessControlled
         {   [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-            get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 // This property is read only, with no setter. It reports whether access rights are
@@ -1028,10 +1028,10 @@ namespace Ixvidex.Common
 
         /// <summary>(Working copy of) access Rights limiting the engineers rights</summary>
         public virtual AccessRights EngineersAccessRights
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 AccessRights retval = new Ixvidex.Common.AccessRights();
-                DenkiAccessRights* Ap = (DenkiAccessRights*)(IntPtr)retval.UnmanagedObject;
+                DenkiAccessRights* Ap = (DenkiAccessRights*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getEngineersAccessRights(Cp, Ap))
                     { retval.Dispose();
@@ -1042,9 +1042,9 @@ namespace Ixvidex.Common
                 return retval;
             }
             [param: In]
-            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
-                DenkiAccessRights*    Ar = (DenkiAccessRights*)(IntPtr)value.UnmanagedObject;
+                DenkiAccessRights*    Ar = (DenkiAccessRights*)value.UnmanagedObject;
                 if (Ar == null) throw new System.ArgumentNullException("Rights", "null AccessRights");
 
                 if (!Ixvidex.Common.EnvData.setEngineersAccessRights(Cp, Ar))
@@ -1055,10 +1055,10 @@ namespace Ixvidex.Common
 
         /// <summary>(Working copy of) access Rights limiting the operators rights</summary>
         public virtual AccessRights OperatorsAccessRights
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
                 AccessRights retval = new Ixvidex.Common.AccessRights();
-                DenkiAccessRights* Ap = (DenkiAccessRights*)(IntPtr)retval.UnmanagedObject;
+                DenkiAccessRights* Ap = (DenkiAccessRights*)retval.UnmanagedObject;
 
                 if (!Ixvidex.Common.EnvData.getOperatorsAccessRights(Cp, Ap))
                     { retval.Dispose();
@@ -1069,9 +1069,9 @@ namespace Ixvidex.Common
                 return retval;
             }
             [param: In]
-            set { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+            set { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
-                DenkiAccessRights*    Ar = (DenkiAccessRights*)(IntPtr)value.UnmanagedObject;
+                DenkiAccessRights*    Ar = (DenkiAccessRights*)value.UnmanagedObject;
                 if (Ar == null) throw new System.ArgumentNullException("Rights", "null AccessRights");
 
                 if (!Ixvidex.Common.EnvData.setOperatorsAccessRights(Cp, Ar))
@@ -1082,7 +1082,7 @@ namespace Ixvidex.Common
 
         /// <summary>Creates a id string relating to the current EnvData instance</summary>
         public virtual string EnvHandle
-        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   get { DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
                 if (Cp == null) throw new System.InvalidOperationException();
 
                 // The native id is copied into a new managed string, so the result does not depend
@@ -1098,7 +1098,7 @@ namespace Ixvidex.Common
         /// <summary>Test if Str is the id string of this instance</summary>
         [return:System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool isEnvHandle([In] string Str)
-        {   DenkiEnvironment* Cp = (DenkiEnvironment*)(IntPtr)UnmanagedObject;
+        {   DenkiEnvironment* Cp = (DenkiEnvironment*)UnmanagedObject;
             if (Cp == null) throw new System.InvalidOperationException();
 
             return Ixvidex.Common.EnvData.isEnvHandle(Cp, Str);

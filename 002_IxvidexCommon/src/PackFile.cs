@@ -32,30 +32,30 @@ namespace Ixvidex.Common
 			}
 			catch (Exception)
 			{
-				Module1.delete((void*)mem);
+				Module1.delete(mem);
 				throw;
 			}
-			m_pImp = (IntPtr)(void*)pack;
+			m_pImp = (IntPtr)pack;
 		}
 
 		private unsafe void destroyImp()
 		{
-			DenkiPackFile* pack = (DenkiPackFile*)(void*)(IntPtr)m_pImp;
+			DenkiPackFile* pack = (DenkiPackFile*)m_pImp;
 			if (pack != null)
 			{
 				m_pImp = IntPtr.Zero;
 				Module1.destroyPackFile(pack);
-				Module1.delete((void*)pack);
+				Module1.delete(pack);
 			}
 		}
 
 		private unsafe void finalizeImp()
 		{
-			DenkiPackFile* pack = (DenkiPackFile*)(void*)(IntPtr)m_pImp;
+			DenkiPackFile* pack = (DenkiPackFile*)m_pImp;
 			if (pack != null)
 			{
 				Module1.destroyPackFile(pack);
-				Module1.delete((void*)pack);
+				Module1.delete(pack);
 			}
 		}
 
@@ -66,7 +66,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiPackFile* pack = (DenkiPackFile*)(void*)(IntPtr)m_pImp;
+				DenkiPackFile* pack = (DenkiPackFile*)m_pImp;
 				if (pack == null)
 				{
 					throw new InvalidOperationException();
@@ -79,7 +79,7 @@ namespace Ixvidex.Common
 				}
 				// Any ProductCore subclass is accepted. Its UnmanagedObject override supplies the
 				// native pointer.
-				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)Prod.UnmanagedObject;
+				DenkiProductCore* core = (DenkiProductCore*)Prod.UnmanagedObject;
 				if (core == null)
 				{
 					throw new ArgumentNullException("Prod", "null ProductCore");
@@ -96,7 +96,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiPackFile* pack = (DenkiPackFile*)(void*)(IntPtr)m_pImp;
+				DenkiPackFile* pack = (DenkiPackFile*)m_pImp;
 				if (pack == null)
 				{
 					throw new InvalidOperationException();

@@ -44,9 +44,9 @@ namespace Ixvidex.Common
 			bool CopyDefaults)
 		{
 			// Unlike getEnvSeed, this method does not check m_pImp for zero before use.
-			void* imp = (void*)(IntPtr)m_pImp;
+			void* imp = (void*)m_pImp;
 			EnvData env = new EnvData();
-			DenkiEnvironment* raw = (DenkiEnvironment*)(void*)(IntPtr)env.UnmanagedObject;
+			DenkiEnvironment* raw = (DenkiEnvironment*)env.UnmanagedObject;
 			if (!Module1.newEnv((DenkiProduct*)imp, raw, CopyDefaults))
 			{
 				env?.Dispose();
@@ -57,9 +57,9 @@ namespace Ixvidex.Common
 
 		public unsafe EnvData getLastEnv()
 		{
-			void* imp = (void*)(IntPtr)m_pImp;
+			void* imp = (void*)m_pImp;
 			EnvData env = new EnvData();
-			DenkiEnvironment* raw = (DenkiEnvironment*)(void*)(IntPtr)env.UnmanagedObject;
+			DenkiEnvironment* raw = (DenkiEnvironment*)env.UnmanagedObject;
 			if (!Module1.getLastEnv((DenkiProduct*)imp, raw))
 			{
 				env?.Dispose();
@@ -75,7 +75,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+				DenkiProduct* product = (DenkiProduct*)m_pImp;
 				if (product == null)
 				{
 					throw new InvalidOperationException();
@@ -84,7 +84,7 @@ namespace Ixvidex.Common
 				DenkiCADProduct* target;
 				if (Target != null)
 				{
-					target = (DenkiCADProduct*)(void*)(IntPtr)Target.UnmanagedObject;
+					target = (DenkiCADProduct*)Target.UnmanagedObject;
 				}
 				else
 				{
@@ -99,7 +99,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				return Module1.setCurProd((DenkiProduct*)(void*)(IntPtr)m_pImp);
+				return Module1.setCurProd((DenkiProduct*)m_pImp);
 			}
 		}
 
@@ -111,13 +111,13 @@ namespace Ixvidex.Common
 			EnvData env;
 			unsafe
 			{
-				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+				DenkiProduct* product = (DenkiProduct*)m_pImp;
 				if (product == null)
 				{
 					throw new InvalidOperationException();
 				}
 				env = new EnvData();
-				DenkiEnvironment* raw = (DenkiEnvironment*)(void*)(IntPtr)env.UnmanagedObject;
+				DenkiEnvironment* raw = (DenkiEnvironment*)env.UnmanagedObject;
 				if (!Module1.getEnvSeed(product, raw))
 				{
 					env?.Dispose();
@@ -133,7 +133,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					DenkiProduct* product = (DenkiProduct*)m_pImp;
 					if (product == null)
 					{
 						throw new InvalidOperationException();
@@ -145,7 +145,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					DenkiProduct* product = (DenkiProduct*)m_pImp;
 					if (product == null)
 					{
 						throw new InvalidOperationException();
@@ -161,7 +161,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					DenkiProduct* product = (DenkiProduct*)m_pImp;
 					if (product == null)
 					{
 						throw new InvalidOperationException();
@@ -173,7 +173,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					DenkiProduct* product = (DenkiProduct*)m_pImp;
 					if (product == null)
 					{
 						throw new InvalidOperationException();
@@ -189,7 +189,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					DenkiProduct* product = (DenkiProduct*)m_pImp;
 					if (product == null)
 					{
 						throw new InvalidOperationException();
@@ -201,7 +201,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+					DenkiProduct* product = (DenkiProduct*)m_pImp;
 					if (product == null)
 					{
 						throw new InvalidOperationException();
@@ -219,7 +219,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+				DenkiProduct* product = (DenkiProduct*)m_pImp;
 				if (product == null)
 				{
 					throw new InvalidOperationException();
@@ -237,7 +237,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+				DenkiProduct* product = (DenkiProduct*)m_pImp;
 				if (product == null)
 				{
 					throw new InvalidOperationException();
@@ -256,7 +256,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+				DenkiProduct* product = (DenkiProduct*)m_pImp;
 				if (product == null)
 				{
 					throw new InvalidOperationException();
@@ -270,7 +270,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)m_pImp;
+				DenkiProduct* product = (DenkiProduct*)m_pImp;
 				if (product == null)
 				{
 					throw new InvalidOperationException();

@@ -16,7 +16,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 					if (core == null)
 					{
 						throw new InvalidOperationException();
@@ -34,7 +34,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 					if (core == null)
 					{
 						throw new InvalidOperationException();
@@ -50,7 +50,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 					if (core == null)
 					{
 						throw new InvalidOperationException();
@@ -69,7 +69,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 					if (core == null)
 					{
 						throw new InvalidOperationException();
@@ -90,13 +90,13 @@ namespace Ixvidex.Common
 				RawLocator locator;
 				unsafe
 				{
-					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 					if (core == null)
 					{
 						throw new InvalidOperationException();
 					}
 					locator = new RawLocator();
-					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					DenkiRawLocator* raw = (DenkiRawLocator*)locator.UnmanagedObject;
 					// The native call fills the locator in place. A false result means no
 					// location, not an exception.
 					if (!Module1.getProgramLocation(core, raw))
@@ -116,13 +116,13 @@ namespace Ixvidex.Common
 				RawLocator locator;
 				unsafe
 				{
-					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 					if (core == null)
 					{
 						throw new InvalidOperationException();
 					}
 					locator = new RawLocator();
-					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					DenkiRawLocator* raw = (DenkiRawLocator*)locator.UnmanagedObject;
 					if (!Module1.getSystemDataLocation(core, raw))
 					{
 						locator?.Dispose();
@@ -140,13 +140,13 @@ namespace Ixvidex.Common
 				RawLocator locator;
 				unsafe
 				{
-					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 					if (core == null)
 					{
 						throw new InvalidOperationException();
 					}
 					locator = new RawLocator();
-					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					DenkiRawLocator* raw = (DenkiRawLocator*)locator.UnmanagedObject;
 					if (!Module1.getEnvDefaultsLocation(core, raw))
 					{
 						locator?.Dispose();
@@ -164,13 +164,13 @@ namespace Ixvidex.Common
 				RawLocator locator;
 				unsafe
 				{
-					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 					if (core == null)
 					{
 						throw new InvalidOperationException();
 					}
 					locator = new RawLocator();
-					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					DenkiRawLocator* raw = (DenkiRawLocator*)locator.UnmanagedObject;
 					if (!Module1.getSampleSymbolsLocation(core, raw))
 					{
 						locator?.Dispose();
@@ -188,13 +188,13 @@ namespace Ixvidex.Common
 				RawLocator locator;
 				unsafe
 				{
-					DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 					if (core == null)
 					{
 						throw new InvalidOperationException();
 					}
 					locator = new RawLocator();
-					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					DenkiRawLocator* raw = (DenkiRawLocator*)locator.UnmanagedObject;
 					if (!Module1.getSampleDrawingsLocation(core, raw))
 					{
 						locator?.Dispose();
@@ -214,7 +214,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 				if (core == null)
 				{
 					throw new InvalidOperationException();
@@ -222,7 +222,7 @@ namespace Ixvidex.Common
 				// Passing a null RawLocator throws NullReferenceException when UnmanagedObject is
 				// read. ArgumentNullException is thrown only when a live locator has a zero
 				// handle.
-				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				DenkiRawLocator* raw = (DenkiRawLocator*)loc.UnmanagedObject;
 				if (raw == null)
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
@@ -236,12 +236,12 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 				if (core == null)
 				{
 					throw new InvalidOperationException();
 				}
-				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				DenkiRawLocator* raw = (DenkiRawLocator*)loc.UnmanagedObject;
 				if (raw == null)
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
@@ -255,12 +255,12 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 				if (core == null)
 				{
 					throw new InvalidOperationException();
 				}
-				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				DenkiRawLocator* raw = (DenkiRawLocator*)loc.UnmanagedObject;
 				if (raw == null)
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
@@ -274,12 +274,12 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 				if (core == null)
 				{
 					throw new InvalidOperationException();
 				}
-				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				DenkiRawLocator* raw = (DenkiRawLocator*)loc.UnmanagedObject;
 				if (raw == null)
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
@@ -293,12 +293,12 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 				if (core == null)
 				{
 					throw new InvalidOperationException();
 				}
-				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				DenkiRawLocator* raw = (DenkiRawLocator*)loc.UnmanagedObject;
 				if (raw == null)
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
@@ -316,12 +316,12 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProductCore* core = (DenkiProductCore*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProductCore* core = (DenkiProductCore*)UnmanagedObject;
 				if (core == null)
 				{
 					throw new InvalidOperationException();
 				}
-				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				DenkiRawLocator* raw = (DenkiRawLocator*)loc.UnmanagedObject;
 				if (raw == null)
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");

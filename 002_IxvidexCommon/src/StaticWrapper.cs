@@ -65,7 +65,7 @@ namespace Ixvidex.Common
             }
             // The product wrapper may be live but disposed, leaving a zero pointer, so this second
             // check is needed even when prod itself is not null.
-            var pProduct = (DenkiProduct*)((void*)((System.IntPtr)prod.UnmanagedObject));
+            var pProduct = (DenkiProduct*)prod.UnmanagedObject;
             if(pProduct == null)
             {
                 throw new System.ArgumentNullException("prod", "null product");
@@ -85,17 +85,17 @@ namespace Ixvidex.Common
                 {
                     // If allocation yields null, m_pImp stays zero, and every later member that
                     // checks the pointer throws InvalidOperationException.
-                    pLast = (DenkiLastData *)(0);
+                    pLast = null;
                 }
             }
             catch(System.Exception)
             {
-                Module1.delete((void*)pMem);
+                Module1.delete(pMem);
                 throw;
             }
             // From here on this wrapper owns the native object and frees it in Dispose or the
             // finalizer path.
-            m_pImp = (System.IntPtr)((void*)pLast);
+            m_pImp = (System.IntPtr)pLast;
         }
         /// <summary>
         /// Creates last data not tied to any product. It uses the same allocate, construct in place
@@ -113,15 +113,15 @@ namespace Ixvidex.Common
                 }
                 else
                 {
-                    pLast = (DenkiLastData *)(0);
+                    pLast = null;
                 }
             }
             catch(System.Exception)
             {
-                Module1.delete((void*)pMem);
+                Module1.delete(pMem);
                 throw;
             }
-            m_pImp = (System.IntPtr)((void*)pLast);
+            m_pImp = (System.IntPtr)pLast;
         }
 
         /// <summary>
@@ -129,14 +129,14 @@ namespace Ixvidex.Common
         /// </summary>
         private unsafe void __Dispose()
         {
-            if((void*)((System.IntPtr)m_pImp) != null)
+            if((void*)m_pImp != null)
             {
-                var pLast = (DenkiLastData*)((void*)((System.IntPtr)m_pImp));
+                var pLast = (DenkiLastData*)m_pImp;
                 if(pLast != null)
                 {
                     // Release unmanaged resources.
                     Module1.DestroyLastData(pLast);
-                    Module1.delete((void*)pLast);
+                    Module1.delete(pLast);
                 }
                 m_pImp = System.IntPtr.Zero;
             }
@@ -148,14 +148,14 @@ namespace Ixvidex.Common
         /// </summary>
         private unsafe void __FinalDispose()
         {
-            if((void*)((System.IntPtr)m_pImp) != null)
+            if((void*)m_pImp != null)
             {
-                var pLast = (DenkiLastData*)((void*)((System.IntPtr)m_pImp));
+                var pLast = (DenkiLastData*)m_pImp;
                 if(pLast != null)
                 {
                     // Release unmanaged resources.
                     Module1.DestroyLastData(pLast);
-                    Module1.delete((void*)pLast);
+                    Module1.delete(pLast);
                 }
             }
         }
@@ -171,7 +171,7 @@ namespace Ixvidex.Common
                 // Each read allocates a fresh native profile and hands it to the returned
                 // TargetProfile. Two reads therefore give two distinct wrappers.
                 DenkiProfile* pProf;
-                var pLast = (DenkiLastData*)((void*)((System.IntPtr)m_pImp));
+                var pLast = (DenkiLastData*)m_pImp;
                 if(pLast == null)
                 {
                     throw new System.InvalidOperationException();
@@ -185,12 +185,12 @@ namespace Ixvidex.Common
                     }
                     else
                     {
-                        pProf = (DenkiProfile *)(0);
+                        pProf = null;
                     }
                 }
                 catch(System.Exception)
                 {
-                    Module1.delete((void*)pMem);
+                    Module1.delete(pMem);
                     throw;
                 }
                 // A false result from the native lookup is reported as InvalidOperationException
@@ -200,7 +200,7 @@ namespace Ixvidex.Common
                     if(pProf != null)
                     {
                         Module1.destroyProfile(pProf);
-                        Module1.delete((void*)pProf);
+                        Module1.delete(pProf);
                     }
                     throw new System.InvalidOperationException();
                 }
@@ -209,14 +209,14 @@ namespace Ixvidex.Common
             [param: System.Runtime.InteropServices.InAttribute()]
             set
             {
-                var pLast = (DenkiLastData*)((void*)((System.IntPtr)m_pImp));
+                var pLast = (DenkiLastData*)m_pImp;
                 if(pLast == null)
                 {
                     throw new System.InvalidOperationException();
                 }
                 // The profile's native pointer is passed as is. A false result means the profile
                 // key could not be reached, and it surfaces as ArgumentException.
-                var pProf = (DenkiProfile*)((void*)((System.IntPtr)value.UnmanagedObject));
+                var pProf = (DenkiProfile*)value.UnmanagedObject;
                 if(Module1.setOwnerProfile(pLast, pProf) == false)
                 {
                     throw new System.ArgumentException("profile key not accessible", "Profile");
@@ -239,11 +239,11 @@ namespace Ixvidex.Common
         {
             // The int goes through unchanged as bits, so -1 is stored as 0xFFFFFFFF. Both the
             // signed and the unsigned setter write through the same native call.
-            Module1.setInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, (uint)(Data));
+            Module1.setInt32((DenkiPreferences*)m_pImp, Name, (uint)(Data));
         }
         public virtual unsafe void set_UInt32([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] uint Data)
         {
-            Module1.setInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, (uint)(Data));
+            Module1.setInt32((DenkiPreferences*)m_pImp, Name, Data);
         }
 
         //!
@@ -253,12 +253,12 @@ namespace Ixvidex.Common
         {
             get
             {
-                return new string(Module1.getKey((DenkiPreferences*)((void*)((System.IntPtr)m_pImp))));
+                return new string(Module1.getKey((DenkiPreferences*)m_pImp));
             }
             [param: System.Runtime.InteropServices.InAttribute()]
             set
             {
-                Module1.setKey((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), value);
+                Module1.setKey((DenkiPreferences*)m_pImp, value);
             }
         }
 
@@ -267,19 +267,19 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe string get_String([System.Runtime.InteropServices.InAttribute()] uint Name)
         {
-            return new string(Module1.getString((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+            return new string(Module1.getString((DenkiPreferences*)m_pImp, Name));
         }
         public virtual unsafe string get_String([System.Runtime.InteropServices.InAttribute()] string Name)
         {
-            return new string(Module1.getString((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+            return new string(Module1.getString((DenkiPreferences*)m_pImp, Name));
         }
         public virtual unsafe void set_String([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] string Data)
         {
-            Module1.setString((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, Data);
+            Module1.setString((DenkiPreferences*)m_pImp, Name, Data);
         }
         public virtual unsafe void set_String([System.Runtime.InteropServices.InAttribute()] string Name, [System.Runtime.InteropServices.InAttribute()] string Data)
         {
-            Module1.setString((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, Data);
+            Module1.setString((DenkiPreferences*)m_pImp, Name, Data);
         }
 
         //!
@@ -287,27 +287,27 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe int get_Int32([System.Runtime.InteropServices.InAttribute()] uint Name)
         {
-            return (int)(Module1.getInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+            return (int)(Module1.getInt32((DenkiPreferences*)m_pImp, Name));
         }
         public virtual unsafe int get_Int32([System.Runtime.InteropServices.InAttribute()] string Name)
         {
-            return (int)(Module1.getInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+            return (int)(Module1.getInt32((DenkiPreferences*)m_pImp, Name));
         }
         public virtual unsafe void set_Int32([System.Runtime.InteropServices.InAttribute()] string Name, [System.Runtime.InteropServices.InAttribute()] int Data)
         {
-            Module1.setInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, (uint)(Data));
+            Module1.setInt32((DenkiPreferences*)m_pImp, Name, (uint)(Data));
         }
         public virtual unsafe uint get_UInt32([System.Runtime.InteropServices.InAttribute()] uint Name)
         {
-            return (uint)(Module1.getInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+            return Module1.getInt32((DenkiPreferences*)m_pImp, Name);
         }
         public virtual unsafe uint get_UInt32([System.Runtime.InteropServices.InAttribute()] string Name)
         {
-            return (uint)(Module1.getInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name));
+            return Module1.getInt32((DenkiPreferences*)m_pImp, Name);
         }
         public virtual unsafe void set_UInt32([System.Runtime.InteropServices.InAttribute()] string Name, [System.Runtime.InteropServices.InAttribute()] uint Data)
         {
-            Module1.setInt32((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, (uint)(Data));
+            Module1.setInt32((DenkiPreferences*)m_pImp, Name, Data);
         }
 
         //!
@@ -318,12 +318,12 @@ namespace Ixvidex.Common
         {
             get
             {
-                return Module1.getDouble((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name);
+                return Module1.getDouble((DenkiPreferences*)m_pImp, Name);
             }
             [param: System.Runtime.InteropServices.InAttribute()]
             set
             {
-                Module1.setDouble((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, value);
+                Module1.setDouble((DenkiPreferences*)m_pImp, Name, value);
             }
         }
 
@@ -335,12 +335,12 @@ namespace Ixvidex.Common
         {
             get
             {
-                return Module1.getDouble((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name);
+                return Module1.getDouble((DenkiPreferences*)m_pImp, Name);
             }
             [param: System.Runtime.InteropServices.InAttribute()]
             set
             {
-                Module1.setDouble((DenkiPreferences*)((void*)((System.IntPtr)m_pImp)), Name, value);
+                Module1.setDouble((DenkiPreferences*)m_pImp, Name, value);
             }
         }
 
@@ -386,7 +386,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe void set_String([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] string Data)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -399,7 +399,7 @@ namespace Ixvidex.Common
         {
             get
             {
-                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                if((void*)UnmanagedObject == null)
                 {
                     throw new System.InvalidOperationException();
                 }
@@ -408,7 +408,7 @@ namespace Ixvidex.Common
             [param: System.Runtime.InteropServices.InAttribute()]
             set
             {
-                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                if((void*)UnmanagedObject == null)
                 {
                     throw new System.InvalidOperationException();
                 }
@@ -420,7 +420,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe string get_String([System.Runtime.InteropServices.InAttribute()] uint Name)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -432,7 +432,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe string get_String([System.Runtime.InteropServices.InAttribute()] string Name)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -444,7 +444,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe void set_String([System.Runtime.InteropServices.InAttribute()] string Name, [System.Runtime.InteropServices.InAttribute()] string Data)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -455,7 +455,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe void set_Int32([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] int Data)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -466,7 +466,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe void set_Int32([System.Runtime.InteropServices.InAttribute()] string Name, [System.Runtime.InteropServices.InAttribute()] int Data)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -477,7 +477,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe int get_Int32([System.Runtime.InteropServices.InAttribute()] uint Name)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -489,7 +489,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe int get_Int32([System.Runtime.InteropServices.InAttribute()] string Name)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -501,7 +501,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe void set_UInt32([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] uint Data)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -512,7 +512,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe void set_UInt32([System.Runtime.InteropServices.InAttribute()] string Name, [System.Runtime.InteropServices.InAttribute()] uint Data)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -523,7 +523,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe uint get_UInt32([System.Runtime.InteropServices.InAttribute()] uint Name)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -535,7 +535,7 @@ namespace Ixvidex.Common
         //!
         public virtual unsafe uint get_UInt32([System.Runtime.InteropServices.InAttribute()] string Name)
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -550,7 +550,7 @@ namespace Ixvidex.Common
         {
             get
             {
-                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                if((void*)UnmanagedObject == null)
                 {
                     throw new System.InvalidOperationException();
                 }
@@ -559,7 +559,7 @@ namespace Ixvidex.Common
             [param: System.Runtime.InteropServices.InAttribute()]
             set
             {
-                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                if((void*)UnmanagedObject == null)
                 {
                     throw new System.InvalidOperationException();
                 }
@@ -574,7 +574,7 @@ namespace Ixvidex.Common
         {
             get
             {
-                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                if((void*)UnmanagedObject == null)
                 {
                     throw new System.InvalidOperationException();
                 }
@@ -583,7 +583,7 @@ namespace Ixvidex.Common
             [param: System.Runtime.InteropServices.InAttribute()]
             set
             {
-                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                if((void*)UnmanagedObject == null)
                 {
                     throw new System.InvalidOperationException();
                 }
@@ -594,7 +594,7 @@ namespace Ixvidex.Common
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual unsafe bool savePreferences()
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -604,7 +604,7 @@ namespace Ixvidex.Common
         // Close file.
         public virtual unsafe void closePreferences()
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -613,7 +613,7 @@ namespace Ixvidex.Common
         // Clear all contents
         public virtual unsafe void clearPreferences()
         {
-            if((void*)((System.IntPtr)UnmanagedObject) == null)
+            if((void*)UnmanagedObject == null)
             {
                 throw new System.InvalidOperationException();
             }
@@ -623,7 +623,7 @@ namespace Ixvidex.Common
         {
             get
             {
-                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                if((void*)UnmanagedObject == null)
                 {
                     throw new System.InvalidOperationException();
                 }
@@ -639,7 +639,7 @@ namespace Ixvidex.Common
         {
             get
             {
-                if((void*)((System.IntPtr)UnmanagedObject) == null)
+                if((void*)UnmanagedObject == null)
                 {
                     throw new System.InvalidOperationException();
                 }
@@ -661,7 +661,7 @@ namespace Ixvidex.Common
             get
             {
                 int count;
-                var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+                var pPrefs = (DenkiGlobalPreferences*)UnmanagedObject;
                 if(pPrefs == null)
                 {
                     throw new System.InvalidOperationException();
@@ -685,7 +685,7 @@ namespace Ixvidex.Common
         /// </summary>
         public virtual unsafe string get_NameAt([System.Runtime.InteropServices.InAttribute()] uint Index)
         {
-            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            var pPrefs = (DenkiGlobalPreferences*)UnmanagedObject;
             if(pPrefs == null)
             {
                 throw new System.InvalidOperationException();
@@ -706,7 +706,7 @@ namespace Ixvidex.Common
         /// </summary>
         public virtual unsafe void set_NameAt([System.Runtime.InteropServices.InAttribute()] uint Index, [System.Runtime.InteropServices.InAttribute()] string Name)
         {
-            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            var pPrefs = (DenkiGlobalPreferences*)UnmanagedObject;
             if(pPrefs == null)
             {
                 throw new System.InvalidOperationException();
@@ -726,7 +726,7 @@ namespace Ixvidex.Common
         }
         public virtual unsafe string get_StringAt([System.Runtime.InteropServices.InAttribute()] uint Name)
         {
-            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            var pPrefs = (DenkiGlobalPreferences*)UnmanagedObject;
             if(pPrefs == null)
             {
                 throw new System.InvalidOperationException();
@@ -744,7 +744,7 @@ namespace Ixvidex.Common
         }
         public virtual unsafe void set_StringAt([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] string Data)
         {
-            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            var pPrefs = (DenkiGlobalPreferences*)UnmanagedObject;
             if(pPrefs == null)
             {
                 throw new System.InvalidOperationException();
@@ -764,7 +764,7 @@ namespace Ixvidex.Common
         }
         public virtual unsafe int get_Int32At([System.Runtime.InteropServices.InAttribute()] uint Name)
         {
-            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            var pPrefs = (DenkiGlobalPreferences*)UnmanagedObject;
             if(pPrefs == null)
             {
                 throw new System.InvalidOperationException();
@@ -784,7 +784,7 @@ namespace Ixvidex.Common
 
         public virtual unsafe void set_Int32At([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] int Data)
         {
-            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            var pPrefs = (DenkiGlobalPreferences*)UnmanagedObject;
             if(pPrefs == null)
             {
                 throw new System.InvalidOperationException();
@@ -809,7 +809,7 @@ namespace Ixvidex.Common
         }
         public virtual unsafe uint get_UInt32At([System.Runtime.InteropServices.InAttribute()] uint Name)
         {
-            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            var pPrefs = (DenkiGlobalPreferences*)UnmanagedObject;
             if(pPrefs == null)
             {
                 throw new System.InvalidOperationException();
@@ -827,14 +827,14 @@ namespace Ixvidex.Common
         }
         public virtual unsafe void set_UInt32At([System.Runtime.InteropServices.InAttribute()] uint Name, [System.Runtime.InteropServices.InAttribute()] uint Data)
         {
-            var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+            var pPrefs = (DenkiGlobalPreferences*)UnmanagedObject;
             if(pPrefs == null)
             {
                 throw new System.InvalidOperationException();
             }
             // Same native setter and the same order of failure checks as set_Int32At. The uint's
             // bits are passed unchanged.
-            if(Module1.setInt32At(pPrefs, (int)Name, (uint)Data) == false)
+            if(Module1.setInt32At(pPrefs, (int)Name, Data) == false)
             {
                 if(Name > ValueCount)
                 {
@@ -856,7 +856,7 @@ namespace Ixvidex.Common
         {
             get
             {
-                var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+                var pPrefs = (DenkiGlobalPreferences*)UnmanagedObject;
                 if(pPrefs == null)
                 {
                     throw new System.InvalidOperationException();
@@ -875,7 +875,7 @@ namespace Ixvidex.Common
             [param: System.Runtime.InteropServices.InAttribute()]
             set
             {
-                var pPrefs = (DenkiGlobalPreferences*)((void*)((System.IntPtr)UnmanagedObject));
+                var pPrefs = (DenkiGlobalPreferences*)UnmanagedObject;
                 if(pPrefs == null)
                 {
                     throw new System.InvalidOperationException();
@@ -920,15 +920,15 @@ namespace Ixvidex.Common
                 }
                 else
                 {
-                    pSection = (DenkiIniSection *)(0);
+                    pSection = null;
                 }
             }
             catch(System.Exception)
             {
-                Module1.delete((void*)pMem);
+                Module1.delete(pMem);
                 throw;
             }
-            m_pImp = (System.IntPtr)((void*)(pSection));
+            m_pImp = (System.IntPtr)pSection;
         }
 
         /// <summary>
@@ -936,14 +936,14 @@ namespace Ixvidex.Common
         /// </summary>
         private unsafe void __Dispose()
         {
-            if((void*)((System.IntPtr)m_pImp) != null)
+            if((void*)m_pImp != null)
             {
-                var pSection = (DenkiIniSection*)((void*)((System.IntPtr)m_pImp));
+                var pSection = (DenkiIniSection*)m_pImp;
                 if(pSection != null)
                 {
                     // Release unmanaged resources.
                     Module1.destroyIniSection(pSection);
-                    Module1.delete((void*)pSection);
+                    Module1.delete(pSection);
                 }
                 m_pImp = System.IntPtr.Zero;
             }
@@ -951,14 +951,14 @@ namespace Ixvidex.Common
 
         private unsafe void __FinalDispose()
         {
-            if((void*)((System.IntPtr)m_pImp) != null)
+            if((void*)m_pImp != null)
             {
-                var pSection = (DenkiIniSection*)((void*)((System.IntPtr)m_pImp));
+                var pSection = (DenkiIniSection*)m_pImp;
                 if(pSection != null)
                 {
                     // Release unmanaged resources.
                     Module1.destroyIniSection(pSection);
-                    Module1.delete((void*)pSection);
+                    Module1.delete(pSection);
                 }
             }
         }
@@ -1043,7 +1043,7 @@ namespace Ixvidex.Common
 
             private unsafe void __Dispose()
             {
-                var pHandle = (void**)((void*)((System.IntPtr)Handle_));
+                var pHandle = (void**)Handle_;
                 if(AutoClose == true && pHandle != null)
                 {
                     // The field is cleared before CloseHandle is called, so a second Dispose sees
@@ -1055,7 +1055,7 @@ namespace Ixvidex.Common
 
             private unsafe void __FinalDispose()
             {
-                var pHandle = (void**)((void*)((System.IntPtr)Handle_));
+                var pHandle = (void**)Handle_;
                 if(AutoClose == true && pHandle != null)
                 {
                     Module1.CloseHandle((void*)pHandle);
@@ -1076,7 +1076,7 @@ namespace Ixvidex.Common
             {
                 get
                 {
-                    return (System.IntPtr)Handle_;
+                    return Handle_;
                 }
             }
 
@@ -1121,7 +1121,7 @@ namespace Ixvidex.Common
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public unsafe bool isNull()
         {
-            var pLocator = (DenkiFileLocator*)((void*)((System.IntPtr)UnmanagedObject));
+            var pLocator = (DenkiFileLocator*)UnmanagedObject;
             if(pLocator == null)
             {
                 return true;
@@ -1131,7 +1131,7 @@ namespace Ixvidex.Common
         
         public unsafe void setNull()
         {
-            var pLocator = (DenkiFileLocator*)((void*)((System.IntPtr)UnmanagedObject));
+            var pLocator = (DenkiFileLocator*)UnmanagedObject;
             if(pLocator == null)
             {
                 throw new System.InvalidOperationException();
@@ -1142,7 +1142,7 @@ namespace Ixvidex.Common
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public unsafe bool isValid()
         {
-            var pLocator = (DenkiFileLocator*)((void*)((System.IntPtr)UnmanagedObject));
+            var pLocator = (DenkiFileLocator*)UnmanagedObject;
             if(pLocator == null)
             {
                 return false;
@@ -1176,20 +1176,20 @@ namespace Ixvidex.Common
                 }
                 else
                 {
-                    pDefault = (DenkiRawLocator *)(0);
+                    pDefault = null;
                 }
             }
             catch(System.Exception)
             {
-                Module1.delete((void*)pMem);
+                Module1.delete(pMem);
                 throw;
             }
-            m_pImp = (System.IntPtr)((void*)(pDefault));
+            m_pImp = (System.IntPtr)pDefault;
         }
 
         public unsafe RawLocator([System.Runtime.InteropServices.InAttribute()] RawLocator src)
         {
-            var pSource = (DenkiRawLocator*)((void*)((System.IntPtr)src.m_pImp));
+            var pSource = (DenkiRawLocator*)src.m_pImp;
             if(pSource != null)
             {
                 DenkiRawLocator* pCopy;
@@ -1205,15 +1205,15 @@ namespace Ixvidex.Common
                     }
                     else
                     {
-                        pCopy = (DenkiRawLocator *)(0);
+                        pCopy = null;
                     }
                 }
                 catch(System.Exception)
                 {
-                    Module1.delete((void*)pMem);
+                    Module1.delete(pMem);
                     throw;
                 }
-                m_pImp = (System.IntPtr)((void*)(pCopy));
+                m_pImp = (System.IntPtr)pCopy;
             }
             else
             {
@@ -1227,15 +1227,15 @@ namespace Ixvidex.Common
                     }
                     else
                     {
-                        pDefault = (DenkiRawLocator *)(0);
+                        pDefault = null;
                     }
                 }
                 catch(System.Exception)
                 {
-                    Module1.delete((void*)pMem);
+                    Module1.delete(pMem);
                     throw;
                 }
-                m_pImp = (System.IntPtr)((void*)(pDefault));
+                m_pImp = (System.IntPtr)pDefault;
             }
         }
         
@@ -1245,14 +1245,14 @@ namespace Ixvidex.Common
         /// </summary>
         private unsafe void __Dispose()
         {
-            if((void*)((System.IntPtr)m_pImp) != null)
+            if((void*)m_pImp != null)
             {
-                var pLocator = (DenkiRawLocator*)((void*)((System.IntPtr)m_pImp));
+                var pLocator = (DenkiRawLocator*)m_pImp;
                 if(pLocator != null)
                 {
                     // Release unmanaged resources.
                     Module1.FinalizeRawLocator(pLocator);
-                    Module1.delete((void*)pLocator);
+                    Module1.delete(pLocator);
                 }
                 m_pImp = System.IntPtr.Zero;
             }
@@ -1260,14 +1260,14 @@ namespace Ixvidex.Common
 
         private unsafe void __FinalDispose()
         {
-            if((void*)((System.IntPtr)m_pImp) != null)
+            if((void*)m_pImp != null)
             {
-                var pLocator = (DenkiRawLocator*)((void*)((System.IntPtr)m_pImp));
+                var pLocator = (DenkiRawLocator*)m_pImp;
                 if(pLocator != null)
                 {
                     // Release unmanaged resources.
                     Module1.FinalizeRawLocator(pLocator);
-                    Module1.delete((void*)pLocator);
+                    Module1.delete(pLocator);
                 }
             }
         }
@@ -1278,12 +1278,12 @@ namespace Ixvidex.Common
         [System.Runtime.CompilerServices.SpecialName]
         public unsafe RawLocator op_Assign([System.Runtime.InteropServices.InAttribute()] RawLocator src)
         {
-            var pTarget = (DenkiRawLocator*)((void*)((System.IntPtr)m_pImp));
+            var pTarget = (DenkiRawLocator*)m_pImp;
             if(pTarget == null)
             {
                 throw new System.InvalidOperationException();
             }
-            var pSource = (DenkiRawLocator*)((void*)((System.IntPtr)src.m_pImp));
+            var pSource = (DenkiRawLocator*)src.m_pImp;
             if(pSource == null)
             {
                 throw new System.ArgumentNullException("src", "null right value");
@@ -1356,20 +1356,20 @@ namespace Ixvidex.Common
                 }
                 else
                 {
-                    pDefault = (DenkiEnvLocator *)(0);
+                    pDefault = null;
                 }
             }
             catch(System.Exception)
             {
-                Module1.delete((void*)pMem);
+                Module1.delete(pMem);
                 throw;
             }
-            m_pImp = (System.IntPtr)((void*)(pDefault));
+            m_pImp = (System.IntPtr)pDefault;
         }
 
         private unsafe void __Dispose()
         {
-            var pLocator = (DenkiEnvLocator*)((void*)((System.IntPtr)m_pImp));
+            var pLocator = (DenkiEnvLocator*)m_pImp;
             if(pLocator != null)
             {
                 // The pointer is cleared before the native destroy, so a repeat Dispose does
@@ -1377,18 +1377,18 @@ namespace Ixvidex.Common
                 m_pImp = System.IntPtr.Zero;
                 // Release unmanaged resources.
                 Module1.destroyEnvLocator(pLocator);
-                Module1.delete((void*)pLocator);
+                Module1.delete(pLocator);
             }
         }
 
         private unsafe void __FinalDispose()
         {
-            var pLocator = (DenkiEnvLocator*)((void*)((System.IntPtr)m_pImp));
+            var pLocator = (DenkiEnvLocator*)m_pImp;
             if(pLocator != null)
             {
                 // Release unmanaged resources.
                 Module1.destroyEnvLocator(pLocator);
-                Module1.delete((void*)pLocator);
+                Module1.delete(pLocator);
             }
         }
 
@@ -1531,7 +1531,7 @@ namespace Ixvidex.Common
         {
             get
             {
-                var pProduct = (DenkiCADProduct*)((void*)((System.IntPtr)m_pImp));
+                var pProduct = (DenkiCADProduct*)m_pImp;
                 if(pProduct == null)
                 {
                     throw new System.InvalidOperationException();
@@ -1545,7 +1545,7 @@ namespace Ixvidex.Common
         {
             get
             {
-                var pProduct = (DenkiCADProduct*)((void*)((System.IntPtr)m_pImp));
+                var pProduct = (DenkiCADProduct*)m_pImp;
                 if(pProduct == null)
                 {
                     throw new System.InvalidOperationException();
@@ -1557,7 +1557,7 @@ namespace Ixvidex.Common
         {
             get
             {
-                var pProduct = (DenkiCADProduct*)((void*)((System.IntPtr)m_pImp));
+                var pProduct = (DenkiCADProduct*)m_pImp;
                 if(pProduct == null)
                 {
                     throw new System.InvalidOperationException();
@@ -1569,7 +1569,7 @@ namespace Ixvidex.Common
         {
             get
             {
-                var pProduct = (DenkiCADProduct*)((void*)((System.IntPtr)m_pImp));
+                var pProduct = (DenkiCADProduct*)m_pImp;
                 if(pProduct == null)
                 {
                     throw new System.InvalidOperationException();
@@ -1581,7 +1581,7 @@ namespace Ixvidex.Common
         {
             get
             {
-                var pProduct = (DenkiCADProduct*)((void*)((System.IntPtr)m_pImp));
+                var pProduct = (DenkiCADProduct*)m_pImp;
                 if(pProduct == null)
                 {
                     throw new System.InvalidOperationException();
@@ -1594,7 +1594,7 @@ namespace Ixvidex.Common
             [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
             get
             {
-                var pProduct = (DenkiCADProduct*)((void*)((System.IntPtr)m_pImp));
+                var pProduct = (DenkiCADProduct*)m_pImp;
                 if(pProduct == null)
                 {
                     throw new System.InvalidOperationException();

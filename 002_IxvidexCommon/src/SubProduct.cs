@@ -31,9 +31,9 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					void* imp = (void*)(IntPtr)m_pImp;
+					void* imp = (void*)m_pImp;
 					RawLocator locator = new RawLocator();
-					DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)locator.UnmanagedObject;
+					DenkiRawLocator* raw = (DenkiRawLocator*)locator.UnmanagedObject;
 					if (!Module1.getSampleDataLocation((DenkiSubProduct*)imp, raw))
 					{
 						locator?.Dispose();
@@ -49,10 +49,10 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				void* imp = (void*)(IntPtr)m_pImp;
+				void* imp = (void*)m_pImp;
 				// A null loc throws NullReferenceException here. ArgumentNullException covers only
 				// a zero handle.
-				DenkiRawLocator* raw = (DenkiRawLocator*)(void*)(IntPtr)loc.UnmanagedObject;
+				DenkiRawLocator* raw = (DenkiRawLocator*)loc.UnmanagedObject;
 				if (raw == null)
 				{
 					throw new ArgumentNullException("loc", "null RawLocator");
@@ -68,7 +68,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiSubProduct* sub = (DenkiSubProduct*)(void*)(IntPtr)UnmanagedObject;
+				DenkiSubProduct* sub = (DenkiSubProduct*)UnmanagedObject;
 				if (sub == null)
 				{
 					throw new InvalidOperationException();
@@ -77,7 +77,7 @@ namespace Ixvidex.Common
 				{
 					throw new ArgumentNullException("Prod", "null Product");
 				}
-				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)Prod.UnmanagedObject;
+				DenkiProduct* product = (DenkiProduct*)Prod.UnmanagedObject;
 				return new string(Module1.getSubProductDocumentDirectory(sub, product));
 			}
 		}
@@ -88,7 +88,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiSubProduct* sub = (DenkiSubProduct*)(void*)(IntPtr)UnmanagedObject;
+					DenkiSubProduct* sub = (DenkiSubProduct*)UnmanagedObject;
 					if (sub == null)
 					{
 						throw new InvalidOperationException();
@@ -100,7 +100,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiSubProduct* sub = (DenkiSubProduct*)(void*)(IntPtr)UnmanagedObject;
+					DenkiSubProduct* sub = (DenkiSubProduct*)UnmanagedObject;
 					if (sub == null)
 					{
 						throw new InvalidOperationException();
@@ -115,14 +115,14 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				void* imp = (void*)(IntPtr)m_pImp;
+				void* imp = (void*)m_pImp;
 				// Env is checked before its handle is read. A zero handle is still passed to
 				// native code.
 				if (Env == null)
 				{
 					throw new ArgumentNullException("Env", "null EnvData");
 				}
-				DenkiEnvironment* raw = (DenkiEnvironment*)(void*)(IntPtr)Env.UnmanagedObject;
+				DenkiEnvironment* raw = (DenkiEnvironment*)Env.UnmanagedObject;
 				return Module1.appendEnv((DenkiSubProduct*)imp, raw);
 			}
 		}
@@ -131,13 +131,13 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				void* imp = (void*)(IntPtr)m_pImp;
+				void* imp = (void*)m_pImp;
 				if (Prod == null)
 				{
 					throw new ArgumentNullException("Prod", "null Product");
 				}
 				ProductPriority priority;
-				DenkiProduct* product = (DenkiProduct*)(void*)(IntPtr)Prod.UnmanagedObject;
+				DenkiProduct* product = (DenkiProduct*)Prod.UnmanagedObject;
 				// The native code starts at 1, so subtracting 1 lines it up with the case labels.
 				// For example, native 1 maps to NotApplicable and native 7 maps to Mandatory.
 				// Zero, negative or out-of-range values map to Error.

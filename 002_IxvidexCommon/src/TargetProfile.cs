@@ -22,14 +22,14 @@ namespace Ixvidex.Common
 
 		private unsafe void destroyImp()
 		{
-			DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)m_pImp;
+			DenkiProfile* profile = (DenkiProfile*)m_pImp;
 			if (profile != null)
 			{
 				// The handle is cleared before the native release, so a second Dispose finds zero
 				// and does nothing.
 				m_pImp = IntPtr.Zero;
 				Module1.destroyProfile(profile);
-				Module1.delete((void*)profile);
+				Module1.delete(profile);
 			}
 		}
 
@@ -39,11 +39,11 @@ namespace Ixvidex.Common
 		/// </summary>
 		private unsafe void finalizeImp()
 		{
-			DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)m_pImp;
+			DenkiProfile* profile = (DenkiProfile*)m_pImp;
 			if (profile != null)
 			{
 				Module1.destroyProfile(profile);
-				Module1.delete((void*)profile);
+				Module1.delete(profile);
 			}
 		}
 
@@ -55,7 +55,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProfile* profile = (DenkiProfile*)UnmanagedObject;
 					if (profile == null)
 					{
 						throw new InvalidOperationException();
@@ -71,7 +71,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProfile* profile = (DenkiProfile*)UnmanagedObject;
 					if (profile == null)
 					{
 						throw new InvalidOperationException();
@@ -87,7 +87,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProfile* profile = (DenkiProfile*)UnmanagedObject;
 					if (profile == null)
 					{
 						throw new InvalidOperationException();
@@ -99,7 +99,7 @@ namespace Ixvidex.Common
 			{
 				unsafe
 				{
-					DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+					DenkiProfile* profile = (DenkiProfile*)UnmanagedObject;
 					if (profile == null)
 					{
 						throw new InvalidOperationException();
@@ -116,7 +116,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProfile* profile = (DenkiProfile*)UnmanagedObject;
 				if (profile == null)
 				{
 					throw new InvalidOperationException();
@@ -141,7 +141,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProfile* profile = (DenkiProfile*)UnmanagedObject;
 				if (profile == null)
 				{
 					throw new InvalidOperationException();
@@ -164,7 +164,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProfile* profile = (DenkiProfile*)UnmanagedObject;
 				if (profile == null)
 				{
 					throw new InvalidOperationException();
@@ -178,7 +178,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProfile* profile = (DenkiProfile*)UnmanagedObject;
 				if (profile == null)
 				{
 					throw new InvalidOperationException();
@@ -193,7 +193,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProfile* profile = (DenkiProfile*)UnmanagedObject;
 				if (profile == null)
 				{
 					throw new InvalidOperationException();
@@ -206,7 +206,7 @@ namespace Ixvidex.Common
 		{
 			unsafe
 			{
-				DenkiProfile* profile = (DenkiProfile*)(void*)(IntPtr)UnmanagedObject;
+				DenkiProfile* profile = (DenkiProfile*)UnmanagedObject;
 				if (profile == null)
 				{
 					throw new InvalidOperationException();
