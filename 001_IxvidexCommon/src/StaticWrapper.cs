@@ -89,11 +89,8 @@ namespace Ixvidex.Common
 			if ((void*)m_pImp != null)
 			{
 				DenkiLastData* ld = (DenkiLastData*)m_pImp;
-				void* p;
 				if (ld != null)
-					p = NativeMethods.Preferences_MemberTable_Remove(ld, 1);
-				else
-					p = null;
+					NativeMethods.Preferences_MemberTable_Remove(ld, 1);
 				// The pointer is cleared after removal so a second Dispose finds zero and does
 				// nothing.
 				m_pImp = IntPtr.Zero;
@@ -108,11 +105,8 @@ namespace Ixvidex.Common
 			if ((void*)m_pImp != null)
 			{
 				DenkiLastData* ld = (DenkiLastData*)m_pImp;
-				void* p;
 				if (ld != null)
-					p = NativeMethods.Preferences_MemberTable_Remove(ld, 1);
-				else
-					p = null;
+					NativeMethods.Preferences_MemberTable_Remove(ld, 1);
 			}
 		}
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
@@ -703,11 +697,8 @@ namespace Ixvidex.Common
 			if ((void*)m_pImp != null)
 			{
 				DenkiIniSection* pImp = (DenkiIniSection*)m_pImp;
-				void* p;
 				if (pImp != null)
-					p = NativeMethods.Preferences_MemberTable_Remove(pImp, 1);
-				else
-					p = null;
+					NativeMethods.Preferences_MemberTable_Remove(pImp, 1);
 				// Cleared after removal so repeated Dispose calls do nothing.
 				m_pImp = IntPtr.Zero;
 			}
@@ -717,11 +708,8 @@ namespace Ixvidex.Common
 			if ((void*)m_pImp != null)
 			{
 				DenkiIniSection* pImp = (DenkiIniSection*)m_pImp;
-				void* p;
 				if (pImp != null)
-					p = NativeMethods.Preferences_MemberTable_Remove(pImp, 1);
-				else
-					p = null;
+					NativeMethods.Preferences_MemberTable_Remove(pImp, 1);
 			}
 		}
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
@@ -849,11 +837,8 @@ namespace Ixvidex.Common
 			if ((void*)m_pImp != null)
 			{
 				DenkiRawLocator* pImp = (DenkiRawLocator*)m_pImp;
-				void* p;
 				if (pImp != null)
-					p = NativeMethods.Platform_Heap_Free(pImp, 1);
-				else
-					p = null;
+					NativeMethods.Platform_Heap_Free(pImp, 1);
 				// Cleared after freeing so a repeated Dispose does not free twice.
 				m_pImp = IntPtr.Zero;
 			}
@@ -863,11 +848,8 @@ namespace Ixvidex.Common
 			if ((void*)m_pImp != null)
 			{
 				DenkiRawLocator* pImp = (DenkiRawLocator*)m_pImp;
-				void* p;
 				if (pImp != null)
-					p = NativeMethods.Platform_Heap_Free(pImp, 1);
-				else
-					p = null;
+					NativeMethods.Platform_Heap_Free(pImp, 1);
 			}
 		}
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
@@ -904,8 +886,7 @@ namespace Ixvidex.Common
 			NativeMethods.RawLocator_Copy_platform(dst, src_);
 
 			// Returns this so assignments can be chained.
-			RawLocator me = this;
-			return me;
+			return this;
 		}
 	}
 
@@ -926,12 +907,8 @@ namespace Ixvidex.Common
 				// Cleared before freeing so the field never points at freed memory.
 				m_pImp = IntPtr.Zero;
 				{
-					DenkiEnvLocator* p = pEL;
-					void* pHeap;
-					if (p != null)
-						pHeap = NativeMethods.Platform_Heap_Free(p, 1);
-					else
-						pHeap = null;
+					if (pEL != null)
+						NativeMethods.Platform_Heap_Free(pEL, 1);
 				}
 			}
 		}
@@ -941,12 +918,8 @@ namespace Ixvidex.Common
 			if (pEL != null)
 			{
 				{
-					DenkiEnvLocator* p = pEL;
-					void* pHeap;
-					if (p != null)
-						pHeap = NativeMethods.Platform_Heap_Free(p, 1);
-					else
-						pHeap = null;
+					if (pEL != null)
+						NativeMethods.Platform_Heap_Free(pEL, 1);
 				}
 			}
 		}

@@ -131,7 +131,7 @@ namespace Ixvidex.Common
 			get
 			{
 				Value result;
-				// Only -1 and IsAllowed are mapped explicitly. Every other native value reads as
+				// Only IsDenied and IsAllowed are mapped explicitly. Every other native value reads as
 				// IsNotSpecified.
 				switch (Module1.getRight((DenkiAccessRights*)m_pImp, (DenkiAccessRights.Name)name))
 				{
